@@ -3,7 +3,6 @@ namespace FenteLix.Core;
 internal partial record Action
 {
     // ── Flow / navigation ──
-    public record PurchaseFailed : Action;
     public record ManagePlan : Action;
     public record PlanSuccessDone : Action;
 
@@ -35,5 +34,5 @@ internal partial record Action
     /// equal.
     /// </summary>
     public record WatchLinkReceived(byte[] Data) : Action;
-    public record WatchLinkSent(ulong Id) : Action;
+    public partial record WatchLinkSent(ulong Id) : Action;
 }

@@ -25,18 +25,4 @@ internal partial record Action
     public record CallFlipCamera : Action;
     public record CallSpeaker(bool On) : Action;
 
-    public partial record CallMediaState : Action
-    {
-        /// <summary>
-        /// Record equality compares People by array reference, so two states holding equal people
-        /// in separate arrays are not equal.
-        /// </summary>
-        public CallMediaState(string CallId, bool Connected, bool Reconnecting, CallMediaPerson[] People)
-        {
-            this.CallId = CallId;
-            this.Connected = Connected;
-            this.Reconnecting = Reconnecting;
-            this.People = People;
-        }
-    }
 }

@@ -1,4 +1,3 @@
-using FenteLix.Model;
 
 namespace FenteLix.Core;
 

@@ -1,7 +1,6 @@
 namespace FenteLix.Core;
 
 internal abstract partial record Action {
-	public partial record SelectFilter(string Id) : Action;
 
 	public partial record NewFilter() : Action;
 

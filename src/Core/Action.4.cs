@@ -1,7 +1,6 @@
 namespace FenteLix.Core;
 
 internal partial record Action {
-    public partial record RabbitLeaveOut(string RoomId, bool LeftOut) : Action;
     /// <summary>
     /// With no fields, all instances compare equal.
     /// </summary>

@@ -82,16 +82,5 @@ namespace FenteLix.Core
         public record OpenGalleryMedia(string RoomId,
                                        string ItemId) : Action;
 
-        /// <summary>
-        /// Send a data file (file-store semantics) as an la2 file wrapper:
-        /// the real file bytes, encrypted per room with a single-use
-        /// content key held in the wrapper.
-        /// </summary>
-        public partial record SendFile(string roomId,
-                                       string filename,
-                                       string? mimetype,
-                                       string? rabbitholeRoot,
-                                       byte[]? bytes,
-                                       string? roomName) : Action;
     }
 }

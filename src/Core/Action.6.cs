@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using FenteLix.ExtensionMethods;
-using FenteLix.Ui;
 
 namespace FenteLix.Core;
 

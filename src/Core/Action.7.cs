@@ -3,10 +3,8 @@ using System;
 namespace FenteLix.Core;
 
 /// <summary>Immutable Navigator action descriptor.</summary>
-internal record Action
+internal partial record Action
 {
-    /// <summary>Toggle a reaction on a timeline line.</summary>
-    public record ToggleReaction(string RoomId, string RabbitHoleRoot, string LineId, string Key) : Action;
     /// <summary>Show the item menu for one message line.</summary>
     public record Carrot(string RoomId, string RabbitHoleRoot, string LineId) : Action;
     /// <summary>Delete a message line.</summary>
@@ -30,5 +28,5 @@ internal record Action
     /// <summary>Open the media of a timeline line.</summary>
     public record OpenMedia(string RoomId, string RabbitHoleRoot, string LineId) : Action;
     /// <summary>Open one media item by its index.</summary>
-    public record OpenMediaItem(string RoomId, string RabbitHoleRoot, string LineId, uint Index) : Action;
+    public partial record OpenMediaItem(string RoomId, string RabbitHoleRoot, string LineId, uint Index) : Action;
 }

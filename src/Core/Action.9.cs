@@ -3,7 +3,7 @@ namespace FenteLix.Core;
 internal partial record Action
 {
     // Connect flow
-    public record RefreshConnections : Action;
+    public partial record RefreshConnections : Action;
     public record ConnectStart(BridgeNetwork Network) : Action;
     public record ConnectChoose(string FlowId) : Action;
     /// <summary>

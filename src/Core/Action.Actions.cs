@@ -1,10 +1,8 @@
-using FenteLix.Model;
 
 namespace FenteLix.Core;
 
 internal partial record Action
 {
-    public record UploadChatFace(string RoomId, string Path, string Mime) : Action;
 
     public record SetChatName(string RoomId, string Name) : Action;
 

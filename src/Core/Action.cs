@@ -9,7 +9,6 @@ internal abstract partial record Action
 {
     /* Things that come from the UI */
 
-    public record Unban(string RoomId, string UserId) : Action;
     /// <summary>
     /// Names the knock by its room and the user who knocked, the same shape as Unban. Records
     /// compare by value, so two presses for the same user in the same room give equal actions.

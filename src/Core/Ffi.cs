@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime.Intrinsics;
 using System.Runtime.Intrinsics.Arm;
 using System.Runtime.Intrinsics.X86;
-using UniffiCommon;
 namespace FenteLix.Core;
 
 /// <summary>

@@ -104,36 +104,6 @@ internal enum FilterKind : int {
     Add = 3,
 }
 
-internal enum GiftCardOpens : int {
-    Connect = 0,
-    Plans = 1,
-    Nothing = 2,
-}
-
-internal enum GiftStep : int {
-    Person = 0,
-    Plan = 1,
-    Paying = 2,
-    Sent = 3,
-}
-
-internal enum JoinKind : int {
-    Loading = 0,
-    Join = 1,
-    Knock = 2,
-    Knocked = 3,
-    Invited = 4,
-    Private = 5,
-    Banned = 6,
-    NotFound = 7,
-}
-
-internal enum JoinRule : int {
-    Invite = 0,
-    Knock = 1,
-    Public = 2,
-}
-
 internal enum LinkImageShape : int {
     Wide = 0,
     Square = 1,

@@ -59,8 +59,8 @@ namespace FenteLix.Core;
         public override int AllocationSize(Topic value)
         {
             switch(value) {
-                case Topic.Shell(): return 4;
-                case Topic.ChatList(): return 4;
+                case Topic.Shell: return 4;
+                case Topic.ChatList: return 4;
                 case Topic.Room _room: 
                     return 4
                     + FfiConverterString.INSTANCE.AllocationSize(_room.RoomId);
@@ -71,32 +71,32 @@ namespace FenteLix.Core;
                 case Topic.RoomInfo _room: 
                     return 4
                     + FfiConverterString.INSTANCE.AllocationSize(_room.RoomId);
-                case Topic.People(): return 4;
-                case Topic.Directory(): return 4;
+                case Topic.People: return 4;
+                case Topic.Directory: return 4;
                 case Topic.Gallery _room: 
                     return 4
                     + FfiConverterString.INSTANCE.AllocationSize(_room.RoomId);
                 case Topic.RabbitHoles _room: 
                     return 4
                     + FfiConverterString.INSTANCE.AllocationSize(_room.RoomId);
-                case Topic.PushCheck(): return 4;
-                case Topic.Settings(): return 4;
-                case Topic.Search(): return 4;
-                case Topic.LinkDevice(): return 4;
-                case Topic.Call(): return 4;
-                case Topic.Notices(): return 4;
-                case Topic.CallHost(): return 4;
-                case Topic.WatchLink(): return 4;
-                case Topic.Connections(): return 4;
-                case Topic.Connect(): return 4;
-                case Topic.Plans(): return 4;
+                case Topic.PushCheck: return 4;
+                case Topic.Settings: return 4;
+                case Topic.Search: return 4;
+                case Topic.LinkDevice: return 4;
+                case Topic.Call: return 4;
+                case Topic.Notices: return 4;
+                case Topic.CallHost: return 4;
+                case Topic.WatchLink: return 4;
+                case Topic.Connections: return 4;
+                case Topic.Connect: return 4;
+                case Topic.Plans: return 4;
                 case Topic.MergePicker _room: 
                     return 4
                     + FfiConverterString.INSTANCE.AllocationSize(_room.RoomId);
-                case Topic.Archived(): return 4;
-                case Topic.Licences(): return 4;
-                case Topic.Rabbit(): return 4;
-                case Topic.RabbitLeaveOut(): return 4;
+                case Topic.Archived: return 4;
+                case Topic.Licences: return 4;
+                case Topic.Rabbit: return 4;
+                case Topic.RabbitLeaveOut: return 4;
             }
             throw new InternalException($"invalid enum value '{value}' in FfiConverterTypeTopic.AllocationSize()");
         }
@@ -106,10 +106,10 @@ namespace FenteLix.Core;
         public override void Write(Topic value, BigEndianStream stream)
         {
             switch (value) {
-                case Topic.Shell(): 
+                case Topic.Shell: 
                     stream.WriteInt(1);
                     return;
-                case Topic.ChatList(): 
+                case Topic.ChatList: 
                     stream.WriteInt(2);
                     return;
                 case Topic.Room _room: 
@@ -125,10 +125,10 @@ namespace FenteLix.Core;
                     stream.WriteInt(5);
                     FfiConverterString.INSTANCE.Write(_room.RoomId, stream);
                     return;
-                case Topic.People(): 
+                case Topic.People: 
                     stream.WriteInt(6);
                     return;
-                case Topic.Directory(): 
+                case Topic.Directory: 
                     stream.WriteInt(7);
                     return;
                 case Topic.Gallery _room: 
@@ -139,53 +139,53 @@ namespace FenteLix.Core;
                     stream.WriteInt(9);
                     FfiConverterString.INSTANCE.Write(_room.RoomId, stream);
                     return;
-                case Topic.PushCheck(): 
+                case Topic.PushCheck: 
                     stream.WriteInt(10);
                     return;
-                case Topic.Settings(): 
+                case Topic.Settings: 
                     stream.WriteInt(11);
                     return;
-                case Topic.Search(): 
+                case Topic.Search: 
                     stream.WriteInt(12);
                     return;
-                case Topic.LinkDevice(): 
+                case Topic.LinkDevice: 
                     stream.WriteInt(13);
                     return;
-                case Topic.Call(): 
+                case Topic.Call: 
                     stream.WriteInt(14);
                     return;
-                case Topic.Notices(): 
+                case Topic.Notices: 
                     stream.WriteInt(15);
                     return;
-                case Topic.CallHost(): 
+                case Topic.CallHost: 
                     stream.WriteInt(16);
                     return;
-                case Topic.WatchLink(): 
+                case Topic.WatchLink: 
                     stream.WriteInt(17);
                     return;
-                case Topic.Connections(): 
+                case Topic.Connections: 
                     stream.WriteInt(18);
                     return;
-                case Topic.Connect(): 
+                case Topic.Connect: 
                     stream.WriteInt(19);
                     return;
-                case Topic.Plans(): 
+                case Topic.Plans: 
                     stream.WriteInt(20);
                     return;
                 case Topic.MergePicker _room: 
                     stream.WriteInt(21);
                     FfiConverterString.INSTANCE.Write(_room.RoomId, stream);
                     return;
-                case Topic.Archived(): 
+                case Topic.Archived: 
                     stream.WriteInt(22);
                     return;
-                case Topic.Licences(): 
+                case Topic.Licences: 
                     stream.WriteInt(23);
                     return;
-                case Topic.Rabbit(): 
+                case Topic.Rabbit: 
                     stream.WriteInt(24);
                     return;
-                case Topic.RabbitLeaveOut(): 
+                case Topic.RabbitLeaveOut: 
                     stream.WriteInt(25);
                     return;
                 default: throw new InternalException($"invalid enum value '{value}' in FfiConverterTypeTopic.Write()");

@@ -1,4 +1,3 @@
-using UniFFI;
 
 namespace FenteLix.Core {
 /// <summary>

@@ -1,10 +1,8 @@
 using System;
 using System.Runtime;
-using UniFfi.Serializers;
 
 
 #pragma warning disable 8019
-using AppCore;
 #pragma warning restore 8019
 
 namespace FenteLix.Core {
