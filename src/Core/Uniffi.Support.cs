@@ -399,13 +399,13 @@ internal interface ICore {
     /// <summary>
     /// What a client renders of a call, wholly.
     /// </summary>
-    CallFrame CallFrame(string identity, ulong afterSeq);
+    CallFrame? CallFrame(string identity, ulong afterSeq);
 
     /// <summary>
     /// Give the Rabbit the language model the device provides, or none. The core keeps it for
     /// every request after this one.
     /// </summary>
-    void SetRabbitModel(RabbitLanguageModel model);
+    void SetRabbitModel(RabbitLanguageModel? model);
 
     void Subscribe(Topic topic);
 
