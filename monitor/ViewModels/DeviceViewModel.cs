@@ -255,11 +255,8 @@ public sealed class DeviceViewModel : ObservableObject
 
     private string Since() =>
         _stats.StatusSinceUtc is { } since
-            ? " FOR " + FormatDuration(DateTime.UtcNow - since)
+            ? " FOR " + MainViewModel.FormatDuration(DateTime.UtcNow - since)
             : "";
-
-    private static string FormatDuration(TimeSpan t) =>
-        string.Format(CultureInfo.InvariantCulture, "{0:00}:{1:00}:{2:00}", (int)t.TotalHours, t.Minutes, t.Seconds);
 
     private static string Ms(long? ms) => ms is { } v ? v.ToString(CultureInfo.InvariantCulture) + " MS" : "---";
 

@@ -1230,7 +1230,7 @@ public sealed class MainViewModel : ObservableObject, IDeviceHost
     }
 
     /// <summary>Hours, minutes and seconds; no days.</summary>
-    private static string FormatDuration(TimeSpan t) =>
+    internal static string FormatDuration(TimeSpan t) =>
         string.Format(CultureInfo.InvariantCulture, "{0:00}:{1:00}:{2:00}", (int)t.TotalHours, t.Minutes, t.Seconds);
 
     private void TogglePause()
