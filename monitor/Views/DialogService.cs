@@ -29,7 +29,7 @@ public sealed class DialogService : IDialogs
     /// The device dialog: the same for adding one and for editing one.
     /// Returns the name, address and group entered, or null if cancelled.
     /// </summary>
-    public (string name, string address, string group)? EditDevice(string title, string name, string address, string group)
+    public (string Name, string Address, string Group)? EditDevice(string title, string name, string address, string group)
     {
         var dialog = new DeviceDialog(title, name, address, group);
         if (!Show(dialog))
