@@ -62,7 +62,7 @@ public partial class MainWindow : Window
     }
 
     /// <summary>
-    /// The size and place of the last session. A place no longer on any screen (a monitor that
+    /// The size and place of the last session. A place no longer on the screens (a monitor that
     /// went away) is dropped and the window opens centred.
     /// </summary>
     private void RestorePlacement(AppSettings settings)
@@ -74,8 +74,9 @@ public partial class MainWindow : Window
             Width = Math.Min(width, screen.Width);
             Height = Math.Min(height, screen.Height);
         }
+        // The middle of the title bar must be on a screen, so the window can still be dragged.
         if (settings.WindowLeft is { } left && settings.WindowTop is { } top
-            && screen.IntersectsWith(new Rect(left, top, Width, Height)))
+            && screen.Contains(new Point(left + Width / 2, top + 10)))
         {
             WindowStartupLocation = WindowStartupLocation.Manual;
             Left = left;
