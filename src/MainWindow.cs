@@ -1,7 +1,11 @@
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.WindowsRuntime;
 using FenteLix.Kit;
+using FenteLix.Core;
+using FenteLix.Host;
+using FenteLix.Screens;
 using Windows.Graphics;
+using Action = FenteLix.Core.Action;
 
 namespace FenteLix;
 

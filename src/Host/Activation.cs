@@ -96,7 +96,7 @@ internal static class Activation
         if (args.Kind == ExtendedActivationKind.StartupTask) return true;
         // The match is an ordinal, case-sensitive substring check, and null Arguments count as
         // empty.
-        return args?.Kind == ExtendedActivationKind.Launch &&
+        return args.Kind == ExtendedActivationKind.Launch &&
                args.Data is ILaunchActivatedEventArgs l &&
                (l.Arguments ?? "").Contains("--background", StringComparison.Ordinal);
     }

@@ -4,6 +4,7 @@ using System.IO;
 using Microsoft.Windows.AppLifecycle;
 using Microsoft.Win32;
 using Windows.ApplicationModel;
+using AppInstance = Microsoft.Windows.AppLifecycle.AppInstance;
 
 namespace FenteLix.Host;
 

@@ -17,11 +17,11 @@ internal sealed class BottomFade : Grid
         IsHitTestVisible = false;
 
         LinearGradientBrush fog = new() { StartPoint = new Point(0, 0), EndPoint = new Point(0, 1) };
-        _ = fog.GradientStops.Add(new GradientStop { Color = Color.FromArgb(0, Theme.Ground.R, Theme.Ground.G, Theme.Ground.B), Offset = 0 });
+        fog.GradientStops.Add(new GradientStop { Color = Color.FromArgb(0, Theme.Ground.R, Theme.Ground.G, Theme.Ground.B), Offset = 0 });
         // Fully transparent at the top, 217 of 255 alpha at 40 percent, opaque ground at the
         // bottom edge.
-        _ = fog.GradientStops.Add(new GradientStop { Color = Color.FromArgb(217, Theme.Ground.R, Theme.Ground.G, Theme.Ground.B), Offset = 0.4 });
-        _ = fog.GradientStops.Add(new GradientStop { Color = Theme.Ground, Offset = 1 });
+        fog.GradientStops.Add(new GradientStop { Color = Color.FromArgb(217, Theme.Ground.R, Theme.Ground.G, Theme.Ground.B), Offset = 0.4 });
+        fog.GradientStops.Add(new GradientStop { Color = Theme.Ground, Offset = 1 });
         Background = fog;
 
         Set(0);

@@ -6,6 +6,7 @@ using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Media.Imaging;
 using FenteLix.Core;
+using Action = System.Action;
 
 namespace FenteLix.Kit;
 

@@ -12,6 +12,7 @@ using Microsoft.UI.Xaml.Media.Imaging;
 using Windows.Foundation;
 using Windows.System;
 using FenteLix.Core;
+using Action = System.Action;
 
 namespace FenteLix.Kit;
 

@@ -8,6 +8,7 @@ using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Shapes;
 using Windows.UI;
 using Windows.UI.ViewManagement;
+using Path = Microsoft.UI.Xaml.Shapes.Path;
 
 namespace FenteLix.Kit;
 

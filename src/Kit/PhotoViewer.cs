@@ -11,6 +11,8 @@ using Windows.Storage.Pickers;
 using Windows.System;
 using Windows.UI.ViewManagement;
 using FenteLix.Core;
+using Action = System.Action;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 using FenteLix.Screens;
 using Microsoft.UI;
 using Microsoft.UI.Windowing;

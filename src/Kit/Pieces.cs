@@ -6,6 +6,8 @@ using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Media.Imaging;
 using Microsoft.UI.Xaml.Shapes;
 using FenteLix.Core;
+using Action = System.Action;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 using FenteLix.Screens;
 
 namespace FenteLix.Kit;

@@ -5,6 +5,7 @@ using Microsoft.UI.Xaml.Markup;
 using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Shapes;
 using FenteLix.Core;
+using Path = Microsoft.UI.Xaml.Shapes.Path;
 
 namespace FenteLix.Kit;
 

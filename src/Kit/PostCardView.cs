@@ -12,6 +12,8 @@ using Microsoft.UI.Xaml.Shapes;
 using Windows.Foundation;
 using Windows.UI;
 using FenteLix.Core;
+using Action = System.Action;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 using Path = Microsoft.UI.Xaml.Shapes.Path;
 
 namespace FenteLix.Kit;

@@ -9,6 +9,7 @@ using Windows.UI.Text;
 using FenteLix.Core;
 using FenteLix.Screens;
 using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
+using Run = Microsoft.UI.Xaml.Documents.Run;
 
 namespace FenteLix.Kit;
 

@@ -1,3 +1,5 @@
+using Path = Microsoft.UI.Xaml.Shapes.Path;
+
 namespace FenteLix.Kit;
 
 static class Tapbacks

@@ -1,0 +1,34 @@
+using Windows.Security.Credentials.UI;
+using FenteLix.Core;
+using Action = FenteLix.Core.Action;
+
+namespace FenteLix.Host;
+
+/// <summary>
+/// Windows Hello for the app lock: the core learns whether it can be offered, and the lock
+/// screen asks it to confirm the person.
+/// </summary>
+static class Hello
+{
+    /// <summary>What the lock screen calls it.</summary>
+    const string Label = "Windows Hello";
+
+    /// <summary>Tells the core whether Windows Hello is set up on this device: its label when
+    /// it is, none when it is not.</summary>
+    public static async void Announce(AppCore core)
+    {
+        bool available;
+        try { available = await UserConsentVerifier.CheckAvailabilityAsync() == UserConsentVerifierAvailability.Available; }
+        catch (Exception) { available = false; }
+        core.Send(new Action.BiometricsAvailable(available ? Label : null));
+    }
+
+    /// <summary>Shows the Windows Hello prompt over the window. True only when the person was
+    /// verified.</summary>
+    public static async Task<bool> Verify(Window window, string label)
+    {
+        var hwnd = WinRT.Interop.WindowNative.GetWindowHandle(window);
+        var result = await UserConsentVerifierInterop.RequestVerificationForWindowAsync(hwnd, label);
+        return result == UserConsentVerificationResult.Verified;
+    }
+}

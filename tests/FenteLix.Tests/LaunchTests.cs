@@ -1,0 +1,38 @@
+using FenteLix;
+
+namespace FenteLix.Tests;
+
+public class LaunchTests
+{
+    [Fact]
+    public void EveryFlagIsReadFromTheCommandLine()
+    {
+        var options = LaunchOptions.Parse(["--background", "--shot", "out.png", "--size", "1280x800", "--scale", "125",
+            "--demo", "rabbit-menu", "--burn-at", "0.75", "--burn", "$line"]);
+
+        Assert.Equal(new LaunchOptions("out.png", (1280, 800), 125u, "rabbit-menu", 0.75, "$line"), options);
+    }
+
+    [Theory]
+    [InlineData("--size", "1280")]
+    [InlineData("--size", "0x800")]
+    [InlineData("--size", "wide x tall")]
+    [InlineData("--scale", "-125")]
+    [InlineData("--scale", "0")]
+    public void AMalformedSizeOrScaleIsLeftUnset(string flag, string value)
+    {
+        var options = LaunchOptions.Parse([flag, value, "--demo", "chats"]);
+
+        Assert.Null(options.Size);
+        Assert.Null(options.Scale);
+        Assert.Equal("chats", options.Demo);
+    }
+
+    [Fact]
+    public void AFlagWithoutItsValueIsIgnored()
+    {
+        var options = LaunchOptions.Parse(["--demo"]);
+
+        Assert.Equal(new LaunchOptions(null, null, null, null, null, null), options);
+    }
+}
