@@ -355,7 +355,8 @@ sealed class FilterEditorView : Grid
         foreach (var group in groups)
         {
             _grid.Children.Add(Words(group.Name, 12, TextSecondary, 600));
-            var wrap = new WrapPanel { Spacing = 4, RowSpacing = 4 };
+            // The 36 px cells in 40 px slots leave the 4 px between them.
+            var wrap = new VariableSizedWrapGrid { Orientation = Orientation.Horizontal, ItemWidth = 40, ItemHeight = 40 };
             foreach (string emoji in group.Emoji)
             {
                 bool selected = emoji == _editor.Emoji;
