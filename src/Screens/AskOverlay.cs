@@ -1,9 +1,10 @@
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using FenteLix.Core;
-using FenteLix.Core.Action;
+using static FenteLix.Core.Action;
 using FenteLix.Host;
 using FenteLix.Kit;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 namespace FenteLix.Screens;
 

@@ -9,6 +9,7 @@ using Windows.Foundation;
 using FenteLix.Core;
 using FenteLix.Host;
 using FenteLix.Kit;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 namespace FenteLix.Screens;
 
 /// <summary>One person's circle on a call.</summary>
@@ -22,7 +23,7 @@ internal sealed class CircleView : Canvas
     readonly CallPerson _person;
     readonly bool _motion;
     readonly Grid _body = new(), _faceHolder = new();
-    readonly Path _disc = new();
+    readonly Microsoft.UI.Xaml.Shapes.Path _disc = new();
     readonly SpeakingHalo _halo;
     readonly Grid _muted = new() { Visibility = Visibility.Collapsed };
     bool _mutedShown;

@@ -13,6 +13,8 @@ using Windows.Storage.Pickers;
 using WinRT.Interop;
 using FenteLix.Core;
 using FenteLix.Kit;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
+using Action = FenteLix.Core.Action;
 
 namespace FenteLix.Screens;
 

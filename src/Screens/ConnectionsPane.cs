@@ -6,6 +6,7 @@ using FenteLix.Host;
 using FenteLix.Kit;
 using static FenteLix.Kit.Pieces;
 using Action = FenteLix.Core.Action;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 namespace FenteLix.Screens;
 

@@ -7,12 +7,13 @@ using Microsoft.UI.Xaml.Input;
 using Microsoft.UI.Xaml.Media;
 using Windows.System;
 using FenteLix.Core;
-using FenteLix.Core.Action;
+using static FenteLix.Core.Action;
 using FenteLix.Host;
 using FenteLix.Kit;
 using static FenteLix.Core.FentelixCoreMethods;
 using static FenteLix.Kit.Pieces;
 using static FenteLix.Kit.Theme;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 namespace FenteLix.Screens;
 

@@ -11,6 +11,7 @@ using CoreAction = FenteLix.Core.Action;
 using UIWindowsSystem = Windows.System.VirtualKey;
 using UIWindowsSystemKeyModifiers = Windows.System.VirtualKeyModifiers;
 using CompositeTransformControl = Microsoft.UI.Xaml.Media.CompositeTransform;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 namespace FenteLix.Screens;
 

@@ -2,8 +2,8 @@ using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Windows.Foundation;
 using FenteLix.Core;
-using FenteLix.Core.Action;
-using FenteLix.Core.Topic;
+using static FenteLix.Core.Action;
+using static FenteLix.Core.Topic;
 using FenteLix.Host;
 using FenteLix.Kit;
 

@@ -5,6 +5,7 @@ using FenteLix.Core;
 using FenteLix.Kit;
 using static FenteLix.Kit.Pieces;
 using static FenteLix.Kit.Theme;
+using Action = System.Action;
 
 namespace FenteLix.Screens;
 

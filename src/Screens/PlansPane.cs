@@ -16,6 +16,7 @@ using FenteLix.Core;
 using FenteLix.Host;
 using FenteLix.Kit;
 using Action = FenteLix.Core.Action;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 namespace FenteLix.Screens;
 

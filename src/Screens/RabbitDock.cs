@@ -6,6 +6,8 @@ using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media;
 using FenteLix.Core;
 using FenteLix.Kit;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
+using Action = System.Action;
 
 namespace FenteLix.Screens;
 

@@ -9,7 +9,7 @@ using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Media.Animation;
 using Microsoft.UI.Xaml.Shapes;
 using FenteLix.Core;
-using FenteLix.Core.Action;
+using static FenteLix.Core.Action;
 using FenteLix.Host;
 using FenteLix.Kit;
 using Windows.Foundation;
@@ -19,6 +19,8 @@ using Canvas = Microsoft.UI.Xaml.Controls.Canvas;
 using Colors = Microsoft.UI.Colors;
 using Thickness = Microsoft.UI.Xaml.Thickness;
 using Visibility = Microsoft.UI.Xaml.Visibility;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
+using Action = System.Action;
 
 namespace FenteLix.Screens;
 

@@ -7,6 +7,7 @@ using FenteLix.Host;
 using FenteLix.Kit;
 using CoreAction = FenteLix.Core.Action;
 using CoreState = FenteLix.Core.State;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 namespace FenteLix.Screens;
 

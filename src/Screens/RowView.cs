@@ -74,7 +74,7 @@ sealed class RowView : Grid
         // Held, the row gets a hairline above and below; it is hidden again when the row is put down.
         if (up && _band == null)
         {
-            _band = new() { BorderBrush = Brush(Hairline), BorderThickness = new(0, 1, 0, 1), IsHitTestVisible = false };
+            _band = new() { BorderBrush = Brush(Theme.Hairline), BorderThickness = new(0, 1, 0, 1), IsHitTestVisible = false };
             // Cover every column and row the row has.
             Grid.SetColumnSpan(_band, System.Math.Max(1, ColumnDefinitions.Count));
             Grid.SetRowSpan(_band, System.Math.Max(1, RowDefinitions.Count));

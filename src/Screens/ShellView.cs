@@ -4,6 +4,7 @@ using FenteLix.Host;
 using FenteLix.Kit;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 namespace FenteLix.Screens;
 

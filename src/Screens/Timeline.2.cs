@@ -14,6 +14,7 @@ using FenteLix.Host;
 using FenteLix.Kit;
 using static FenteLix.Kit.Pieces;
 using FontStyle = Windows.UI.Text.FontStyle;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 namespace FenteLix.Screens;
 

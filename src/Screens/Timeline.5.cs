@@ -10,6 +10,7 @@ using Windows.ApplicationModel.DataTransfer;
 using FenteLix.Core;
 using FenteLix.Kit;
 using Action = FenteLix.Core.Action;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 #pragma warning disable CA1416
 

@@ -11,6 +11,8 @@ using Microsoft.UI.Xaml.Media;
 using FenteLix.Core;
 using FenteLix.Host;
 using FenteLix.Kit;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
+using Action = System.Action;
 
 namespace FenteLix.Screens;
 

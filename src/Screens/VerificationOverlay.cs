@@ -5,6 +5,7 @@ using Microsoft.UI.Xaml.Media;
 using FenteLix.Core;
 using FenteLix.Host;
 using FenteLix.Kit;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 namespace FenteLix.Screens;
 

@@ -8,6 +8,7 @@ using FenteLix.Host;
 using FenteLix.Kit;
 using Action = FenteLix.Core.Action;
 using Pieces = FenteLix.Kit.Pieces;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 namespace FenteLix.Screens;
 

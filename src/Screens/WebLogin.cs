@@ -12,6 +12,7 @@ using FenteLix.Core;
 using FenteLix.Host;
 using FenteLix.Kit;
 using Windows.System;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 namespace FenteLix.Screens;
 
