@@ -312,6 +312,37 @@ internal sealed partial class Calls
         }
     }
 
+    /// <summary>
+    /// True when Windows keeps this app from the capability ("microphone", "webcam"): a packaged
+    /// copy asks for its own access; any other copy reads the privacy switches for all apps and
+    /// for desktop apps.
+    /// </summary>
+    private static bool Denied(string capability)
+    {
+        if (Packaged && OperatingSystem.IsWindowsVersionAtLeast(10, 0, 19041))
+        {
+            try
+            {
+                var access = Windows.Security.Authorization.AppCapabilityAccess.AppCapability.Create(capability).CheckAccess();
+                return access is Windows.Security.Authorization.AppCapabilityAccess.AppCapabilityAccessStatus.DeniedByUser
+                    or Windows.Security.Authorization.AppCapabilityAccess.AppCapabilityAccessStatus.DeniedBySystem;
+            }
+            catch (Exception ex) when (ex is System.Runtime.InteropServices.COMException or UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
+        string store = @"Software\Microsoft\Windows\CurrentVersion\CapabilityAccessManager\ConsentStore\" + capability;
+        return Says(Microsoft.Win32.Registry.LocalMachine, store) || Says(Microsoft.Win32.Registry.CurrentUser, store)
+            || Says(Microsoft.Win32.Registry.CurrentUser, store + @"\NonPackaged");
+
+        static bool Says(Microsoft.Win32.RegistryKey hive, string path)
+        {
+            using var key = hive.OpenSubKey(path);
+            return key?.GetValue("Value") is string value && value == "Deny";
+        }
+    }
+
     private static bool Packaged
     {
         get
