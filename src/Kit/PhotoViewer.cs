@@ -359,7 +359,7 @@ sealed class PhotoViewer : Grid
     void ResetZoom() => ZoomTo(1, 0, 0, false);
 
     /// Opens on one thumbnail.
-    public void Begin(FrameworkElement source, string thumb, double aspect)
+    public void Begin(FrameworkElement? source, string? thumb, double aspect)
     {
         _items = null;
         EndPost();
@@ -613,7 +613,7 @@ sealed class PhotoViewer : Grid
     static double Aspect(Media media) =>
         media.Width > 0 && media.Height > 0 ? (double)media.Width / media.Height : 1;
 
-    void Open(FrameworkElement source, string thumb, double aspect)
+    void Open(FrameworkElement? source, string? thumb, double aspect)
     {
         // A zero or negative aspect would break the division in Fit, so it is taken as square.
         _aspect = aspect > 0 ? aspect : 1;
@@ -942,7 +942,7 @@ sealed class PhotoViewer : Grid
 
     /// The element whose opacity is borrowed while the flight covers it, so
     /// the picture never shows twice; null when there was nothing to hold.
-    void Hold(UIElement element)
+    void Hold(UIElement? element)
     {
         // Holding the same element twice would record its borrowed 0 as its own opacity, which
         // would then never come back.

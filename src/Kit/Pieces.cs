@@ -20,8 +20,10 @@ static class Pieces
     // MARK: Text
 
     public static TextBlock Words(string text, double size, Windows.UI.Color color,
-        int weight = 400, double? line = null, bool wrap = true)
+        int weight = 400, double? line = null, bool wrap = true, double? lineHeight = null, bool align = false)
     {
+        // lineHeight is another name for line; align centres the text.
+        line ??= lineHeight;
         // Each weight band picks its own Inter family: 700 and up bold, 600 semibold, 500 medium,
         // below that regular. Unwrapped text ends in an ellipsis instead of running on.
         var block = new TextBlock
@@ -35,6 +37,7 @@ static class Pieces
             TextTrimming = wrap ? TextTrimming.None : TextTrimming.CharacterEllipsis,
             IsTextSelectionEnabled = false,
         };
+        if (align) block.TextAlignment = TextAlignment.Center;
         if (line is { } height)
         {
             block.LineHeight = height;
@@ -1023,7 +1026,7 @@ static class Pieces
     }
 
     public static ContentDialog Dialog(XamlRoot root, string title, object content,
-        string? primary, string close)
+        string? primary = null, string close = "")
     {
         // With no primary button, Enter goes to Close. Dialogs are always dark.
         var dialog = new ContentDialog

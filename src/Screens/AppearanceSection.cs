@@ -293,7 +293,7 @@ internal sealed class AppearanceSection
             var amount = Math.Max(own.Carrots, 3);
             var fan = Tapbacks.Fan(new[]
             {
-                new Tapbacks.Item("🥕", "🥕", amount, false, () => { }),
+                new Tapbacks.Item("🥕", "🥕", amount, false, () => { }, []),
             }, false, _ => false, "", out var cuts);
             holder.Children.Add(fan);
             // The bubble takes the cuts the fan reports.

@@ -115,18 +115,18 @@ internal sealed class AskOverlay : Grid
             Width = new GridLength(1, GridUnitType.Star),
         });
         var cancel = Pieces.Plastic(ask.Cancel, false, () => Answer(false),
-            fit: true, height: 14);
+            fullWidth: true, radius: 14);
         buttons.Children.Add(cancel);
-        // Destroy and Leave get the outlined destructive button, other destructive asks the filled
+        // Reset and Leave get the outlined destructive button, other destructive asks the filled
         // one; the spinner colour follows the button.
-        var destructive = ask.Kind is AskKind.Destroy or AskKind.Leave;
+        var destructive = ask.Kind is AskKind.ResetIdentity or AskKind.Leave;
         _confirm = ask.Destructive
             ? destructive
-                ? Pieces.Destructive(ask.Confirm, () => Answer(true), fit: true)
+                ? Pieces.Destructive(ask.Confirm, () => Answer(true), fullWidth: true)
                 : Pieces.DestructiveFilled(
-                    ask.Confirm, () => Answer(true), fit: true)
+                    ask.Confirm, () => Answer(true), fullWidth: true)
             : Pieces.Plastic(ask.Confirm, true, () => Answer(true),
-                fit: true, height: 14);
+                fullWidth: true, radius: 14);
         // Null when the button's content is not a TextBlock; then the cell holds only the spinner.
         _confirmWords = _confirm.Content as TextBlock;
         _spinner = new ProgressRing {

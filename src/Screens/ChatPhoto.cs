@@ -54,7 +54,7 @@ namespace FenteLix.Screens
 
             // The cutout is centred on the badge's centre. Its radius of 17 is 2 more than the
             // badge's 15, which leaves a clear ring around the badge.
-            var picture = Pieces.Face(avatar, size, false, Cutout.Circle(visible + 15, visible + 15, 17));
+            var picture = Pieces.Face(avatar, size, false, [Cutout.Circle(visible + 15, visible + 15, 17)]);
             box.Children.Add(picture);
             Border badge = new Border
             {
@@ -303,7 +303,7 @@ namespace FenteLix.Screens
                 option.Avatar,
                 OptionFace,
                 false,
-                Cutout.Circle(inset + 13, inset + 13, 15)));
+                [Cutout.Circle(inset + 13, inset + 13, 15)]));
             FrameworkElement badge = option.Bridge is { } bridge
                 ? ChatListPane.BridgeBadge(bridge, OptionBadge, true)
                 : Pieces.RabbitPlate(OptionBadge);

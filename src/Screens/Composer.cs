@@ -671,7 +671,7 @@ internal sealed class Composer : StackPanel, IDisposable
         AddAnswer();
         AddAnswer();
         var add = Pieces.Plastic(_core.Word(l => l.AddAnswer), false, AddAnswer,
-            minHeight: 40, block: true, fontSize: 14);
+            40, true);
         var multiple = Pieces.Switch(false, _core.Word(l => l.PollMultiple));
 
         var body = new StackPanel { Spacing = 10, MinWidth = 340 };

@@ -102,7 +102,7 @@ sealed class ConnectionsPane : ListPage
         // Problems outrank status when choosing the colour: a paused account that reports
         // Connected gets an orange dot, not green. Anything neither a problem nor connected is
         // grey.
-        var problem = account.Paused || account.Status is LinkStatus.Logout or LinkStatus.BadState;
+        var problem = account.Paused || account.Status is LinkStatus.LoggedOut or LinkStatus.NeedsAttention;
         var dot = problem ? Theme.Orange : account.Status == LinkStatus.Connected ? Theme.Green : Theme.TextSecondary;
         var row = new Grid { Padding = new Thickness(16, 10, 16, 10), ColumnSpacing = 10 };
         row.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });

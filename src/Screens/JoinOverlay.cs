@@ -44,7 +44,7 @@ internal sealed class JoinOverlay : Grid
 
         // While the room is checked, only the ring is drawn above the buttons, with no avatar,
         // name, topic or outcome.
-        if (card.Kind == JoinCardKind.Checking)
+        if (card.Kind == JoinKind.Loading)
             panel.Children.Add(Pieces.Busy());
         else
         {

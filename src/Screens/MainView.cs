@@ -124,7 +124,7 @@ internal sealed class MainView : Grid, IDisposable
         } else if (core.Demo == "licences") {
             OpenLicences();
         } else if (core.DemoRabbitMenu) {
-            Loaded += (_, _) => _rabbit?.OpenMenu(returnOnClose: true);
+            Loaded += (_, _) => _rabbit?.OpenMenu(true);
         } else if (core.DemoRabbitFocus) {
             Loaded += (_, _) => _rabbit?.DemoFocus();
         } else if (core.Demo == "viewer" && core.Rooms.Count > 0) {
@@ -134,7 +134,7 @@ internal sealed class MainView : Grid, IDisposable
             OpenRoom(core.Rooms.Values
                 .First(r => r.RabbitHoleRoot is null && !r.IsDm).RoomId);
             Loaded += (_, _) => PhotoViewer.Current?.Begin(
-                null, System.IO.Path.Combine(AppContext.BaseDirectory, "Assets", "Square150x150Logo.png"));
+                null, System.IO.Path.Combine(AppContext.BaseDirectory, "Assets", "Square150x150Logo.png"), 1.0);
         }
     }
 
@@ -277,7 +277,7 @@ internal sealed class MainView : Grid, IDisposable
 
     /// A piece of chrome over the whole view, both columns and the bar between
     /// them. Children are taken in the order they are added.
-    public void ShowModal(UIElement modal)
+    public void ShowModal(FrameworkElement modal)
     {
         // Spans list, splitter and detail columns, and sits above them because it is added last.
         Grid.SetColumnSpan(modal, 3);
@@ -372,7 +372,7 @@ internal sealed class MainView : Grid, IDisposable
         // Cleared by RabbitChanged once the conversation arrives, and only when his pane is not
         // already the one shown.
         _openForRabbit = true;
-        _core.Send(new RabbitOpen(File: null));
+        _core.Send(new RabbitOpen(null));
     }
 
     bool _openForRabbit;

@@ -49,8 +49,8 @@ internal static class MergePicker
                         core.Send(new MergeChats(state.RoomId, new[] { id }));
                         dialog?.Hide();
                     },
-                    detail: null,
-                    photo: !row.IsDm,
+                    trailing: null,
+                    group: !row.IsDm,
                     bridge: row.Bridge,
                     bridges: row.Bridges));
             }
@@ -88,7 +88,7 @@ internal static class MergePicker
             root,
             core.Word(l => l.MergeWith),
             content,
-            cancelLabel: core.Word(l => l.Cancel));
+            primary: null, close: core.Word(l => l.Cancel));
 
         // Subscribed before the topic is held, so a state sent in answer to the hold reaches the
         // dialog.

@@ -49,7 +49,7 @@ internal sealed class PlaceSheet
         StackPanel column = new StackPanel { Spacing = 14 };
         column.Children.Add(new Border { Width = 36, Height = 5, CornerRadius = new CornerRadius(2.5), Background = Theme.Brush(Theme.SheetGrabber), HorizontalAlignment = HorizontalAlignment.Center });
         Grid header = new Grid();
-        TextBlock title = Pieces.Words(sheet.Title, 17, Theme.Text, 600, lines: false);
+        TextBlock title = Pieces.Words(sheet.Title, 17, Theme.Text, 600, wrap: false);
         title.VerticalAlignment = VerticalAlignment.Center;
         header.Children.Add(title);
         Button close = Pieces.GlassClose(core.Word(static l => l.Close), Close, 32);
@@ -207,7 +207,7 @@ internal sealed class PlaceSheet
         {
             StackPanel denied = new StackPanel { Spacing = 10, Padding = new Thickness(14, 12, 14, 12) };
             denied.Children.Add(Pieces.Words(_sheet.Denied, 13, Theme.TextSecondary));
-            Button settings = Pieces.Small(_sheet.OpenSettings, danger: false, static () => _ = global::Windows.System.Launcher.LaunchUriAsync(new Uri("ms-settings:privacy-location")));
+            Button settings = Pieces.Small(_sheet.OpenSettings, false, static () => _ = global::Windows.System.Launcher.LaunchUriAsync(new Uri("ms-settings:privacy-location")));
             settings.HorizontalAlignment = HorizontalAlignment.Left;
             denied.Children.Add(settings);
             _group.Children.Add(denied);
@@ -221,7 +221,7 @@ internal sealed class PlaceSheet
             // the row gets no tap action.
             Position here = _here;
             _group.Children.Add(Row(PlaceIcons.Current(18, Theme.Text), Theme.PlaceDiscCurrent, _sheet.SendCurrent,
-                status, here is null ? null : () => Send(new SendPlace(here.Latitude, here.Longitude, here.AccuracyM, Name: null, Address: null, Kind: null, IsCurrent: true))));
+                status, here is null ? null : () => Send(new SendPlace(here.Latitude, here.Longitude, here.AccuracyM, Title: null, Address: null, Kind: null, IsCurrent: true))));
             if (_sheet.Live is { } live) _group.Children.Add(LiveRow(live));
         }
         foreach (PlaceRow row in view.Places)
@@ -231,7 +231,7 @@ internal sealed class PlaceSheet
             // line.
             string detail = string.Join(" · ", new[] { row.Address, row.Distance }.Where(static s => s is { Length: > 0 }));
             _group.Children.Add(Row(PlaceIcons.Glyph(row.Kind, 18, Theme.Text), Theme.PlaceDiscFill, row.Title, detail.Length == 0 ? null : detail,
-                () => Send(new SendPlace(row.Latitude, row.Longitude, null, Name: row.Title, Address: row.Address, Kind: row.Kind, IsCurrent: false))));
+                () => Send(new SendPlace(row.Latitude, row.Longitude, null, Title: row.Title, Address: row.Address, Kind: row.Kind, IsCurrent: false))));
         }
         // The text is checked again because it may have been cleared after the last search ran. An
         // empty field shows no "no results" line.
@@ -257,7 +257,7 @@ internal sealed class PlaceSheet
             {
                 _core.Send(new Core.Action.StopLiveLocation(_roomId));
                 Close();
-            }, height: 30, fillTrough: false);
+            }, height: 30, fullWidth: false);
             // A pill-shaped button with a smaller label.
             stopButton.Padding = new Thickness(14, 0, 14, 0);
             // A radius of 15 is half the height of 30, which makes the ends round.
@@ -283,7 +283,7 @@ internal sealed class PlaceSheet
             {
                 _core.Send(new Core.Action.StartLiveLocation(_roomId, _root, milliseconds));
                 Close();
-            }, height: 30, fillTrough: false, corner: 14);
+            }, height: 30, fullWidth: false, radius: 14);
             // A pill-shaped chip with a smaller label.
             button.Padding = new Thickness(14, 0, 14, 0);
             button.CornerRadius = new CornerRadius(15);
@@ -322,8 +322,8 @@ internal sealed class PlaceSheet
         row.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
         row.Children.Add(new Border { Width = 36, Height = 36, CornerRadius = new CornerRadius(18), Background = Theme.Brush(disc), Child = icon, VerticalAlignment = VerticalAlignment.Center });
         StackPanel texts = new StackPanel { Spacing = 1, VerticalAlignment = VerticalAlignment.Center };
-        texts.Children.Add(Pieces.Words(title, 16, Theme.Text, 600, lines: false));
-        if (detail is { Length: > 0 }) texts.Children.Add(Pieces.Words(detail, 13, Theme.TextSecondary, 400, lines: wrapDetail));
+        texts.Children.Add(Pieces.Words(title, 16, Theme.Text, 600, wrap: false));
+        if (detail is { Length: > 0 }) texts.Children.Add(Pieces.Words(detail, 13, Theme.TextSecondary, 400, wrap: wrapDetail));
         Grid.SetColumn(texts, 1);
         row.Children.Add(texts);
         AutomationProperties.SetName(row, detail is { Length: > 0 } ? title + ". " + detail : title);

@@ -130,7 +130,7 @@ internal sealed class PlansPane : ListPage
         foreach (var card in cards) _body.Children.Add(card);
         if (plans.GiveButton is { } give)
         {
-            var tap = Pieces.Section(Pieces.TapRow(give, color: Theme.Text, tap: () => Core.Send(new Action.GiftOpen(null))));
+            var tap = Pieces.Section(Pieces.TapRow(give, null, Theme.Text, () => Core.Send(new Action.GiftOpen(null))));
             tap.CornerRadius = new CornerRadius(8);
             _body.Children.Add(tap);
         }
@@ -739,7 +739,7 @@ internal sealed class PlansPane : ListPage
         // The current plan offers Manage instead of Buy. A plan that gets neither branch shows no
         // button.
         if (option.Current && plans.ManageButton is { } manage)
-            card.Children.Add(Pieces.Plastic(manage, alt: false, () => Core.Send(new Action.ManagePlan()), 42, true, button));
+            card.Children.Add(Pieces.Plastic(manage, primary: false, () => Core.Send(new Action.ManagePlan()), 42, true, button));
         else if (option.Buyable && plans.Purchase != PurchaseChannel.Nothing)
         {
             var tier = option.Tier;   // captured — the action hands the plan back per tier
@@ -752,7 +752,7 @@ internal sealed class PlansPane : ListPage
             }
             // A plan without its own button text uses the shared ChooseButton label.
             var cta = option.Button.Length > 0 ? option.Button : plans.ChooseButton;
-            card.Children.Add(Pieces.Plastic(cta, alt: true,
+            card.Children.Add(Pieces.Plastic(cta, primary: true,
                 () => Core.Send(new Action.BuyPlan(tier)), 42, true, button));
         }
         var surface = Pieces.Section(card);
@@ -828,7 +828,7 @@ internal sealed class PlansPane : ListPage
         {
             // Fresh per open: the search box of an earlier opening is not reused
             _giftSearch = null;
-            var dialog = Pieces.Dialog(XamlRoot, gift.Title, _giftBody, close: gift.Done);
+            var dialog = Pieces.Dialog(XamlRoot, gift.Title, _giftBody, primary: null, close: gift.Done);
             // The check against _giftDialog tells a close the user made from one the core ordered.
             // GiftDialog(null) clears the field before hiding, so only a user close sends
             // GiftClose, and a dialog from an earlier opening never clears a newer one.
@@ -1052,8 +1052,8 @@ internal sealed class PlansPane : ListPage
         // Confirm is live only when exactly as many accounts are kept as can be. With a limit of 2
         // and three accounts, two must be picked; with one account left, that one. Otherwise the
         // row has no tap.
-        var confirm = Pieces.TapRow(overage.SaveButton, color: Theme.Text,
-            tap: keep.Count == Math.Min(limit, live.Count)
+        var confirm = Pieces.TapRow(overage.SaveButton, null, Theme.Text,
+            keep.Count == Math.Min(limit, live.Count)
                 ? () => Core.Send(new Action.KeepAccounts(overage.Network, [.. keep]))
                 : null);
         card.Children.Add(confirm);
@@ -1076,8 +1076,8 @@ internal sealed class PlansPane : ListPage
         var column = new StackPanel { Spacing = 14, Margin = new Thickness(0, 60, 0, 0) };
         column.Children.Add(Hero(bought.Title, bought.Body, celebratory, Core.Plans?.HeroAvatar));
         var actions = new StackPanel { Spacing = 12, Width = 300, HorizontalAlignment = HorizontalAlignment.Center };
-        actions.Children.Add(Pieces.Plastic(bought.Connect, alt: true, Main.OpenConnections, 46));
-        actions.Children.Add(Pieces.Plastic(bought.Done, alt: false,
+        actions.Children.Add(Pieces.Plastic(bought.Connect, primary: true, Main.OpenConnections, 46));
+        actions.Children.Add(Pieces.Plastic(bought.Done, primary: false,
             () => Core.Send(new Action.PlanSuccessDone()), 46));
         column.Children.Add(actions);
         _body.Children.Add(column);

@@ -50,7 +50,7 @@ internal sealed class RabbitPane : Grid
     private readonly RabbitMark _rabbit = new(120);
     private readonly ScaleTransform _rabbitScale = new();
     private readonly TextBlock _status = Pieces.Words("",
-        size: 13, Theme.TextSecondary, weight: 500, center: false);
+        size: 13, Theme.TextSecondary, weight: 500);
     private readonly TextBlock _greeting = Pieces.Words("",
         size: 26, Theme.Text, weight: 600);
     private readonly StackPanel _chips = new() { Spacing = 8 };
@@ -138,7 +138,7 @@ internal sealed class RabbitPane : Grid
         _rabbit.SetMood(RabbitMood.Idle);
         AutomationProperties.SetName(_rabbit, strings?.Name ?? "");
         // Marked handled so the tap does not also reach the pane.
-        _rabbit.Tapped += (_, e) => { e.Handled = true; _rabbit.Perk(); Sounds.Rabbit(); _core.Send(new RabbitOpen()); };
+        _rabbit.Tapped += (_, e) => { e.Handled = true; _rabbit.Perk(); Sounds.Rabbit(); _core.Send(new RabbitOpen(null)); };
         _rabbit.Loaded += (_, _) => _rabbit.PopOutIfPending();
         _hop.Changed += ShowHop;
         _layer.Children.Add(_rabbit);
@@ -171,7 +171,7 @@ internal sealed class RabbitPane : Grid
             RenderTransform = _menuAt,
             Visibility = Visibility.Collapsed,
         };
-        _menu.NewChat += () => { _core.Send(new RabbitOpen()); OpenMenu(false); };
+        _menu.NewChat += () => { _core.Send(new RabbitOpen(null)); OpenMenu(false); };
         Children.Add(_menu);
 
         _back = Pieces.GlassCircle("\uE72B", strings?.Back ?? "", () => _core.Send(new RabbitClose()));
@@ -323,7 +323,7 @@ internal sealed class RabbitPane : Grid
             foreach (RabbitSuggestion suggestion in line)
             {
                 RabbitSuggestion captured = suggestion;
-                Button chip = Pieces.GlassPill(Pieces.Words(captured.Label, 14, Theme.Text, weight: 600, center: false), () =>
+                Button chip = Pieces.GlassPill(Pieces.Words(captured.Label, 14, Theme.Text, weight: 600), () =>
                 {
                     _dock.Fill(captured.Fill);
                 });
@@ -401,9 +401,9 @@ internal sealed class RabbitPane : Grid
             TextBlock words = Pieces.Words(conversation.Pending[i], size: 17, Theme.OnLight, lineHeight: 22);
             // For example, a 640-wide thread gives 640 × 0.74 − 33 ≈ 440.6.
             words.MaxWidth = width * 0.74 - 26 - 7;
-            // Every pending bubble but the first gets a tail and every one but the last is glazed.
+            // Every pending bubble but the first joins the one above and every one but the last the one below.
             // A failure marks only the last.
-            Bubble bubble = new(words, own: true, tail: i > 0, glaze: !last, busy: false, failed: last && conversation.Failed, failedEnd: false)
+            Bubble bubble = new(words, mine: true, joinAbove: i > 0, joinBelow: !last, failed: last && conversation.Failed)
             {
                 HorizontalAlignment = HorizontalAlignment.Right,
                 Opacity = conversation.Failed ? 1 : 0.6,
@@ -414,10 +414,10 @@ internal sealed class RabbitPane : Grid
         if (conversation.Failed)
         {
             StackPanel line = new() { Orientation = Orientation.Horizontal, Spacing = 10, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(0, 4, 11, 0) };
-            TextBlock said = Pieces.Words(labels.NotSent, size: 12, Theme.TextSecondary, weight: 500, center: false);
+            TextBlock said = Pieces.Words(labels.NotSent, size: 12, Theme.TextSecondary, weight: 500);
             said.VerticalAlignment = VerticalAlignment.Center;
             line.Children.Add(said);
-            line.Children.Add(Pieces.Small(labels.Retry, false, () => _core.Send(new RabbitRetry()), enabled: false));
+            line.Children.Add(Pieces.Small(labels.Retry, false, () => _core.Send(new RabbitRetry())));
             column.Children.Add(line);
         }
         else
@@ -499,8 +499,7 @@ internal sealed class RabbitPane : Grid
         Grid inside = new() { Height = 22, Children = { paws } };
         // Starts transparent at half size, pivoting from its bottom-left corner, for TypingBubble
         // to grow it from beside the rabbit.
-        _typingBubble = new Bubble(inside, own: false, tail: false, glaze: false,
-            busy: false, failed: false, failedEnd: false)
+        _typingBubble = new Bubble(inside, false)
         {
             VerticalAlignment = VerticalAlignment.Bottom,
             Opacity = 0,

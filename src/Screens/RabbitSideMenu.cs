@@ -147,7 +147,7 @@ internal sealed class RabbitSideMenu : Grid
 			}
 			stack.Children.Add(Pieces.Hairline(false));
 			stack.Children.Add(SmallHeading(model.ReadsTitle));
-			var everywhere = Pieces.TapRow(model.AllChats, null, Theme.Text);
+			var everywhere = Pieces.TapRow(model.AllChats, null, Theme.Text, null);
 			var check = Pieces.Glyph("\uE73E", 14, Theme.Text);
 			check.VerticalAlignment = VerticalAlignment.Center;
 			Grid.SetColumn(check, 2);

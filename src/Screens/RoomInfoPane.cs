@@ -141,7 +141,7 @@ sealed class RoomInfoPane : Grid, IDisposable
         var media = new StackPanel();
         media.Children.Add(Pieces.TapRow(info.GalleryLabel, "\uE91B", Theme.Text, () => _main.OpenGallery(_roomId)));
         media.Children.Add(Pieces.Hairline());
-        media.Children.Add(Pieces.TapRow(info.RabbitHolesLabel, null, Theme.Text, () => _main.OpenRabbitHoles(_roomId), trailing: Pieces.RabbitHole(16, Theme.Text)));
+        media.Children.Add(Pieces.TapRow(info.RabbitHolesLabel, null, Theme.Text, () => _main.OpenRabbitHoles(_roomId), icon: Pieces.RabbitHole(16, Theme.Text)));
         _page.Children.Add(Pieces.Section(media));
         // A person's merged chats: one row per network (avatar, network name, person, why, Split), an
         // Also there row that gathers another room in and, only with more than one room, Split all. Then
@@ -201,7 +201,7 @@ sealed class RoomInfoPane : Grid, IDisposable
                 var actions = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 8 };
                 actions.Children.Add(Pieces.Small(_core.Word(l => l.Accept), true, () => _core.Send(new Action.AcceptKnock(_roomId, m.UserId))));
                 actions.Children.Add(Pieces.Small(_core.Word(l => l.Decline), false, () => _core.Send(new Action.DeclineKnock(_roomId, m.UserId))));
-                return Pieces.PersonRow(m.Avatar, m.Name, m.UserId, trailing: actions);
+                return Pieces.PersonRow(m.Avatar, m.Name, m.UserId, null, trailing: actions);
             })));
         }
         // Room members - a 1:1 DM is a conversation, no member list (isDm). The invite button shows with the
@@ -229,14 +229,16 @@ sealed class RoomInfoPane : Grid, IDisposable
         {
             _page.Children.Add(Pieces.Heading(_core.Word(l => l.Banned)));
             _page.Children.Add(Pieces.Section(Rows(info.Banned, m =>
-                Pieces.PersonRow(m.Avatar, m.Name, m.UserId, trailing: Pieces.Small(_core.Word(l => l.Unban), false, () => _core.Send(new Action.Unban(_roomId, m.UserId)))))));
+                Pieces.PersonRow(m.Avatar, m.Name, m.UserId, null, trailing: Pieces.Small(_core.Word(l => l.Unban), false, () => _core.Send(new Action.Unban(_roomId, m.UserId)))))));
         }
         // The room's bottom actions: Archive (or Unarchive), then Leave.
         var archived = info.Archived;
         _page.Children.Add(Pieces.Section(Pieces.TapRow(_core.Word(archived ? l => l.Unarchive : l => l.Archive),
             archived ? "\uE7A7" : "\uE7B8", Theme.Text, () => _core.Send(archived ? new Action.UnarchiveChat(_roomId) : new Action.ArchiveChat(_roomId)))));
         // Leave sends at once; this pane asks for no confirmation.
-        _page.Children.Add(Pieces.Destructive(_core.Word(l => l.Leave), () => _core.Send(new Action.LeaveRoom(_roomId)), topMargin: 50));
+        var leave = Pieces.Destructive(_core.Word(l => l.Leave), () => _core.Send(new Action.LeaveRoom(_roomId)));
+        leave.Margin = new Thickness(0, 50, 0, 0);
+        _page.Children.Add(leave);
     }
 
     // The merged-person section: a row per room of the person, the add and split actions, then the default
@@ -257,7 +259,7 @@ sealed class RoomInfoPane : Grid, IDisposable
             grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
             grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
             // The network's own mark when it has one, the rabbit placeholder when it doesn't (bridgeBadge).
-            FrameworkElement icon = candidate.Bridge is { } bridge ? ChatListPane.BridgeBadge(bridge, 30, roundBadge: true) : Pieces.RabbitPlate(30);
+            FrameworkElement icon = candidate.Bridge is { } bridge ? ChatListPane.BridgeBadge(bridge, 30, fill: true) : Pieces.RabbitPlate(30);
             icon.VerticalAlignment = VerticalAlignment.Center;
             grid.Children.Add(icon);
             var labels = new StackPanel { VerticalAlignment = VerticalAlignment.Center };
@@ -290,7 +292,7 @@ sealed class RoomInfoPane : Grid, IDisposable
         if (person.SplitAllLabel is { Length: > 0 } splitAll)
         {
             section.Children.Add(Pieces.Hairline());
-            section.Children.Add(Pieces.TapRow(splitAll, null, Theme.Text, () => _core.Send(new Action.SplitAll(roomId)), trailing: Pieces.SplitMark(16, Theme.Text)));
+            section.Children.Add(Pieces.TapRow(splitAll, null, Theme.Text, () => _core.Send(new Action.SplitAll(roomId)), icon: Pieces.SplitMark(16, Theme.Text)));
         }
         _page.Children.Add(Pieces.Section(section));
         // The default send target, when there is one.
@@ -306,7 +308,7 @@ sealed class RoomInfoPane : Grid, IDisposable
             {
                 // Copied per option, so each menu entry sets its own room as the target.
                 var target = option.RoomId;
-                return new Pieces.LogoChoice(Pieces.SendOptionMark(option), option.Label, option.Selected, true, () => _core.Send(new Action.SetDefaultSendOn(roomId, target)));
+                return new Pieces.LogoChoice(Pieces.SendOptionMark(option, 16), option.Label, option.Selected, true, () => _core.Send(new Action.SetDefaultSendOn(roomId, target)));
             }));
             flyout.Placement = Microsoft.UI.Xaml.Controls.Primitives.FlyoutPlacementMode.BottomEdgeAlignedRight;
             if (sendRow is not null) flyout.ShowAt(sendRow);

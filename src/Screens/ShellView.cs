@@ -247,7 +247,7 @@ internal sealed class ShellView : Grid
                 }
                 if (view.Post is { } post && (image || _photos.ShowsPost))
                 {
-                    if (!_photos.Active) _photos.Begin(art: null, fits: null, aspect: 4.0 / 3.0);
+                    if (!_photos.Active) _photos.Begin(null, null, 4.0 / 3.0);
                     _photos.FromCore(post, view.Path, image);
                     _photos.Saveable(view.Path, view.Mime, view.Title, view.Save);
                 }
@@ -265,7 +265,7 @@ internal sealed class ShellView : Grid
                 }
                 else
                 {
-                    if (!_photos.Active) _photos.Begin(art: null, fits: null, aspect: 4.0 / 3.0);
+                    if (!_photos.Active) _photos.Begin(null, null, 4.0 / 3.0);
                     _photos.Full(view.Path);
                     _photos.Saveable(view.Path, view.Mime, view.Title, view.Save);
                 }

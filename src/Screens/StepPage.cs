@@ -15,10 +15,10 @@ internal class StepPage : Grid
     protected readonly RabbitMark Mark;
     protected readonly StackPanel Steps = new() { Spacing = 12 };
 
-    private readonly TextBlock _title = Pieces.Words("", 28, Theme.Text, weight: 700, use: true);
+    private readonly TextBlock _title = Pieces.Words("", 28, Theme.Text, weight: 700);
     private readonly TextBlock _body = Pieces.Words("", 16, Theme.TextSecondary,
-        lineHeight: 22, use: true);
-    private readonly TextBlock _error = Pieces.Words("", 15, Theme.Orange, weight: 500, use: true);
+        lineHeight: 22);
+    private readonly TextBlock _error = Pieces.Words("", 15, Theme.Orange, weight: 500);
 
     protected StepPage(AppCore core)
     {

@@ -151,8 +151,8 @@ internal sealed class VerifyView : StepPage
     {
         StackPanel card = new() { Spacing = 8 };
         card.Children.Add(Pieces.Words(Core.Word(l => l.RecoveryKeyHint), 13,
-            Theme.TextSecondary, weight: 500, use: true));
-        TextBlock value = Pieces.Words(key, 17, Theme.Text, lineHeight: 24, use: true);
+            Theme.TextSecondary, weight: 500));
+        TextBlock value = Pieces.Words(key, 17, Theme.Text, lineHeight: 24);
         value.FontFamily = Theme.Mono;
         value.IsTextSelectionEnabled = true;
         card.Children.Add(value);
