@@ -155,6 +155,10 @@ internal sealed partial class Timeline
     {
         var ink = mine ? Theme.OnLight : Theme.Text;
         var quiet = mine ? Theme.OnLightSecondary : Theme.TextSecondary;
+        // The column a bubble's content starts from, and the bubble around it (the row voice for
+        // what unsend leaves behind).
+        StackPanel Block() => QuoteStack(line, mine);
+        FrameworkElement Shell(UIElement content, bool row = false) => WrapBubble(content, line, mine, above, below, faced, ghost: row);
         switch (line.Kind)
         {
             // Emoji at line size, no bubble: how Messenger shows a
@@ -169,7 +173,7 @@ internal sealed partial class Timeline
                 // Rich content wins whenever it is non-empty. The emote italic applies only to the
                 // plain path.
                 if (o.Rich.Length > 0)
-                    column.Children.Add(RichText.Build(o.Rich, ink, mine, size: 17, lineHeight: 22));
+                    column.Children.Add(RichText.Build(o.Rich, ink, mine, size: 17, line: 22));
                 else
                 {
                     var body = Words(o.Body, 17, ink, lineHeight: 22);
@@ -184,7 +188,7 @@ internal sealed partial class Timeline
             // A one-item gallery is drawn as a single picture at index 0. This must precede the
             // general Gallery arm.
             case LineKind.Gallery g when g.Items.Length == 1:
-                return Picture(line, g.Items[0], g.Caption, mine, index: 0);
+                return Picture(line, g.Items[0], g.Caption, mine, galleryItem: 0);
             case LineKind.Gallery g: return Stack(line, g, mine, above, below, faced);
             case LineKind.Sticker k: return Picture(line, k.Media, null, mine);
             case LineKind.Video v: return Picture(line, v.Media, v.Caption, mine, v.Duration);
@@ -198,8 +202,7 @@ internal sealed partial class Timeline
                 if (a.Duration is { } d) row.Children.Add(Words(d, 13, quiet, 500, null, false));
                 column.Children.Add(row);
                 var shell = Shell(column);
-                // With no attachment handler, the tap does nothing.
-                shell.Tapped += (_, _) => line.OpenAttachment?.Invoke();
+                shell.Tapped += (_, _) => OpenLineMedia(line);
                 return shell;
             }
             // Documents are caught first; every other file falls through to the generic file row.
@@ -217,7 +220,7 @@ internal sealed partial class Timeline
                 row.Children.Add(text);
                 column.Children.Add(row);
                 var shell = Shell(column);
-                shell.Tapped += (_, _) => line.OpenAttachment?.Invoke();
+                shell.Tapped += (_, _) => OpenLineMedia(line);
                 return shell;
             }
             // the minor types that are more than their words — one Kind each, one proper card each

@@ -63,7 +63,7 @@ internal sealed partial class Timeline
         // An empty text adds no body block.
         if (card.Text.Length > 0)
         {
-            var body = Pieces.Words(card.Text, 17, text, 400, 22.0, selectable: true);
+            var body = Pieces.Words(card.Text, 17, text, 400, 22.0);
             // When the card can open something, selection stays off. Selectable text would
             // otherwise take pointer input from the bubble's Tapped handler.
             body.IsTextSelectionEnabled = opens is null;
@@ -74,7 +74,11 @@ internal sealed partial class Timeline
             stack.Children.Add(RabbitPlace(card.Id, place, Math.Min(270, _maxBubble), text, sub));
 
         if (card.When is { Length: > 0 } when)
-            stack.Children.Add(Pieces.Words(when, 13, sub, 500, selectable: true));
+        {
+            var whenWords = Pieces.Words(when, 13, sub, 500);
+            whenWords.IsTextSelectionEnabled = true;
+            stack.Children.Add(whenWords);
+        }
 
         if (card.Choices.Length > 0)
         {
@@ -120,7 +124,7 @@ internal sealed partial class Timeline
                 // The lambda captures these locals, so a tap sends the ids this row was built
                 // with.
                 var cardId = card.Id; var choiceId = choice.Id;
-                Pieces.Tappable(row, () => _core.Send(new WR.Action.ChooseRabbit(_roomId, _root, cardId, choiceId)));
+                Pieces.Tappable(row, () => ChooseOnCard(cardId, choiceId));
                 options.Children.Add(row);
             }
             stack.Children.Add(options);
@@ -155,7 +159,7 @@ internal sealed partial class Timeline
                 Microsoft.UI.Xaml.Controls.Button widget;
                 if (button.Destructive)
                 {
-                    widget = Pieces.DestructiveFilled(button.Label, () => _core.Send(new WR.Action.CardButton(_roomId, _root, cardId, id)), 32, true);
+                    widget = Pieces.DestructiveFilled(button.Label, () => PressCardButton(cardId, id), 32, true);
                     widget.Padding = new Thickness(10, 0, 10, 0);
                     // The font size is overridden only when the button content is a TextBlock.
                     // Other content keeps its size.
@@ -164,7 +168,7 @@ internal sealed partial class Timeline
                 else if (button.Primary)
                 {
                     widget = Pieces.Plastic(button.Label, true,
-                        () => _core.Send(new WR.Action.CardButton(_roomId, _root, cardId, id)), 32.0, true, 14.0);
+                        () => PressCardButton(cardId, id), 32.0, true, 14.0);
                     widget.Padding = new Thickness(10, 0, 10, 0);
                     if (widget.Content is TextBlock bl) bl.FontSize = 14;
                 }
@@ -172,7 +176,7 @@ internal sealed partial class Timeline
                 {
                     widget = Pieces.GlassPill(
                         Pieces.Words(button.Label, 14, Theme.Text, 600),
-                        () => _core.Send(new WR.Action.CardButton(_roomId, _root, cardId, id)), height: 32);
+                        () => PressCardButton(cardId, id), height: 32);
                     widget.HorizontalAlignment = HorizontalAlignment.Stretch;
                     widget.HorizontalContentAlignment = HorizontalAlignment.Center;
                     widget.Padding = new Thickness(10, 0, 10, 0);
@@ -189,7 +193,7 @@ internal sealed partial class Timeline
         }
 
         var cardKind = card.Kind;
-        var bubble = new Bubble(stack, mine, above, below, tail: false, faceless: false, faced: faced)
+        var bubble = new Bubble(stack, mine, above, below, faced: faced)
         {
             MaxWidth = _maxBubble + 7 + 26,
         };
@@ -201,14 +205,14 @@ internal sealed partial class Timeline
                 (cardPlace.Address is { Length: > 0 } cardAddress ? ", " + cardAddress : "") : "") +
             (card.When is { } cardWhen ? $". {cardWhen}" : ""));
 
-        // Whole-card tap: a call activity card re-enters its call (Element X's room-change pill)
-        if (opens is not null && cardKind is WR.RabbitCardKind.Call or WR.RabbitCardKind.LiveLocation)
+        // Whole-card tap: a live card opens its room (Element X's room-change pill)
+        if (opens is not null && cardKind is WR.RabbitCardKind.Live)
         {
             var eventId = card.OpenEvent;
             // A transparent brush, unlike no brush, still hit-tests, so the whole bubble area
             // raises Tapped.
             bubble.Background = Theme.Brush(Microsoft.UI.Colors.Transparent);
-            bubble.Tapped += (_, _) => opens(eventId);
+            bubble.Tapped += (_, e) => OpenFromCard(opens, eventId, e);
         }
         return bubble;
     }
@@ -255,12 +259,12 @@ internal sealed partial class Timeline
                 body.Children.Add(RichText.Build(post.Text, sub, mine, 17, 22));
             else if (post.TextPlain.Length > 0)
             {
-                var text = Pieces.Words(post.TextPlain, 17, sub, 400, 22.0, selectable: true);
+                var text = Pieces.Words(post.TextPlain, 17, sub, 400, 22.0);
                 text.IsTextSelectionEnabled = true;
                 body.Children.Add(text);
             }
             // below is true because the post card always sits directly under its caption.
-            caption = new Bubble(body, mine, above, true, tail: false, faceless: false, faced: faced)
+            caption = new Bubble(body, mine, above, true, faced: faced)
                 { MaxWidth = _maxBubble + 7 + 26 };
         }
         return new PostLine(caption, view, mine);
@@ -284,7 +288,8 @@ internal sealed partial class Timeline
         var stack = new StackPanel();
         stack.Children.Add(Pieces.Words(quote.SenderName, 12, mine ? Theme.OnLight : Theme.Text, 600));
         var text = Pieces.Words(quote.Text, 13,
-            mine ? Theme.OnLightSecondary : Theme.TextSecondary, 400, selectable: true);
+            mine ? Theme.OnLightSecondary : Theme.TextSecondary, 400);
+        text.IsTextSelectionEnabled = true;
         // The quoted text is capped at two lines and ends in an ellipsis.
         text.MaxLines = 2; text.TextTrimming = TextTrimming.CharacterEllipsis;
         stack.Children.Add(text);
@@ -312,7 +317,7 @@ internal sealed partial class Timeline
     }
 
     /// <summary>A photo frame, sharp corners: the image, or its blurhash (or a muted photo glyph).</summary>
-    private FrameworkElement Picture(WR.ChatLine line, WR.Media media, string? caption, bool mine, string? duration, int? galleryItem = null)
+    private FrameworkElement Picture(WR.ChatLine line, WR.Media media, string? caption, bool mine, string? duration = null, int? galleryItem = null)
     {
         // A path is used only when it is non-empty and the file exists. Otherwise the frame shows
         // its placeholder.
@@ -364,7 +369,8 @@ internal sealed partial class Timeline
         // A null or empty caption returns the bare frame.
         if (caption is not { Length: > 0 })
             return frame;
-        return new StackPanel { Spacing = 6, Children = { frame,
-            Pieces.Words(caption, 15, Theme.Text, 400, selectable: true) } };
+        var captionWords = Pieces.Words(caption, 15, Theme.Text, 400);
+        captionWords.IsTextSelectionEnabled = true;
+        return new StackPanel { Spacing = 6, Children = { frame, captionWords } };
     }
 }

@@ -36,7 +36,7 @@ internal sealed partial class Timeline
         {
             // A null caption becomes empty text, so this branch never fails on a gallery with
             // neither pictures nor caption.
-            var t = Pieces.Words(gallery.Caption ?? "", 17, mine ? Theme.OnLight : Theme.Text, size: 22);
+            var t = Pieces.Words(gallery.Caption ?? "", 17, mine ? Theme.OnLight : Theme.Text, line: 22);
             t.IsTextSelectionEnabled = true;
             return new Bubble(t, mine, above, below, false, false, faced) { MaxWidth = _maxBubble, HorizontalAlignment = mine ? HorizontalAlignment.Right : HorizontalAlignment.Left };
         }
@@ -62,7 +62,7 @@ internal sealed partial class Timeline
             var under = Thumb((uint)i);
             var far = new Border {
                 Width = w, Height = h, VerticalAlignment = VerticalAlignment.Top,
-                CornerRadius = Theme.CardRadius,
+                CornerRadius = new CornerRadius(Theme.PhotoRadius),
                 Background = under is null ? (mine ? Theme.PlasticWhite() : Theme.PlasticDark()) : new ImageBrush { ImageSource = new BitmapImage(new Uri(under)) { DecodePixelWidth = (int)(w * 2) }, Stretch = Stretch.UniformToFill },
                 BorderBrush = Theme.Brush(Theme.Hairline), BorderThickness = new Thickness(1),
                 RenderTransformOrigin = new Point(0.5, 0.5),
@@ -97,7 +97,7 @@ internal sealed partial class Timeline
         if (string.IsNullOrEmpty(gallery.Caption)) return p;
         var stack = new StackPanel { Spacing = 4, HorizontalAlignment = mine ? HorizontalAlignment.Right : HorizontalAlignment.Left };
         stack.Children.Add(p);
-        var capt = Pieces.Words(gallery.Caption, 17, mine ? Theme.OnLight : Theme.Text, size: 22);
+        var capt = Pieces.Words(gallery.Caption, 17, mine ? Theme.OnLight : Theme.Text, line: 22);
         capt.IsTextSelectionEnabled = true;
         // Passing true for "above" joins the caption bubble to the pictures. Its width allows the
         // stack plus its indent.
@@ -177,19 +177,16 @@ internal sealed partial class Timeline
             item.Click += (_, _) => onClick();
             menu.Items.Add(item);
         }
-        // The reply targets the line's own root, not necessarily the open thread's. The last flag
-        // marks an image so the reply can show it as one.
-        if (line.CanReply) Item(_core.Word(l => l.Reply), "\uE97A", () => _core.Send(new Action.SetReplyTarget(_roomId, RootOf(line), line.Id, line.SenderId, line.SenderName, line.Kind.PlainText, line.Kind is LineKind.Image)));
+        if (line.CanReply) Item(_core.Word(l => l.Reply), "\uE97A", () => ReplyToLine(line));
         if (line.EventId is not null) { // the timeline's own row, a picture for a picture
             var react = new MenuFlyoutItem { Text = _core.Word(l => l.React) + "  ›", Icon = new FontIcon { Glyph = "\uE76E", FontFamily = Theme.Icons } };
-            react.Click += (_, _) => ShowPicker(menu, anchor, reaction => _core.Send(new Action.React(_roomId, _root, line.Id, reaction)));
+            react.Click += (_, _) => ShowReactionRow(anchor, line);
             menu.Items.Add(react);
         }
-        // Edits address the event id when there is one, else the local id.
-        if (line.CanEdit) Item(_core.Word(l => l.Edit), "\uE70F", () => _core.Send(new Action.SetComposerMode(_roomId, _root, 2, line.EventId ?? line.Id, line.Kind.PlainText)));
-        if (line.Kind is LineKind.Text) Item(_core.Word(l => l.Copy), "\uE8C8", () => ClipboardWrite(line.Kind.PlainText));
-        if (line.Send == SendStatus.Failed) Item(_core.Word(l => l.SendAgain), "\uE72C", () => _core.Send(new Action.RetryMessage(_roomId, _root, line.Id)));
-        if (line.CanSendAnyway) Item(_core.Word(l => l.SendAnyway), "\uEA18", () => _core.Send(new Action.SendAnyway(_roomId, _root, line.Id)));
+        if (line.CanEdit) Item(_core.Word(l => l.Edit), "\uE70F", () => EditOwnLine(line));
+        if (line.Kind is LineKind.Text text) Item(_core.Word(l => l.Copy), "\uE8C8", () => CopyBody(text));
+        if (line.Send == SendStatus.Failed) Item(_core.Word(l => l.SendAgain), "\uE72C", () => RetryLine(line));
+        if (line.CanSendAnyway) Item(_core.Word(l => l.SendAnyway), "\uEA18", () => SendLineAnyway(line));
         // The positional pattern matches only when CardLink returns a tuple. For null, no link
         // items are added.
         switch (CardLink(line))
@@ -209,10 +206,10 @@ internal sealed partial class Timeline
         {
             var pinned = line.Pinned;
             // The pinned state is read when the menu is built, and the item asks for its opposite.
-            Item(_core.Word(pinned ? l => l.Unpin : l => l.Pin), "\uE718", () => _core.Send(new Action.PinMessage(_roomId, _root, line.EventId!, !pinned)));
+            Item(_core.Word(pinned ? l => l.Unpin : l => l.Pin), "\uE718", () => TogglePin(line, pinned));
         }
-        if (line.Kind is LineKind.Poll { PollValue: { CanEnd: true } }) Item(_core.Word(l => l.EndPoll), "\uE9D2", () => _core.Send(new Action.EndPoll(_roomId, _root, line.Id)));
-        if (line.CanDelete) Item(_core.Word(l => l.Delete), "\uE74D", () => _core.Send(new Action.RedactMessage(_roomId, _root, line.Id)));
+        if (line.Kind is LineKind.Poll { PollValue: { CanEnd: true } }) Item(_core.Word(l => l.EndPoll), "\uE9D2", () => EndLinePoll(line));
+        if (line.CanDelete) Item(_core.Word(l => l.Delete), "\uE74D", () => DeleteOwnLine(line));
         // Reports are offered only for other people's lines that have an event id and that the
         // user cannot edit.
         if (line.EventId is not null && !mine && !line.CanEdit) Item(_core.Word(l => l.Report), "\uE7BA", () => Report(menu, line));
@@ -245,26 +242,8 @@ internal sealed partial class Timeline
         var rows = new StackPanel();
         // Typing in the search box thins the rooms down.
         var search = Pieces.Field(_core.Word(l => l.SearchChats));
-        search.TextChanged += (_, _) => fill();
-        void fill()
-        {
-            var needle = search.Text.Trim();
-            // Each refill rebuilds every row, with checks restored from the chosen set.
-            rows.Children.Clear();
-            foreach (var r in list.Rooms)
-            {
-                // An empty search shows every room. Matching ignores case.
-                if (needle.Length > 0 && !r.Name.Contains(needle, StringComparison.OrdinalIgnoreCase)) continue;
-                // IsChecked is set before the handlers are attached, so restoring a check does not
-                // fire Checked.
-                var row = new CheckBox { Content = r.Name, IsChecked = chosen.Contains(r.RoomId) };
-                var room = r.RoomId; // the loop variable, frozen for the handler
-                row.Checked += (_, _) => chosen.Add(room);
-                row.Unchecked += (_, _) => chosen.Remove(room);
-                rows.Children.Add(row);
-            }
-        }
-        fill();
+        search.TextChanged += (_, _) => FillForwardRows(rows, search, list, chosen);
+        FillForwardRows(rows, search, list, chosen);
         var body = new StackPanel { Spacing = 10, MinWidth = 360 };
         body.Children.Add(search);
         body.Children.Add(new ScrollViewer { Content = rows, Height = 360, VerticalScrollBarVisibility = ScrollBarVisibility.Auto });
@@ -291,7 +270,7 @@ internal sealed partial class Timeline
             var ink = mine ? Theme.OnLight : Theme.Text;
             // Rich text takes precedence over plain text when both are given.
             if (text is { Length: > 0 })
-                body.Children.Add(RichText.Build(text, ink, mine));
+                body.Children.Add(RichText.Build(text, ink, mine, 17, 22));
             else if (textPlain is { Length: > 0 })
             {
                 var t = Pieces.Words(textPlain, 17, ink, 400, 22, true);

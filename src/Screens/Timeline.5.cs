@@ -278,7 +278,7 @@ internal sealed partial class Timeline
         }
 
         var frame = new CardFrame(width: CardWidth(200), mine,
-            joinAbove: joinAbove, below: below, body: body);
+            joinAbove: joinAbove, joinBelow: below, body: body);
         // For example, label "Story" and caption "Hi" are read as "Story. Hi", while an empty
         // caption leaves just the label.
         Name(frame, story.Label + (story.TextPlain.Length > 0 ? ". " + story.TextPlain : ""));
@@ -342,14 +342,15 @@ internal sealed partial class Timeline
             Documents.Expect(line.Id, file.Name);
             _core.Send(new Action.OpenMedia(_roomId, _root, line.Id));
         });
-        var body = CardBody(top: 0, trailing: 16, bottom: 10, leading: 12);
+        var body = CardBody();
+        body.Padding = new Thickness(12, 0, 16, 10);
         // stats may be empty when neither the count nor the size is known. With only a size of
         // "1.2 MB", it is just "1.2 MB".
         body.Children.Add(CardParts.Row(filePage,
-            CardParts.Words(file.Name, stats, detail: 12, reserveLines: 2), open, spacing: 10));
+            CardParts.Words(file.Name, stats, detailSize: 12, titleLines: 2), open, gap: 10));
 
         var frame = new CardFrame(width, mine, joinAbove, below, body,
-            lift: 150, glaze: Theme.Brush(Theme.DocGround), mat: lead);
+            topHeight: 150, topFill: Theme.Brush(Theme.DocGround), top: lead);
 
         // The frame's lead is the tappable page — that's what opens the document.
         if (frame.Top is { } top)

@@ -22,10 +22,10 @@ internal sealed partial class Timeline
         // A bridged call never gets the green live fill, even while live, because its button opens
         // the other network's app instead.
         var live = call.State == CallCardState.Live && call.Bridge == null;
-        // Only voice calls that are calling or ringing tilt the handset by 135° around its centre.
+        // Only voice calls that are ringing tilt the handset by 135° around its centre.
         // The video glyph never rotates.
         var outgoing = !call.Video
-            && call.State is CallCardState.Calling or CallCardState.Ringing;
+            && call.State is CallCardState.Ringing;
         var icon = call.Video ? "\uE714" : "\uE717";
         var mark = new Border
         {
@@ -66,8 +66,8 @@ internal sealed partial class Timeline
         // the button kind.
         if (call.Button is { } button)
             body.Children.Add(CardParts.Button(button.Label,
-                button.Kind == CallCardButtonKind.Leave
-                    ? CardParts.ButtonLook.Quiet
+                button.Kind == CallButtonKind.Join
+                    ? CardParts.ButtonLook.Green
                     : CardParts.ButtonLook.Glass,
                 () => _core.Send(new Core.Action.CallStart(_roomId, button.Video))));
         else if (call.OpenLabel is { Length: > 0 } openLabel && call.Bridge is { } bridge)
@@ -86,60 +86,25 @@ internal sealed partial class Timeline
     });
 
     /// <summary>
-    /// This is async void, so a failure that escaped here would not reach any caller. It is caught
-    /// and only written to debug output, and the user sees nothing.
+    /// A failure that escaped here would not reach any caller. It is caught and only written to
+    /// debug output, and the user sees nothing.
     /// </summary>
-    private static async void OpenNetworkApp(BridgeNetwork network)
+    private void OpenNetworkApp(BridgeNetwork network)
     {
         try
         {
-            await AppNetworks.OpenForCallAsync(network);
+            OpenNetwork(network);
         }
         catch (Exception failure)
         {
-            System.Diagnostics.Debug.WriteLine($"Could not return to {network.Service} for its call: {failure}");
+            System.Diagnostics.Debug.WriteLine($"Could not return to {network} for its call: {failure}");
         }
     }
 
-    // The one renderer for watch-together and stage invites: art above the kicker,
-    // the title and who is on, and the pivot that opens or starts it.
+    // A story: the StoryCard renderer, with the quoted reply above it when there is one.
     private PostLine StoryView(ChatLine line, StoryCard story, bool mine,
         bool above, bool below, bool faced, Func<StackPanel> inner) =>
-        CardLine(line, mine, above, faced, inner, joinAbove =>
-        {
-            var watch = story.Watch;
-            var duo = story.Duo;
-            var stage = story.Stage;
-            // The accent comes from the watch room's brand when there is one, otherwise from the
-            // first badge style. Only the watch art below uses it.
-            var accent = Theme.Color(
-                story.Watch is { } w ? Catalog.WatchRoomSpec(w.Brand).AccentArgb : AppCatalog.BadgeStyles[0].AccentArgb);
-            // Art precedence is watch, then stage, then duo, then a plain raised surface. The 136
-            // height matches the art height given to CardFrame.
-            var brush = watch is { } flag
-                ? WatchArt.Brush(flag.Brand, accent, 420, 136)
-                : stage is not null ? StageArt.Slot(stage.Accent, StageArt.Cover, 420, 136)
-                : duo is not null ? StageArt.DuoSlot(duo.Game, duo.Accent, 420, 136)
-                : Theme.Brush(Theme.SurfaceRaised);
-            var word = CardParts.Marked(null, story.Kicker, 11.5);
-            // Open is used whenever any of watch, stage or duo is present, and Start only when
-            // none is.
-            var open = CardParts.Marked(Pieces.Glyph(StageArt.Glyph("setup.play"), 7, Theme.Text),
-                (watch is not null || stage is not null || duo is not null) ? story.Open : story.Start);
-            // The first non-null On among watch, stage and duo wins. An empty string stops the
-            // chain and yields no line, whereas a null falls through to the next one.
-            var who = (watch?.On ?? stage?.On ?? duo?.On) is { Length: > 0 } on ? CardParts.Marked(null, on) : null;
-
-            var meta = new StackPanel { Spacing = 3 };
-            meta.Children.Add(word);
-            meta.Children.Add(Pieces.Words(story.Title, 14.5, Theme.Text, 600));
-            if (who is not null) meta.Children.Add(who);
-            var foot = CardParts.Row(meta, new Grid(), open);
-            foot.Padding = new(12, 8, 12, 8);
-
-            return new CardFrame(CardWidth(300), mine, joinAbove, below,
-                inner(), 136, brush, foot);
-        }, story.Text, story.TextPlain);
+        CardLine(line, mine, above, faced, inner, joinAbove => StoryCard(story, mine, joinAbove, below)!);
 
     // A link preview: the site, the page's title and description, and a pill that opens
     // it. A wide image sits on top of the card, a square one beside the words.
@@ -355,7 +320,7 @@ internal sealed partial class Timeline
             if (card.Top is { } top)
             {
                 ToolTipService.SetToolTip(top, place.OpenLabel);
-                top.Tapped += (_, e) => { e.Handled = true; OpenMaps(lat, lon, title); };
+                top.Tapped += (_, e) => { e.Handled = true; OpenMap(lat, lon, title); };
                 top.DoubleTapped += (_, e) => e.Handled = true;
             }
             Name(card, string.Join(". ",

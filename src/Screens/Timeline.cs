@@ -336,12 +336,11 @@ internal sealed partial class Timeline
         var flyout = new Flyout();
         var row = new StackPanel { Orientation = global::Microsoft.UI.Xaml.Controls.Orientation.Horizontal, Spacing = 2 };
 
-        void Add(string key, Action send) => row.Children.Add(Tapbacks.Emoji(key,
-            onTap: () => { flyout.Hide(); send(); }));
+        void Add(string key, Action send) => AddQuickReaction(flyout, row, key, send);
 
         Add(Carrot, () => GiveCarrot(line));
         // Recent picks first, then the everyday ones, without repeats, six in all.
-        var keys = RecentReactions.Concat(QuickReactions)
+        var keys = RecentReactions.Concat(_core.Shell?.Labels.QuickReactions ?? [])
             .Where(k => k != Carrot).Distinct().Take(6);
         foreach (var key in keys)
             Add(key, () => _core.Send(new Core.Action.ToggleReaction(_roomId, _root, line.Id, key)));
