@@ -8,8 +8,8 @@ using Pieces = FenteLix.Kit.Pieces;
 
 namespace FenteLix.Screens;
 
-/// <summary>Signing in: the server's address, an account's password, or waiting on the
-/// browser.</summary>
+/// <summary>Signing in: the server's address, an account's password, waiting on the browser or
+/// the phone, or the app lock the account asks for.</summary>
 internal sealed class SignInView : StepPage
 {
     private SignInStep? _step;
@@ -112,8 +112,64 @@ internal sealed class SignInView : StepPage
                 Steps.Children.Add(Pieces.Plastic(Core.Word(l => l.Cancel), false,
                     () => Core.Send(new Action.BrowserCancelled())));
                 break;
+
+            case SignInStep.Phone:
+                // The header says what to do on the phone; the button goes on once it is done.
+                _server = null;
+                _primary = Pieces.Plastic(state.PrimaryLabel, true, () => Core.Send(new Action.Continue()));
+                Steps.Children.Add(_primary);
+                Steps.Children.Add(AnotherServer(state));
+                break;
+
+            case SignInStep.PhoneApproving:
+                // Waiting on the phone, as the connect flow waits: the paws and nothing to press.
+                _server = null;
+                _primary = null;
+                Steps.Children.Add(Busy());
+                Steps.Children.Add(AnotherServer(state));
+                break;
+
+            case SignInStep.NeedsLock:
+            {
+                // The app lock this account asks for: a new PIN, typed twice.
+                _server = null;
+                PasswordBox pin = Pieces.Secret(Core.Word(l => l.NewPin));
+                PasswordBox again = Pieces.Secret(Core.Word(l => l.ConfirmPin));
+                foreach (PasswordBox box in new[] { pin, again })
+                {
+                    box.InputScope = new InputScope { Names = { new InputScopeName(
+                        InputScopeNameValue.NumericPin) } };
+                }
+                var differ = Pieces.Words(Core.Word(l => l.PinsDiffer), 15, Theme.Orange, 500);
+                differ.Visibility = Visibility.Collapsed;
+                // Two PINs that differ are never sent; an empty one is not a PIN.
+                void Lock()
+                {
+                    differ.Visibility = pin.Password == again.Password ? Visibility.Collapsed : Visibility.Visible;
+                    if (pin.Password.Length > 0 && pin.Password == again.Password)
+                    {
+                        Core.Send(new Action.SetAppLock(pin.Password));
+                    }
+                }
+                _primary = Pieces.Plastic(state.PrimaryLabel, true, Lock);
+                again.KeyDown += (_, e) => { if (e.Key == Windows.System.VirtualKey.Enter) { Lock(); } };
+                Steps.Children.Add(pin);
+                Steps.Children.Add(again);
+                Steps.Children.Add(differ);
+                Steps.Children.Add(_primary);
+                Steps.Children.Add(AnotherServer(state));
+                break;
+            }
         }
     }
+
+    /// <summary>
+    /// The way back to the server step, with the server the state has, as the password step
+    /// offers it.
+    /// </summary>
+    private Button AnotherServer(SignInState state) =>
+        Pieces.Plastic(Core.Word(l => l.UseAnotherServer), false,
+            () => Core.Send(new Action.SetServer(state.Server)));
 
     /// <summary>
     /// Blank or whitespace input sends nothing. The trimmed address goes out before Continue, so
