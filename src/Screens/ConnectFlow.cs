@@ -8,6 +8,7 @@ using FenteLix.Core;
 using FenteLix.Host;
 using FenteLix.Kit;
 using Action = FenteLix.Core.Action;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 namespace FenteLix.Screens;
 
@@ -120,7 +121,7 @@ internal sealed class ConnectFlow: IDisposable {
             case ConnectStep.Choose choose:
                 // The first method is styled as the primary one.
                 foreach (var (flow, i) in choose.Flows.Select((f, i) => (f, i)))
-                    _body.Children.Add(Pieces.Plastic(flow.Label, i == 0, () => _core.Send(new Action.ConnectChoose(flow.Id)), fontSize: 14));
+                    _body.Children.Add(Pieces.Plastic(flow.Label, i == 0, () => _core.Send(new Action.ConnectChoose(flow.Id))));
                 break;
             case ConnectStep.Qr qr:
                 var image = new QrView(qr.Payload) { HorizontalAlignment = HorizontalAlignment.Center };
@@ -577,7 +578,7 @@ internal sealed class ConnectFlow: IDisposable {
         panel.Children.Add(search);
         panel.Children.Add(list);
         // The dialog is attached to the flow's own XamlRoot.
-        var dialog = Pieces.Dialog(_host.XamlRoot, state.CountryTitle, panel, back: _core.Word(l => l.Back));
+        var dialog = Pieces.Dialog(_host.XamlRoot, state.CountryTitle, panel, null, _core.Word(l => l.Back));
         PhoneCountry? picked = null;
         list.SelectionChanged += (_, _) =>
         {

@@ -24,7 +24,7 @@ internal sealed class SignInView : StepPage
         {
             if (_step != SignInStep.Browser)
             {
-                Mark.PopOut(delay: 0.15);
+                Mark.PopOut(wait: 0.15);
             }
         };
     }
@@ -52,7 +52,7 @@ internal sealed class SignInView : StepPage
             else if (_step == SignInStep.Browser)
             {
                 // Leaving the browser step brings the mark back at once, with no delay.
-                Mark.PopOut(delay: 0);
+                Mark.PopOut(wait: 0);
             }
             _step = state.Step;
             Steps.Children.Clear();
