@@ -118,7 +118,6 @@ internal sealed class SignInView : StepPage
                 _server = null;
                 _primary = Pieces.Plastic(state.PrimaryLabel, true, () => Core.Send(new Action.Continue()));
                 Steps.Children.Add(_primary);
-                Steps.Children.Add(AnotherServer(state));
                 break;
 
             case SignInStep.PhoneApproving:
@@ -126,7 +125,6 @@ internal sealed class SignInView : StepPage
                 _server = null;
                 _primary = null;
                 Steps.Children.Add(Busy());
-                Steps.Children.Add(AnotherServer(state));
                 break;
 
             case SignInStep.NeedsLock:
@@ -157,19 +155,10 @@ internal sealed class SignInView : StepPage
                 Steps.Children.Add(again);
                 Steps.Children.Add(differ);
                 Steps.Children.Add(_primary);
-                Steps.Children.Add(AnotherServer(state));
                 break;
             }
         }
     }
-
-    /// <summary>
-    /// The way back to the server step, with the server the state has, as the password step
-    /// offers it.
-    /// </summary>
-    private Button AnotherServer(SignInState state) =>
-        Pieces.Plastic(Core.Word(l => l.UseAnotherServer), false,
-            () => Core.Send(new Action.SetServer(state.Server)));
 
     /// <summary>
     /// Blank or whitespace input sends nothing. The trimmed address goes out before Continue, so
