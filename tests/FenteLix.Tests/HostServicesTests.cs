@@ -1,0 +1,71 @@
+using System.Text;
+using FenteLix.Kit;
+
+namespace FenteLix.Tests;
+
+public class HostServicesTests
+{
+    /// <summary>A 16-bit PCM WAV: the chunks given, then the samples; dataSize overrides the data chunk's stated length.</summary>
+    static byte[] Wav(short[] samples, int rate = 8000, short channels = 1, short format = 1, uint? dataSize = null, byte[]? extra = null)
+    {
+        var stream = new MemoryStream();
+        var w = new BinaryWriter(stream);
+        w.Write(Encoding.ASCII.GetBytes("RIFF"));
+        w.Write(0u);
+        w.Write(Encoding.ASCII.GetBytes("WAVE"));
+        w.Write(Encoding.ASCII.GetBytes("fmt "));
+        w.Write(16u);
+        w.Write(format);
+        w.Write(channels);
+        w.Write(rate);
+        w.Write(rate * channels * 2);
+        w.Write((short)(channels * 2));
+        w.Write((short)16);
+        if (extra is not null)
+        {
+            w.Write(Encoding.ASCII.GetBytes("LIST"));
+            w.Write((uint)extra.Length);
+            w.Write(extra);
+            if (extra.Length % 2 == 1) w.Write((byte)0);
+        }
+        w.Write(Encoding.ASCII.GetBytes("data"));
+        w.Write(dataSize ?? (uint)(samples.Length * 2));
+        foreach (short s in samples) w.Write(s);
+        return stream.ToArray();
+    }
+
+    [Fact]
+    public void AVoiceClipGetsItsLengthAndAWaveformOfItsLoudness()
+    {
+        // One second: silent, then full scale.
+        short[] samples = [.. Enumerable.Repeat((short)0, 4000), .. Enumerable.Repeat(short.MaxValue, 4000)];
+
+        var (duration, waveform) = VoiceRecorder.Read(Wav(samples, extra: [1, 2, 3]));
+
+        Assert.Equal(1000ul, duration);
+        Assert.Equal(VoiceRecorder.Bars, waveform.Count);
+        Assert.All(waveform.Take(50), bar => Assert.Equal(0, bar));
+        Assert.All(waveform.Skip(50), bar => Assert.Equal(VoiceRecorder.Full, bar));
+    }
+
+    [Fact]
+    public void AClipWhoseHeaderOverstatesItsDataIsReadToTheEnd()
+    {
+        // Stereo, a quarter of a second, the loudest sample negative and in the right channel.
+        short[] samples = [.. Enumerable.Range(0, 4000).Select(i => i % 2 == 1 ? short.MinValue : (short)0)];
+
+        var (duration, waveform) = VoiceRecorder.Read(Wav(samples, channels: 2, dataSize: uint.MaxValue));
+
+        Assert.Equal(250ul, duration);
+        Assert.All(waveform, bar => Assert.Equal(VoiceRecorder.Full, bar));
+    }
+
+    [Fact]
+    public void AFileThatIsNoPcmWavHasNoLengthAndNoWaveform()
+    {
+        var (duration, waveform) = VoiceRecorder.Read(Wav([1, 2, 3], format: 3));
+        Assert.Null(duration);
+        Assert.Empty(waveform);
+        Assert.Null(VoiceRecorder.Read(Encoding.ASCII.GetBytes("not a wave file")).DurationMs);
+    }
+}
