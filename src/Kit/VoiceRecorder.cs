@@ -48,9 +48,9 @@ internal sealed class VoiceRecorder
             await capture.StartRecordToStorageFileAsync(MediaEncodingProfile.CreateWav(AudioEncodingQuality.Low), file);
             return new VoiceRecorder(capture, file);
         }
-        catch (Exception ex) when (ex is System.Runtime.InteropServices.COMException
-            or UnauthorizedAccessException or IOException or InvalidOperationException)
+        catch (Exception)
         {
+            // No microphone, access denied, or the file could not be made.
             capture?.Dispose();
             return null;
         }
