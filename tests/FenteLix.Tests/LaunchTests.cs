@@ -36,3 +36,25 @@ public class LaunchTests
         Assert.Equal(new LaunchOptions(null, null, null, null, null, null), options);
     }
 }
+
+public class FoldersTests
+{
+    [Fact]
+    public void ASweepDropsOldPastesAndKeepsOnesStillGoingUp()
+    {
+        Directory.CreateDirectory(FenteLix.Host.Folders.Pasted);
+        string old = Path.Combine(FenteLix.Host.Folders.Pasted, $"pasted-{Guid.NewGuid():N}.png");
+        string fresh = Path.Combine(FenteLix.Host.Folders.Pasted, $"pasted-{Guid.NewGuid():N}.png");
+        File.WriteAllBytes(old, [1]);
+        File.WriteAllBytes(fresh, [2]);
+        File.SetLastWriteTimeUtc(old, DateTime.UtcNow.AddDays(-2));
+        try
+        {
+            FenteLix.Host.Folders.Sweep();
+
+            Assert.False(File.Exists(old));
+            Assert.True(File.Exists(fresh));
+        }
+        finally { File.Delete(fresh); }
+    }
+}
