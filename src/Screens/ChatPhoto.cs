@@ -11,6 +11,7 @@ using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media;
 using Windows.Storage.Pickers;
 using Action = FenteLix.Core.Action;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 namespace FenteLix.Screens
 {
@@ -53,7 +54,7 @@ namespace FenteLix.Screens
 
             // The cutout is centred on the badge's centre. Its radius of 17 is 2 more than the
             // badge's 15, which leaves a clear ring around the badge.
-            var picture = Pieces.Face(avatar, size, false, Cutout.Circle(visible + 15, visible + 15, 17));
+            var picture = Pieces.Face(avatar, size, false, [Cutout.Circle(visible + 15, visible + 15, 17)]);
             box.Children.Add(picture);
             Border badge = new Border
             {
@@ -302,7 +303,7 @@ namespace FenteLix.Screens
                 option.Avatar,
                 OptionFace,
                 false,
-                Cutout.Circle(inset + 13, inset + 13, 15)));
+                [Cutout.Circle(inset + 13, inset + 13, 15)]));
             FrameworkElement badge = option.Bridge is { } bridge
                 ? ChatListPane.BridgeBadge(bridge, OptionBadge, true)
                 : Pieces.RabbitPlate(OptionBadge);

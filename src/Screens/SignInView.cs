@@ -8,8 +8,8 @@ using Pieces = FenteLix.Kit.Pieces;
 
 namespace FenteLix.Screens;
 
-/// <summary>Signing in: the server's address, an account's password, or waiting on the
-/// browser.</summary>
+/// <summary>Signing in: the server's address, an account's password, waiting on the browser or
+/// the phone, or the app lock the account asks for.</summary>
 internal sealed class SignInView : StepPage
 {
     private SignInStep? _step;
@@ -24,7 +24,7 @@ internal sealed class SignInView : StepPage
         {
             if (_step != SignInStep.Browser)
             {
-                Mark.PopOut(delay: 0.15);
+                Mark.PopOut(wait: 0.15);
             }
         };
     }
@@ -52,7 +52,7 @@ internal sealed class SignInView : StepPage
             else if (_step == SignInStep.Browser)
             {
                 // Leaving the browser step brings the mark back at once, with no delay.
-                Mark.PopOut(delay: 0);
+                Mark.PopOut(wait: 0);
             }
             _step = state.Step;
             Steps.Children.Clear();
@@ -112,6 +112,51 @@ internal sealed class SignInView : StepPage
                 Steps.Children.Add(Pieces.Plastic(Core.Word(l => l.Cancel), false,
                     () => Core.Send(new Action.BrowserCancelled())));
                 break;
+
+            case SignInStep.Phone:
+                // The header says what to do on the phone; the button goes on once it is done.
+                _server = null;
+                _primary = Pieces.Plastic(state.PrimaryLabel, true, () => Core.Send(new Action.Continue()));
+                Steps.Children.Add(_primary);
+                break;
+
+            case SignInStep.PhoneApproving:
+                // Waiting on the phone, as the connect flow waits: the paws and nothing to press.
+                _server = null;
+                _primary = null;
+                Steps.Children.Add(Busy());
+                break;
+
+            case SignInStep.NeedsLock:
+            {
+                // The app lock this account asks for: a new PIN, typed twice.
+                _server = null;
+                PasswordBox pin = Pieces.Secret(Core.Word(l => l.NewPin));
+                PasswordBox again = Pieces.Secret(Core.Word(l => l.ConfirmPin));
+                foreach (PasswordBox box in new[] { pin, again })
+                {
+                    box.InputScope = new InputScope { Names = { new InputScopeName(
+                        InputScopeNameValue.NumericPin) } };
+                }
+                var differ = Pieces.Words(Core.Word(l => l.PinsDiffer), 15, Theme.Orange, 500);
+                differ.Visibility = Visibility.Collapsed;
+                // Two PINs that differ are never sent; an empty one is not a PIN.
+                void Lock()
+                {
+                    differ.Visibility = pin.Password == again.Password ? Visibility.Collapsed : Visibility.Visible;
+                    if (pin.Password.Length > 0 && pin.Password == again.Password)
+                    {
+                        Core.Send(new Action.SetAppLock(pin.Password));
+                    }
+                }
+                _primary = Pieces.Plastic(state.PrimaryLabel, true, Lock);
+                again.KeyDown += (_, e) => { if (e.Key == Windows.System.VirtualKey.Enter) { Lock(); } };
+                Steps.Children.Add(pin);
+                Steps.Children.Add(again);
+                Steps.Children.Add(differ);
+                Steps.Children.Add(_primary);
+                break;
+            }
         }
     }
 
