@@ -1,4 +1,5 @@
 using System.Text;
+using FenteLix.Core;
 using FenteLix.Kit;
 
 namespace FenteLix.Tests;
@@ -67,5 +68,62 @@ public class HostServicesTests
         Assert.Null(duration);
         Assert.Empty(waveform);
         Assert.Null(VoiceRecorder.Read(Encoding.ASCII.GetBytes("not a wave file")).DurationMs);
+    }
+
+    static OsNotice Notice(ulong id, string room) =>
+        new(id, room, "$e" + id, null, room, "Ana", "hello", true, NoticeKind.Dm, "hello", "Ana", "@ana:example.org",
+            null, "Ana", null, null, false, false);
+
+    [Fact]
+    public void EachNoticeIsShownOnceAndClearedOrReadOnesGo()
+    {
+        var state = new NoticesState([Notice(1, "!a"), Notice(2, "!b"), Notice(2, "!b")],
+            [new NoticeClear("!c", "$old")], 3, [], ["!d"]);
+
+        var first = Host.Notices.Decide(state, new HashSet<ulong>(), foreground: false);
+        var again = Host.Notices.Decide(state, first.Kept, foreground: false);
+
+        Assert.Equal([1ul, 2ul], first.Toast.Select(n => n.Id));
+        Assert.Equal([1ul, 2ul], first.Fresh.Select(n => n.Id));
+        Assert.Equal(["!c/$old"], first.Remove.Select(c => c.RoomId + "/" + c.EventId));
+        Assert.Equal(["!d"], first.RemoveRooms);
+        Assert.Empty(again.Fresh);
+        Assert.Empty(again.Toast);
+    }
+
+    [Fact]
+    public void WithTheWindowInFrontANoticeIsSaidThereUnlessItsRoomIsOpen()
+    {
+        var state = new NoticesState([Notice(1, "!open"), Notice(2, "!other")], [], 1, ["!open"], []);
+
+        var plan = Host.Notices.Decide(state, new HashSet<ulong>(), foreground: true);
+
+        Assert.Empty(plan.Toast);
+        Assert.Equal([2ul], plan.Say.Select(n => n.Id));
+        Assert.Equal([1ul, 2ul], plan.Fresh.Select(n => n.Id));
+    }
+
+    [Fact]
+    public void TheShownSetKeepsOnlyTheNoticesTheStateStillHolds()
+    {
+        var plan = Host.Notices.Decide(new NoticesState([Notice(2, "!a")], [], 0, [], []), new HashSet<ulong> { 1, 2 }, false);
+
+        Assert.Equal([2ul], plan.Kept);
+        Assert.Empty(plan.Fresh);
+    }
+
+    static LocalReminder Reminder(string id, ulong at) => new(id, at, "Call Ana", "about the trip", "!a");
+
+    [Fact]
+    public void AReminderIsRaisedAtItsTimeOnceAndTheTimerAimsAtTheNext()
+    {
+        LocalReminder[] list = [Reminder("past", 500), Reminder("now", 1000), Reminder("later", 3000), Reminder("raised", 100)];
+        var raised = new HashSet<string> { "raised" };
+
+        Assert.Equal(["past", "now"], Host.Reminders.Due(list, raised, 1000).Select(r => r.Id));
+        Assert.Equal(500ul, Host.Reminders.Next(list, raised));
+        raised.UnionWith(["past", "now"]);
+        Assert.Empty(Host.Reminders.Due(list, raised, 1000));
+        Assert.Equal(3000ul, Host.Reminders.Next(list, raised));
     }
 }
