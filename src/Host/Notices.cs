@@ -280,9 +280,10 @@ static class Notices
             else
                 BadgeNotificationManager.Current.SetBadgeAsCount(unread);
         }
-        catch (System.Runtime.InteropServices.COMException)
+        catch (Exception ex) when (ex is System.Runtime.InteropServices.COMException
+            or InvalidOperationException or UnauthorizedAccessException)
         {
-            // An unpackaged copy without a taskbar identity has no badge.
+            // A copy without a taskbar identity has no badge.
         }
     }
 }
