@@ -7,12 +7,13 @@ using Microsoft.UI.Xaml.Input;
 using Microsoft.UI.Xaml.Media;
 using Windows.System;
 using FenteLix.Core;
-using FenteLix.Core.Action;
+using static FenteLix.Core.Action;
 using FenteLix.Host;
 using FenteLix.Kit;
 using static FenteLix.Core.FentelixCoreMethods;
 using static FenteLix.Kit.Pieces;
 using static FenteLix.Kit.Theme;
+using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 namespace FenteLix.Screens;
 
@@ -355,7 +356,8 @@ sealed class FilterEditorView : Grid
         foreach (var group in groups)
         {
             _grid.Children.Add(Words(group.Name, 12, TextSecondary, 600));
-            var wrap = new WrapPanel { Spacing = 4, RowSpacing = 4 };
+            // The 36 px cells in 40 px slots leave the 4 px between them.
+            var wrap = new VariableSizedWrapGrid { Orientation = Orientation.Horizontal, ItemWidth = 40, ItemHeight = 40 };
             foreach (string emoji in group.Emoji)
             {
                 bool selected = emoji == _editor.Emoji;

@@ -1,8 +1,8 @@
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using FenteLix.Core;
-using FenteLix.Core.Action;
-using FenteLix.Core.Topic;
+using static FenteLix.Core.Action;
+using static FenteLix.Core.Topic;
 using FenteLix.Host;
 using FenteLix.Kit;
 
@@ -49,8 +49,8 @@ internal static class MergePicker
                         core.Send(new MergeChats(state.RoomId, new[] { id }));
                         dialog?.Hide();
                     },
-                    detail: null,
-                    photo: !row.IsDm,
+                    trailing: null,
+                    group: !row.IsDm,
                     bridge: row.Bridge,
                     bridges: row.Bridges));
             }
@@ -88,7 +88,7 @@ internal static class MergePicker
             root,
             core.Word(l => l.MergeWith),
             content,
-            cancelLabel: core.Word(l => l.Cancel));
+            primary: null, close: core.Word(l => l.Cancel));
 
         // Subscribed before the topic is held, so a state sent in answer to the hold reaches the
         // dialog.
