@@ -45,7 +45,7 @@ internal struct RustBuffer {
 
     private static BigEndianStream MemoryStream(IntPtr data, long length, long capacity, FileAccess access) {
         if (data == IntPtr.Zero || capacity == 0) {
-            return new BigEndianStream(new MemoryStream(Array.Empty<byte>(), false));
+            return new BigEndianStream(new MemoryStream(Array.Empty<byte>(), access == FileAccess.Write));
         }
         unsafe {
             return new BigEndianStream(new UnmanagedMemoryStream((byte*)data.ToPointer(), length, capacity, access));

@@ -474,6 +474,7 @@ class FfiConverterTypeNotifyError : FfiConverterRustBuffer<NotifyException>, Cal
                 break;
             }
             default: throw new InternalException($"invalid error value '{value}' in FfiConverterTypeNotifyError.Write()");    }
+        FfiConverterString.INSTANCE.Write(value.Message, stream);
     }
 }
 

@@ -115,4 +115,19 @@ public class CoreConvertersTests
         Assert.Throws<InternalException>(() =>
             FfiConverterTypeAction.INSTANCE.Read(new BigEndianStream(new MemoryStream([0, 0, 0, 148, 0, 0, 0, 2, 0xC3, 0xA9]))));
     }
+
+    [Fact]
+    public void NotifyErrorCarriesItsMessage()
+    {
+        var bytes = Write(FfiConverterTypeNotifyError.INSTANCE, new NotifyException.Failed("offline"));
+        var back = Read(FfiConverterTypeNotifyError.INSTANCE, bytes);
+        Assert.Equal("offline", Assert.IsType<NotifyException.Failed>(back).Message);
+    }
+
+    [Fact]
+    public void EmptyStringFitsABufferWithNoCapacity()
+    {
+        // rustbuffer_alloc(0) of a uniffi core hands back capacity 0, and String.Lower("") writes an empty array into it.
+        default(RustBuffer).AsWriteableStream().WriteBytes([]);
+    }
 }
