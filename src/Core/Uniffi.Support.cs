@@ -414,7 +414,7 @@ internal interface ICore {
 
 /// <summary>What the OS notification service calls to turn one pushed notice into a banner.</summary>
 internal interface INotificationCore {
-    NotificationContent Fetch(string roomId, string eventId);
+    NotificationContent? Fetch(string roomId, string eventId);
 }
 
 /// <summary>
