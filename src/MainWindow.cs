@@ -161,8 +161,8 @@ sealed partial class MainWindow : Window
         }
         _shutDown = ShutDown;
 
-        // In demo mode the clock timer was never created.
-        Closed += (_, _) => { ShutDown(); _clockTimer?.Stop(); };
+        // In demo mode the clock timer was never created. The core goes with the window.
+        Closed += (_, _) => { ShutDown(); _clockTimer?.Stop(); core.Dispose(); };
         Activated += (_, e) =>
         {
             // Losing focus saves drafts and reports background. Gaining it refreshes clock and

@@ -83,11 +83,11 @@ static class Notices
             window.Leave();
             return;
         }
-        // Calls declines on the first incoming state; with none within the minute it waits,
-        // there is nothing left to decline.
+        // Calls declines on the first incoming state (its handler runs before this one); with
+        // none within the minute it waits, there is nothing left to decline.
         core.Changed += state =>
         {
-            if (state is State.Call)
+            if (state is State.Call { V1.Phase: CallPhase.Incoming })
                 window.Leave();
         };
         var late = window.DispatcherQueue.CreateTimer();
