@@ -28,8 +28,9 @@ static partial class Program
             .Run();
         Options = LaunchOptions.Parse(args);
         WinRT.ComWrappersSupport.InitializeComWrappers();
-        // Demo and screenshot runs never touch the core, and several may run side by side.
-        if (Options.Demo is null && Options.Shot is null && HandedOn())
+        // Demo runs never touch the core, and several may run side by side. A screenshot of the
+        // signed-in app starts the real core, so it is the one instance like any other run.
+        if (Options.Demo is null && HandedOn())
             return;
         Application.Start(_ =>
         {

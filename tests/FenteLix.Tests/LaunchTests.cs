@@ -35,6 +35,14 @@ public class LaunchTests
 
         Assert.Equal(new LaunchOptions(null, null, null, null, null, null), options);
     }
+
+    [Fact]
+    public void TheWindowIconShipsWhereTheWindowsLoadIt()
+    {
+        var icon = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Assets", "FenteLix.ico"));
+
+        Assert.Equal(new byte[] { 0, 0, 1, 0 }, icon[..4]);
+    }
 }
 
 public class FoldersTests
