@@ -17,7 +17,7 @@ public static class LogFileName
     private static readonly string[] Tokens = ["app", "layout", "date", "time", "level", "n"];
 
     /// <summary>Characters Windows does not allow in a file name.</summary>
-    private static readonly char[] InvalidChars = "<>:\"/\\|?*".ToCharArray();
+    internal static readonly char[] InvalidChars = "<>:\"/\\|?*".ToCharArray();
 
     /// <summary>An error message, or null when the pattern gives usable file names.</summary>
     public static string? Validate(string? pattern)

@@ -5,8 +5,8 @@ namespace FenteLix.Services;
 
 /// <summary>
 /// Writes log lines to files named by the pattern. A file past MaxFileMb is closed and the next
-/// number opened; a new day opens a new file. Writing stops, with State saying why, when the disk
-/// runs low or the folder cannot be written.
+/// number opened; a new day, or a new layout when the name holds {layout}, opens a new file.
+/// Writing stops, with State saying why, when the disk runs low or the folder cannot be written.
 /// </summary>
 public sealed class LogFileSink : IDisposable
 {
@@ -25,6 +25,7 @@ public sealed class LogFileSink : IDisposable
     private long _length;
     private int _number = 1;
     private DateTime _day;
+    private string _layout = "";
     private int _linesSinceCheck;
 
     /// <param name="header">The first line of every new file (the CSV column names), or null.</param>
@@ -51,10 +52,13 @@ public sealed class LogFileSink : IDisposable
         try
         {
             var bytes = Utf8.GetByteCount(line) + Environment.NewLine.Length;
-            if (_writer is not null && (values.Date.Date != _day || _length + bytes > MaxBytes))
+            var newName = values.Date.Date != _day
+                || (_options.Pattern.Contains("{layout}", StringComparison.OrdinalIgnoreCase) && values.Layout != _layout);
+            if (_writer is not null && (newName || _length + bytes > MaxBytes))
             {
-                // A new day starts again from file 1; a full file goes on to the next number.
-                _number = values.Date.Date != _day ? 1 : _number + 1;
+                // A new day or a new layout in the name starts again from file 1; a full file goes on
+                // to the next number.
+                _number = newName ? 1 : _number + 1;
                 Close();
             }
 
@@ -161,6 +165,7 @@ public sealed class LogFileSink : IDisposable
         _writer = new StreamWriter(stream, Utf8);
         _length = stream.Length;
         _day = values.Date.Date;
+        _layout = values.Layout;
         _linesSinceCheck = 0;
         if (_length == 0 && _header is not null)
         {

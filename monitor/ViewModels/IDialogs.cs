@@ -4,7 +4,7 @@ namespace FenteLix.ViewModels;
 
 public enum SaveChoice { Save, Discard, Cancel }
 
-/// What to do with the devices picked in an import file.
+/// What to do with layouts picked in an import file.
 public enum ImportChoice { AddToLayout, NewLayout, Cancel }
 
 /// <summary>

@@ -139,7 +139,7 @@ public sealed class MainViewModel : ObservableObject, IDeviceHost
         LogEvent("APP START", "VERSION " + (version?.ToString(3) ?? "?"));
 
         // A layout that fails to load leaves the app empty (UNTITLED). The
-        // loader logged the failure.
+        // loader logged the real reason.
         if (haveLast && !LoadLayout(last!))
         {
             _log.SetLayout(DisplayName);
@@ -232,7 +232,7 @@ public sealed class MainViewModel : ObservableObject, IDeviceHost
         }
     }
 
-    /// <summary>The tile sizes, largest first — everything the Size menu offers.</summary>
+    /// <summary>The tile sizes, smallest first — everything the Size menu offers.</summary>
     public IReadOnlyList<string> TileSizeNames => TileMetrics.Names;
 
     public TileSize TileSize

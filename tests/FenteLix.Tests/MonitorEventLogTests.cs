@@ -88,6 +88,22 @@ public class MonitorEventLogTests
     }
 
     [Fact]
+    public void ALayoutChangeGoesOnInAFileNamedForTheNewLayout()
+    {
+        using var temp = new MonitorTempFolder();
+        var log = new EventLog(() => Now, null, 10000);
+        log.Configure(Options(temp.Path, "EVENTS"));
+        log.SetLayout("A");
+        log.Write(LogLevel.Events, "LAYOUT OPENED");
+        log.SetLayout("B");
+        log.Write(LogLevel.Events, "LAYOUT OPENED");
+        log.Dispose();
+
+        Assert.Single(File.ReadAllLines(temp["FENTELIX_A_2026-03-04_1.log"]));
+        Assert.EndsWith("  B  LAYOUT OPENED", File.ReadAllLines(temp["FENTELIX_B_2026-03-04_1.log"])[0]);
+    }
+
+    [Fact]
     public void TheLogStopsWhenTheDiskIsLowOrTheFolderCannotBeWritten()
     {
         using var temp = new MonitorTempFolder();
