@@ -74,6 +74,25 @@ internal static class Activation
         return args.Data as AppNotificationActivatedEventArgs;
     }
 
+    /// <summary>The address a protocol activation carries, or null if this wasn't one.</summary>
+    public static Uri? Protocol(AppActivationArguments? args) =>
+        args?.Kind == ExtendedActivationKind.Protocol ? (args.Data as IProtocolActivatedEventArgs)?.Uri : null;
+
+    /// <summary>A browser sign-in's answer: an address on the callback scheme of a request that
+    /// has no loopback listener of its own. Any other address answers nothing.</summary>
+    internal static FenteLix.Core.Action? Callback(Uri address, FenteLix.Core.BrowserRequest? request) =>
+        request is { Loopback: false } && address.Scheme.Equals(request.CallbackScheme, StringComparison.OrdinalIgnoreCase)
+            ? new FenteLix.Core.Action.BrowserCallback(address.OriginalString) : null;
+
+    /// <summary>Has Windows start this program, or hand to the running one, the addresses on a
+    /// browser sign-in's callback scheme.</summary>
+    public static void Register(string scheme)
+    {
+        if (Environment.ProcessPath is not { } exe) return;
+        try { ActivationRegistrationManager.RegisterForProtocolActivation(scheme, exe + ",0", "FenteLix", exe); }
+        catch (Exception) { /* not registered: the sign-in can still be cancelled */ }
+    }
+
     /// <summary>Started for a toast's Dismiss button or the call toast's
     /// Decline - close again, never show a window.</summary>
     public static bool Quiet

@@ -12,7 +12,8 @@ namespace FenteLix.Host;
 /// The core's notices as Windows app notifications: each new one is shown once with a reply box
 /// and its buttons, cleared and read ones are taken away, and the badge carries the unread count.
 /// Clicks arrive here, from a running process (NotificationInvoked, or an activation handed on by
-/// a second launch) or as the launch that started this one.
+/// a second launch) or as the launch that started this one. A browser sign-in's answer arrives the
+/// same two ways, as a protocol activation.
 /// </summary>
 static class Notices
 {
@@ -30,6 +31,8 @@ static class Notices
     static HashSet<ulong> _shown = [];
     /// <summary>A room a click asked for before the shell was ready.</summary>
     static (string Room, string? Root)? _opening;
+    /// <summary>A browser sign-in's answer that started this process, before the core asked for it.</summary>
+    static Uri? _answer;
 
     /// <summary>
     /// Listens for clicks before Calls registers with Windows, so clicks reach this process
@@ -48,6 +51,12 @@ static class Notices
                 _opening = null;
                 ShellView.OpenChat(room, root!);
             }
+            if (state is State.Shell { V1.Browser: { } request } && _answer is { } address)
+            {
+                _answer = null;
+                if (Activation.Callback(address, request) is { } callback)
+                    core.Send(callback);
+            }
         };
         // Both arrive off the UI thread.
         AppNotificationManager.Default.NotificationInvoked += (_, args) =>
@@ -61,6 +70,8 @@ static class Notices
         // The login entry firing while this instance already runs changes nothing.
         if (Activation.Background(args))
             return;
+        if (Activation.Protocol(args) is { } address && Activation.Callback(address, _core?.Shell?.Browser) is { } callback)
+            _core?.Send(callback);
         if (Activation.Toast(args) is { } toast)
             Invoked(toast.Arguments, toast.UserInput, cold: false);
         else
@@ -73,6 +84,8 @@ static class Notices
     /// </summary>
     public static void Launched(AppCore core)
     {
+        // The core's first states are still to come; the browser request it answers brings it in.
+        _answer = Activation.Protocol(Activation.Launch);
         if (Activation.Toast(Activation.Launch) is not { } toast)
             return;
         Invoked(toast.Arguments, toast.UserInput, cold: true);

@@ -254,6 +254,10 @@ internal sealed class LockOverlay : Grid
         DrawDots();
     }
 
+    /// <summary>A new PIN the pad can type: both boxes hold the same four digits.</summary>
+    internal static bool Settable(string pin, string again) =>
+        pin == again && pin.Length == 4 && pin.All(char.IsAsciiDigit);
+
     private void Erase()
     {
         // Erasing with nothing typed does nothing.
@@ -277,7 +281,7 @@ internal sealed class LockOverlay : Grid
         }
         finally
         {
-            // The flag is cleared even when Verify throws, so a later tap can prompt again.
+            // The flag is cleared whatever Verify answers, so a later tap can prompt again.
             _asking = false;
         }
     }

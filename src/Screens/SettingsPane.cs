@@ -195,6 +195,14 @@ internal sealed class SettingsPane : ListPage
         {
             rows.Children.Add(Pieces.TapRow(Core.Word(l => l.ChangePin), Glyphs.Lock, Theme.Text, () => NewPin(Core.Word(l => l.ChangePin))));
             rows.Children.Add(Pieces.Hairline());
+            // Windows Hello opens the lock too, where this device has it.
+            if (Hello.Available is { } hello)
+            {
+                var biometrics = Pieces.Switch(setting.Biometrics, hello);
+                biometrics.Toggled += (_, _) => Core.Send(new Action.SetAppLockBiometrics(biometrics.IsOn));
+                rows.Children.Add(Pieces.ControlRow(hello, biometrics, "\uE928"));
+                rows.Children.Add(Pieces.Hairline());
+            }
             rows.Children.Add(Pieces.TapRow(Core.Word(l => l.TurnOffLock), "\uE785", Theme.Orange,
                 () => Core.Send(new Action.SetAppLock(null!))));
         }
@@ -207,8 +215,12 @@ internal sealed class SettingsPane : ListPage
         if (XamlRoot is null) return;
         var first = Pieces.Secret(Core.Word(l => l.NewPin));
         var second = Pieces.Secret(Core.Word(l => l.ConfirmPin));
+        // The lock's pad types four digits, so the boxes take no more.
         foreach (var box in new[] { first, second })
+        {
             box.InputScope = new InputScope { Names = { new InputScopeName(InputScopeNameValue.NumericPin) } };
+            box.MaxLength = 4;
+        }
         var differ = Pieces.Words(Core.Word(l => l.PinsDiffer), 13, Theme.Orange, 500);
         differ.Visibility = Visibility.Collapsed;
         var stack = new StackPanel { Spacing = 10, MinWidth = 300 };
@@ -218,9 +230,9 @@ internal sealed class SettingsPane : ListPage
         var dialog = Pieces.Dialog(XamlRoot, title, stack, Core.Word(l => l.Save), Core.Word(l => l.Cancel));
         dialog.PrimaryButtonClick += (_, e) =>
         {
-            if (first.Password.Length > 0 && first.Password == second.Password) return;
+            if (LockOverlay.Settable(first.Password, second.Password)) return;
             e.Cancel = true;
-            differ.Visibility = first.Password.Length > 0 ? Visibility.Visible : Visibility.Collapsed;
+            differ.Visibility = first.Password.Length > 0 && first.Password != second.Password ? Visibility.Visible : Visibility.Collapsed;
         };
         if (await Pieces.Show(dialog) != ContentDialogResult.Primary) return;
         Core.Send(new Action.SetAppLock(first.Password));

@@ -189,6 +189,8 @@ internal sealed class ShellView : Grid
         if (shell.Browser is { } browser && browser.Id != _browserId && _core.Demo is null)
         {
             _browserId = browser.Id;
+            // Without the core's loopback listener the redirect comes back as a protocol activation.
+            if (!browser.Loopback) Activation.Register(browser.CallbackScheme);
             OpenLink(browser.Url);
         }
         if (shell.Toast is { } toast && toast.Id != _toastId) ShowToast(toast);

@@ -137,14 +137,16 @@ internal sealed class SignInView : StepPage
                 {
                     box.InputScope = new InputScope { Names = { new InputScopeName(
                         InputScopeNameValue.NumericPin) } };
+                    // The lock's pad types four digits, so the boxes take no more.
+                    box.MaxLength = 4;
                 }
                 var differ = Pieces.Words(Core.Word(l => l.PinsDiffer), 15, Theme.Orange, 500);
                 differ.Visibility = Visibility.Collapsed;
-                // Two PINs that differ are never sent; an empty one is not a PIN.
+                // Two PINs that differ are never sent, nor one that is not four digits.
                 void Lock()
                 {
                     differ.Visibility = pin.Password == again.Password ? Visibility.Collapsed : Visibility.Visible;
-                    if (pin.Password.Length > 0 && pin.Password == again.Password)
+                    if (LockOverlay.Settable(pin.Password, again.Password))
                     {
                         Core.Send(new Action.SetAppLock(pin.Password));
                     }

@@ -112,6 +112,15 @@ public class HostServicesTests
         Assert.Empty(plan.Fresh);
     }
 
+    [Theory]
+    [InlineData("0429", "0429", true)]
+    [InlineData("0429", "0428", false)]
+    [InlineData("042", "042", false)]
+    [InlineData("04a9", "04a9", false)]
+    [InlineData("\u0660\u0664\u0662\u0669", "\u0660\u0664\u0662\u0669", false)]
+    public void OnlyTheSameFourDigitsTwiceMakeAPinThePadCanType(string pin, string again, bool settable) =>
+        Assert.Equal(settable, Screens.LockOverlay.Settable(pin, again));
+
     static LocalReminder Reminder(string id, ulong at) => new(id, at, "Call Ana", "about the trip", "!a");
 
     [Fact]

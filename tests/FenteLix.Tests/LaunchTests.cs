@@ -35,6 +35,26 @@ public class LaunchTests
 
         Assert.Equal(new LaunchOptions(null, null, null, null, null, null), options);
     }
+
+    [Fact]
+    public void AnAddressOnTheCallbackSchemeAnswersTheBrowserSignIn()
+    {
+        var request = new Core.BrowserRequest(1, "https://example.org/auth", "fentelix", false);
+
+        var answer = Host.Activation.Callback(new Uri("fentelix:/callback?code=a%20b&state=x"), request);
+
+        Assert.Equal(new Core.Action.BrowserCallback("fentelix:/callback?code=a%20b&state=x"), answer);
+    }
+
+    [Theory]
+    [InlineData("https://example.org/callback?code=a", false)]
+    [InlineData("fentelix:/callback?code=a", true)]
+    public void AnotherSchemeOrALoopbackRequestAnswersNothing(string address, bool loopback)
+    {
+        var request = new Core.BrowserRequest(1, "https://example.org/auth", "fentelix", loopback);
+
+        Assert.Null(Host.Activation.Callback(new Uri(address), request));
+    }
 }
 
 public class FoldersTests
