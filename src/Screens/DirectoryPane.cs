@@ -60,11 +60,11 @@ internal sealed class DirectoryPane : ListPage
     {
         // The alias is the address people share, so it is what a join asks for; a room without
         // one is joined by its id.
-        var address = room.Alias.Length > 0 ? room.Alias : room.RoomId;
-        var detail = string.Join(" · ", new[] { room.Alias, room.Members }.Where(s => s.Length > 0));
+        var address = room.Alias is { Length: > 0 } alias ? alias : room.RoomId;
+        var detail = string.Join(" · ", new[] { room.Alias, room.Members }.Where(s => !string.IsNullOrEmpty(s)));
         var join = Pieces.Small(Core.Word(l => l.JoinRoom), true, () => Core.Send(new Action.JoinRoom(address)));
         var row = Pieces.PersonRow(room.Avatar, room.Name, detail, null, join, group: true);
-        if (room.Topic.Length == 0) return row;
+        if (string.IsNullOrEmpty(room.Topic)) return row;
         var topic = Pieces.Words(room.Topic, 13, Theme.TextSecondary);
         topic.MaxLines = 2;
         topic.TextTrimming = TextTrimming.CharacterEllipsis;

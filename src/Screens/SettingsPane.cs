@@ -237,8 +237,8 @@ internal sealed class SettingsPane : ListPage
             // Another device is signed out where its address says.
             var url = device.SignOutUrl;
             return Pieces.TapRow(device.Name, device.IsThis ? "\uE7F8" : "\uE8EA", Theme.Text,
-                device.IsThis || url.Length == 0 ? null : () => ShellView.OpenLink(url),
-                string.Join(" · ", new[] { seen, verified }.Where(s => s.Length > 0)));
+                device.IsThis || string.IsNullOrEmpty(url) ? null : () => ShellView.OpenLink(url),
+                string.Join(" · ", new[] { seen, verified }.Where(s => !string.IsNullOrEmpty(s))));
         });
         if (settings.CanVerifyDevice)
         {
