@@ -24,7 +24,7 @@ static class Hello
         try { available = await UserConsentVerifier.CheckAvailabilityAsync() == UserConsentVerifierAvailability.Available; }
         catch (Exception) { available = false; }
         Available = available ? Label : null;
-        core.Send(new Action.BiometricsAvailable(available ? Label : null));
+        core.Send(new Action.BiometricsAvailable(Available));
     }
 
     /// <summary>Shows the Windows Hello prompt over the window. True only when the person was
