@@ -7,9 +7,9 @@ namespace FenteLix.Core;
 internal record ProfileCard(
     PostNetwork Network,
     string NetworkName,
-    string Name,
+    string? Name,
     string Handle,
-    Media Photo,
+    Media? Photo,
     bool CanMessage,
     string MessageLabel,
     string Url,
