@@ -5,7 +5,7 @@ internal record PushCheckState(
     string Title,
     CheckRow[] Rows,
     bool Running,
-    string Note
+    string? Note
 );
 
 /// <summary>
