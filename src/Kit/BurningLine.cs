@@ -150,8 +150,8 @@ internal sealed class BurningLine
             // never shown.
             Paint();
 
-            // Swap the picture in only if the bubble still waiting in the upper layer is the one it was taken from.
-            if (_inner is not null && ReferenceEquals(_live, old))
+            // Swap the picture in for whichever bubble is still waiting in the upper layer.
+            if (_inner is not null && _live is not null)
             {
                 _inner.Children.Clear();
                 Fill(_inner);
