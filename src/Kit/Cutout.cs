@@ -86,6 +86,23 @@ internal static class Cutout
                     break;
                 case ArcSegment a:
                     // Approximation: treated as circular, with the size's width as radius.
+                    if (a.IsLargeArc)
+                    {
+                        // A large arc is traced as two halves, each under a half turn, joined at
+                        // its midpoint on the far side of the chord.
+                        double dx = a.Point.X - at.X, dy = a.Point.Y - at.Y, r = a.Size.Width;
+                        double chord = Math.Sqrt(dx * dx + dy * dy);
+                        if (chord >= 1e-6 && r >= 1e-6)
+                        {
+                            int sign = a.SweepDirection == SweepDirection.Clockwise ? 1 : -1;
+                            double off = Math.Sqrt(Math.Max(0, r * r - chord * chord / 4)) + r;
+                            var mid = new Windows.Foundation.Point(
+                                (at.X + a.Point.X) / 2 + sign * (dy / chord) * off,
+                                (at.Y + a.Point.Y) / 2 - sign * (dx / chord) * off);
+                            Arc(points, at, mid, r, a.SweepDirection == SweepDirection.Clockwise);
+                            at = mid;
+                        }
+                    }
                     Arc(points, at, a.Point, a.Size.Width, a.SweepDirection == SweepDirection.Clockwise);
                     at = a.Point;
                     break;
