@@ -1043,6 +1043,12 @@ sealed class PhotoViewer : Grid
         void Ended(object? sender, object args)
         {
             _moving = false;
+            // Stopping gives up the held animated values, so the end values are written as the
+            // elements' own and later placements take effect.
+            story.Stop();
+            _shade.Opacity = shade;
+            _close.Opacity = close;
+            _save.Opacity = close;
             // A window resize during the flight was skipped, so an open ends on the fit for the
             // current size. A close ends where it was sent.
             Place(Active ? Fit() : to, _frame.CornerRadius.TopLeft);
