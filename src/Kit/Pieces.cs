@@ -1019,8 +1019,8 @@ static class Pieces
             // The index is -1 when the selection is cleared.
             if (box.SelectedIndex < 0 || box.SelectedIndex >= values.Count) return;
             var value = values[box.SelectedIndex];
-            // A pick equal to the current value passed in is never reported.
-            if (!EqualityComparer<T>.Default.Equals(value, current)) picked(value);
+            // A pick equal to the current value, the one last passed in or reported, is never reported.
+            if (!EqualityComparer<T>.Default.Equals(value, current)) { current = value; picked(value); }
         };
         return box;
     }
