@@ -420,7 +420,7 @@ internal sealed class RabbitMark : Grid
         // The wobble pivots at the bottom centre, so the rabbit rocks from its feet.
         _wobble.CenterX = Width / 2;
         _wobble.CenterY = Height;
-        Storyboard story = new();
+        Storyboard story = new() { FillBehavior = FillBehavior.Stop };
         // With Width 60, the sway is 4.8 px each way, fading over 600 ms.
         double amp = Width * 0.08;
         Keyframes(_wobble, "TranslateX", (0, 0), (75, -amp), (180, amp), (285, -amp * 0.7), (390, amp * 0.45), (495, -amp * 0.2), (600, 0));
@@ -557,7 +557,7 @@ internal sealed class RabbitMark : Grid
         _timer.Interval = TimeSpan.FromSeconds(2.5 + Chance.NextDouble() * 3);
         if (!Animations) return;
 
-        Storyboard story = new();
+        Storyboard story = new() { FillBehavior = FillBehavior.Stop };
         if (Chance.Next(4) == 0)
         {
             // One ear twitches back, then settles.
