@@ -43,6 +43,8 @@ internal sealed class FilterReorder
     private Grid? _drag;
     private int _from, _target;
     private double _grabY;
+    /// <summary>The settle of the last drop while its slide is still running.</summary>
+    private System.Action? _settle;
     /// <summary>Every run's live storyboard, keyed by the property it animates, so a
     /// new one stops the last instead of fighting it for the same place.</summary>
     private static readonly Dictionary<(DependencyObject Target, string Property), Storyboard> Running = [];
@@ -274,6 +276,7 @@ internal sealed class FilterReorder
     /// <summary>One step by keyboard or menu: the row trades places with its neighbour.</summary>
     private void Step(Grid row, int by)
     {
+        _settle?.Invoke();
         var from = IndexOf(row);
         var to = Math.Clamp(from + by, 0, _order.Count - 1);
         // At either end the clamp keeps the index unchanged, so a move past the end does nothing.
@@ -352,6 +355,7 @@ internal sealed class FilterReorder
     {
         // Only a left press grabs; a right press is left to the context menu.
         if (!e.GetCurrentPoint(handle).Properties.IsLeftButtonPressed) { return; }
+        _settle?.Invoke();
         handle.CapturePointer(e.Pointer);
         _drag = row;
         _from = _target = IndexOf(row);
@@ -409,6 +413,7 @@ internal sealed class FilterReorder
         // The new order lands once the dragged row has settled into its slot.
         void Settle()
         {
+            _settle = null;
             Lift(row, false);
             // A drop on its own slot sends nothing to core.
             if (to != from) { Move(from, to); }
@@ -420,8 +425,9 @@ internal sealed class FilterReorder
         }
         if (Motion)
         {
-            // Settle runs only if this run is still registered when it completes. If another
-            // TranslateY run replaces it first, the drop is not applied.
+            // Settle runs when this run completes, or earlier when another drag or step
+            // begins first.
+            _settle = Settle;
             Animate(t, nameof(CompositeTransformControl.TranslateY), (to - from) * RowHeight, SettleMs, Settle);
         }
         else
