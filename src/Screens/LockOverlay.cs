@@ -141,6 +141,7 @@ internal sealed class LockOverlay : Grid
         title.TextAlignment = TextAlignment.Center;
         panel.Children.Add(title);
 
+        (_dots.Parent as Panel)?.Children.Remove(_dots);
         panel.Children.Add(_dots);
         // The dots show whatever digits survived a rebuild, not always four empty rings.
         DrawDots();
