@@ -351,6 +351,8 @@ internal sealed class MainView : Grid, IDisposable
             && _detail.Children.Contains(mine)) {
             // His pane counts as open only while he has a conversation.
             bool wants = _core.Rabbit?.Conversation != null;
+            if (wants)
+                _openForRabbit = false;
             // Same on/off state with his pane shown: only whether it counts as open changes; the
             // pane itself is kept.
             if (wants != (_open == mine)) {
@@ -369,8 +371,7 @@ internal sealed class MainView : Grid, IDisposable
     /// Open the rabbit's conversation.
     public void OpenRabbit()
     {
-        // Cleared by RabbitChanged once the conversation arrives, and only when his pane is not
-        // already the one shown.
+        // Cleared by RabbitChanged once the conversation arrives.
         _openForRabbit = true;
         _core.Send(new RabbitOpen(null));
     }
@@ -400,6 +401,7 @@ internal sealed class MainView : Grid, IDisposable
             // On the way up from a narrow window the width the divider had
             // may be one that no longer fits a window this size.
             SetListWidth(_listWidth);
+            ColumnDefinitions[2].Width = new GridLength(1, GridUnitType.Star);
             _list.Visibility = _rule.Visibility = _detail.Visibility = Visibility.Visible;
             return;
         }
@@ -408,6 +410,8 @@ internal sealed class MainView : Grid, IDisposable
         // once something is, with the detail collapsed or shown to match.
         ColumnDefinitions[0].Width =
             open ? new GridLength(0) : new GridLength(1, GridUnitType.Star);
+        ColumnDefinitions[2].Width =
+            open ? new GridLength(1, GridUnitType.Star) : new GridLength(0);
         _list.Visibility = open ? Visibility.Collapsed : Visibility.Visible;
         _rule.Visibility = Visibility.Collapsed;
         _detail.Visibility = open ? Visibility.Visible : Visibility.Collapsed;
