@@ -8,9 +8,8 @@ using FenteLix.Core;
 using FenteLix.Host;
 using FenteLix.Kit;
 using CoreAction = FenteLix.Core.Action;
-using UIWindowsSystem = Windows.System.VirtualKey;
-using UIWindowsSystemKeyModifiers = Windows.System.VirtualKeyModifiers;
-using CompositeTransformControl = Microsoft.UI.Xaml.Media.CompositeTransform;
+using VirtualKey = Windows.System.VirtualKey;
+using VirtualKeyModifiers = Windows.System.VirtualKeyModifiers;
 using TextBlock = Microsoft.UI.Xaml.Controls.TextBlock;
 
 namespace FenteLix.Screens;
@@ -97,7 +96,7 @@ internal sealed class FilterReorder
         _dialog.KeyDown += (_, e) =>
         {
             // Escape goes through the same Closed handler as Done, so it also sends ReorderDone.
-            if (e.Key != UIWindowsSystem.Escape) { return; }
+            if (e.Key != VirtualKey.Escape) { return; }
             // Escape closes only this sheet.
             e.Handled = true;
             _dialog.Hide();
@@ -156,7 +155,7 @@ internal sealed class FilterReorder
             BorderBrush = Theme.Brush(Theme.Hairline),
             BorderThickness = new(0, 0, 0, 1),
             // The lift grows what is under the pointer about its own middle.
-            RenderTransformOrigin = new(0.5, 0.5), RenderTransform = new CompositeTransformControl()
+            RenderTransformOrigin = new(0.5, 0.5), RenderTransform = new CompositeTransform()
         };
         row.ColumnDefinitions.Add(new() { Width = GridLength.Auto });
         row.ColumnDefinitions.Add(new() { Width = new(1, GridUnitType.Star) });
@@ -199,8 +198,8 @@ internal sealed class FilterReorder
         handle.PointerCaptureLost += (_, e) => Released(row, handle);
         handle.KeyDown += (_, e) =>
         {
-            if (e.Key == UIWindowsSystem.Up) { e.Handled = true; Step(row, -1); }
-            else if (e.Key == UIWindowsSystem.Down) { e.Handled = true; Step(row, 1); }
+            if (e.Key == VirtualKey.Up) { e.Handled = true; Step(row, -1); }
+            else if (e.Key == VirtualKey.Down) { e.Handled = true; Step(row, 1); }
         };
         Grid.SetColumn(handle, 2);
         row.Children.Add(handle);
@@ -226,14 +225,14 @@ internal sealed class FilterReorder
         handle.ContextFlyout = menu;
         var keyUp = new Microsoft.UI.Xaml.Input.KeyboardAccelerator
         {
-            Key = UIWindowsSystem.Up,
-            Modifiers = UIWindowsSystemKeyModifiers.Menu
+            Key = VirtualKey.Up,
+            Modifiers = VirtualKeyModifiers.Menu
         };
         keyUp.Invoked += (_, e) => { e.Handled = true; Step(row, -1); };
         var keyDown = new Microsoft.UI.Xaml.Input.KeyboardAccelerator
         {
-            Key = UIWindowsSystem.Down,
-            Modifiers = UIWindowsSystemKeyModifiers.Menu
+            Key = VirtualKey.Down,
+            Modifiers = VirtualKeyModifiers.Menu
         };
         keyDown.Invoked += (_, e) => { e.Handled = true; Step(row, 1); };
         handle.KeyboardAccelerators.Add(keyUp);
@@ -254,19 +253,19 @@ internal sealed class FilterReorder
             // Only the first pass adds rows to the canvas. Later passes only move them.
             if (row.Parent == null) { _rows.Children.Add(row); }
             double top = i * RowHeight;
-            var t = (CompositeTransformControl)row.RenderTransform;
+            var t = (CompositeTransform)row.RenderTransform;
             if (animate && Motion)
             {
                 // Where the row is shown now, including any drift left on the transform.
                 double from = Canvas.GetTop(row) + t.TranslateY;
                 Canvas.SetTop(row, top);
                 t.TranslateY = from - top;
-                Animate(t, nameof(CompositeTransformControl.TranslateY), 0, SlideMs);
+                Animate(t, nameof(CompositeTransform.TranslateY), 0, SlideMs);
             }
             else
             {
                 // No animation: land there at once.
-                Stop(t, nameof(CompositeTransformControl.TranslateY));
+                Stop(t, nameof(CompositeTransform.TranslateY));
                 Canvas.SetTop(row, top);
                 t.TranslateY = 0;
             }
@@ -372,7 +371,7 @@ internal sealed class FilterReorder
         // The dragged row stays within the list. With 5 rows and _from at 2, y runs from −104 to
         // 104.
         y = Math.Clamp(y, -_from * RowHeight, (_order.Count - 1 - _from) * RowHeight);
-        ((CompositeTransformControl)row.RenderTransform).TranslateY = y;
+        ((CompositeTransform)row.RenderTransform).TranslateY = y;
         // The target changes once the row passes half a slot (26 px).
         int target = Math.Clamp(_from + (int)Math.Round(y / RowHeight), 0, _order.Count - 1);
         if (target == _target) { return; }
@@ -385,14 +384,14 @@ internal sealed class FilterReorder
             // drag moves rows from target through _from−1 down by one. All other rows return to 0.
             double shift = _from < target && i > _from && i <= target ? -RowHeight
                          : _from > target && i < _from && i >= target ? RowHeight : 0;
-            var t = (CompositeTransformControl)_order[i].Mark.RenderTransform;
+            var t = (CompositeTransform)_order[i].Mark.RenderTransform;
             if (Motion)
             {
-                Animate(t, nameof(CompositeTransformControl.TranslateY), shift, SlideMs);
+                Animate(t, nameof(CompositeTransform.TranslateY), shift, SlideMs);
             }
             else
             {
-                Stop(t, nameof(CompositeTransformControl.TranslateY));
+                Stop(t, nameof(CompositeTransform.TranslateY));
                 t.TranslateY = shift;
             }
         }
@@ -408,7 +407,7 @@ internal sealed class FilterReorder
         handle.ReleasePointerCaptures();
         var from = _from;
         var to = _target;
-        var t = (CompositeTransformControl)row.RenderTransform;
+        var t = (CompositeTransform)row.RenderTransform;
 
         // The new order lands once the dragged row has settled into its slot.
         void Settle()
@@ -428,7 +427,7 @@ internal sealed class FilterReorder
             // Settle runs when this run completes, or earlier when another drag or step
             // begins first.
             _settle = Settle;
-            Animate(t, nameof(CompositeTransformControl.TranslateY), (to - from) * RowHeight, SettleMs, Settle);
+            Animate(t, nameof(CompositeTransform.TranslateY), (to - from) * RowHeight, SettleMs, Settle);
         }
         else
         {
@@ -438,7 +437,7 @@ internal sealed class FilterReorder
 
     private static void Lift(Grid row, bool up)
     {
-        var t = (CompositeTransformControl)row.RenderTransform;
+        var t = (CompositeTransform)row.RenderTransform;
         // Raising the lifted row keeps it drawn above the neighbours that slide under it.
         Canvas.SetZIndex(row, up ? 10 : 0);
         row.Background = Theme.Brush(up ? Theme.SurfaceRaised : Theme.Surface);
@@ -446,15 +445,15 @@ internal sealed class FilterReorder
         row.Translation = up ? new System.Numerics.Vector3(0, 0, 16) : System.Numerics.Vector3.Zero;
         if (Motion)
         {
-            Animate(t, nameof(CompositeTransformControl.ScaleX), up ? LiftScale : 1, 150);
-            Animate(t, nameof(CompositeTransformControl.ScaleY), up ? LiftScale : 1, 150);
+            Animate(t, nameof(CompositeTransform.ScaleX), up ? LiftScale : 1, 150);
+            Animate(t, nameof(CompositeTransform.ScaleY), up ? LiftScale : 1, 150);
         }
         else
         {
             // With motion off, the lift shows only through background, shadow and depth, and the
             // scale stays at 1.
-            Stop(t, nameof(CompositeTransformControl.ScaleX));
-            Stop(t, nameof(CompositeTransformControl.ScaleY));
+            Stop(t, nameof(CompositeTransform.ScaleX));
+            Stop(t, nameof(CompositeTransform.ScaleY));
             t.ScaleX = t.ScaleY = 1;
         }
     }
@@ -498,13 +497,13 @@ internal sealed class FilterReorder
             if (!Running.TryGetValue((target, property), out var current) || current != story) { return; }
             Running.Remove((target, property));
             story.Stop();
-            if (target is CompositeTransformControl transform)
+            if (target is CompositeTransform transform)
             {
                 switch (property)
                 {
-                    case nameof(CompositeTransformControl.TranslateY): transform.TranslateY = to; break;
-                    case nameof(CompositeTransformControl.ScaleX): transform.ScaleX = to; break;
-                    case nameof(CompositeTransformControl.ScaleY): transform.ScaleY = to; break;
+                    case nameof(CompositeTransform.TranslateY): transform.TranslateY = to; break;
+                    case nameof(CompositeTransform.ScaleX): transform.ScaleX = to; break;
+                    case nameof(CompositeTransform.ScaleY): transform.ScaleY = to; break;
                 }
             }
             done?.Invoke();
