@@ -6,7 +6,7 @@ using FenteLix.Kit;
 namespace FenteLix;
 
 /// <summary>
-/// The rest of App (App.2.xaml.cs): what a WinUI App.xaml would declare, done in code, as the
+/// The rest of App (App.Constructor.cs): what a WinUI App.xaml would declare, done in code, as the
 /// messenger has no XAML file. The controls' type information comes from WinUI's own provider;
 /// the one app type that markup names, the scaled menu panel, is answered here.
 /// </summary>
