@@ -16,7 +16,6 @@ using Microsoft.UI.Xaml.Input;
 using Microsoft.UI.Xaml.Media;
 using FenteLix.Host;
 using FenteLix.Kit;
-using WR = FenteLix.Core;
 using Bubble = FenteLix.Kit.Bubble;
 using Pieces = FenteLix.Kit.Pieces;
 using RichText = FenteLix.Kit.RichText;
@@ -26,7 +25,7 @@ using Theme = FenteLix.Kit.Theme;
 /// <summary>Trim, group, and lay out the events. The rules from the spec.</summary>
 internal sealed partial class Timeline
 {
-    private Bubble RabbitCardView(WR.RabbitCard card, bool mine, bool above, bool below, bool faced)
+    private Bubble RabbitCardView(Core.RabbitCard card, bool mine, bool above, bool below, bool faced)
     {
         var text = mine ? Theme.OnLight : Theme.Text;
         var sub = mine ? Theme.OnLightSecondary : Theme.TextSecondary;
@@ -53,7 +52,7 @@ internal sealed partial class Timeline
         label.VerticalAlignment = VerticalAlignment.Center;
         header.Children.Add(label);
         // The check mark appears only for the Sent status.
-        if (card.Status == WR.RabbitCardStatus.Sent)
+        if (card.Status == Core.RabbitCardStatus.Sent)
         {
             header.Children.Add(new FontIcon { Glyph = "\uE73E", FontFamily = Theme.Icons, FontSize = 11,
                 FontWeight = FontWeights.Bold, Foreground = Theme.Brush(Theme.Green), VerticalAlignment = VerticalAlignment.Center });
@@ -206,7 +205,7 @@ internal sealed partial class Timeline
             (card.When is { } cardWhen ? $". {cardWhen}" : ""));
 
         // Whole-card tap: a live card opens its room (Element X's room-change pill)
-        if (opens is not null && cardKind is WR.RabbitCardKind.Live)
+        if (opens is not null && cardKind is Core.RabbitCardKind.Live)
         {
             var eventId = card.OpenEvent;
             // A transparent brush, unlike no brush, still hit-tests, so the whole bubble area
@@ -218,11 +217,11 @@ internal sealed partial class Timeline
     }
 
     /// <summary>A rabbit card that is being edited or was cancelled.</summary>
-    private static bool Dimmed(WR.ChatLine line) =>
-        line.Kind is WR.LineKind.RabbitCard { Card: { Status:
-            WR.RabbitCardStatus.Editing or WR.RabbitCardStatus.Cancelled } };
+    private static bool Dimmed(Core.ChatLine line) =>
+        line.Kind is Core.LineKind.RabbitCard { Card: { Status:
+            Core.RabbitCardStatus.Editing or Core.RabbitCardStatus.Cancelled } };
 
-    private PostLine PostView(WR.ChatLine line, WR.PostCard post, bool mine, bool above, bool below, bool faced, Func<StackPanel> inner)
+    private PostLine PostView(Core.ChatLine line, Core.PostCard post, bool mine, bool above, bool below, bool faced, Func<StackPanel> inner)
     {
         var lineId = line.Id;
         var url = post.Url;
@@ -243,10 +242,10 @@ internal sealed partial class Timeline
                 if (PhotoViewer.Current is { } viewer)
                     viewer.BeginPost(items.Select(i => i.Media).ToArray(), items.Select(i => i.IsVideo).ToArray(),
                         index, i => PostCardView.ViewerPostOf(post, _roomId, _root, lineId, i),
-                        i => _core.Send(new WR.Action.OpenMediaItem(_roomId, _root, lineId, (uint)i)),
+                        i => _core.Send(new Core.Action.OpenMediaItem(_roomId, _root, lineId, (uint)i)),
                         i => { viewRef?.ShowItem(i); return source; });
                 else
-                    _core.Send(new WR.Action.OpenMediaItem(_roomId, _root, lineId, (uint)index));
+                    _core.Send(new Core.Action.OpenMediaItem(_roomId, _root, lineId, (uint)index));
             },
         };
         viewRef = view;
@@ -271,19 +270,19 @@ internal sealed partial class Timeline
     }
 
     /// <summary>The nested bubble: name and the original's text, small.</summary>
-    private Border Quote(WR.Quote quote, bool mine)
+    private Border Quote(Core.Quote quote, bool mine)
     {
         var border = QuoteView(quote, mine);
         // Marking the tap handled stops it from reaching any tap handler on the enclosing bubble.
         // The tap only jumps to the original.
-        border.Tapped += (_, e) => { e.Handled = true; _core.Send(new WR.Action.JumpTo(_roomId, _root, quote.LineId)); };
+        border.Tapped += (_, e) => { e.Handled = true; _core.Send(new Core.Action.JumpTo(_roomId, _root, quote.LineId)); };
         return border;
     }
 
     /// <summary>One source for the in-bubble quote and the composer's reply bar: the sender,
     /// the original's text, and a thumbnail of a photo or video original instead (Element X's <c>ReplyInfo</c>,
     /// a thumbnail in both renderers).</summary>
-    private static Border QuoteView(WR.Quote quote, bool mine)
+    private static Border QuoteView(Core.Quote quote, bool mine)
     {
         var stack = new StackPanel();
         stack.Children.Add(Pieces.Words(quote.SenderName, 12, mine ? Theme.OnLight : Theme.Text, 600));
@@ -317,7 +316,7 @@ internal sealed partial class Timeline
     }
 
     /// <summary>A photo frame, sharp corners: the image, or its blurhash (or a muted photo glyph).</summary>
-    private FrameworkElement Picture(WR.ChatLine line, WR.Media media, string? caption, bool mine, string? duration = null, int? galleryItem = null)
+    private FrameworkElement Picture(Core.ChatLine line, Core.Media media, string? caption, bool mine, string? duration = null, int? galleryItem = null)
     {
         // A path is used only when it is non-empty and the file exists. Otherwise the frame shows
         // its placeholder.
@@ -331,7 +330,7 @@ internal sealed partial class Timeline
         var frame = new PhotoCard(width, height, mine ? Theme.PlasticWhite() : Theme.PlasticDark(), image);
         // The muted glyph is for others' photos that have no image yet. Own messages, videos and
         // anything with a duration never get it.
-        if (image is null && !mine && duration is null && line.Kind is not WR.LineKind.Video)
+        if (image is null && !mine && duration is null && line.Kind is not Core.LineKind.Video)
         {
             // Loading: the photo glyph, muted (Element X's ic_compound_image 32dp secondary)
             var muted = Pieces.Glyph("\uE91B", 28, Theme.TextSecondary);
@@ -340,7 +339,7 @@ internal sealed partial class Timeline
         }
 
         // A duration or a video line gets the play disc.
-        if (duration is not null || line.Kind is WR.LineKind.Video)
+        if (duration is not null || line.Kind is Core.LineKind.Video)
         {
             frame.Children.Add(new Border
             {
@@ -354,7 +353,7 @@ internal sealed partial class Timeline
         {
             // Only photos animate into the viewer. When the media has no size, the frame's own
             // width/height gives the aspect.
-            if (duration is null && line.Kind is not WR.LineKind.Video)
+            if (duration is null && line.Kind is not Core.LineKind.Video)
             {
                 // Animate that frame into the fitted rect (videos play in their own surface)
                 PhotoViewer.Current?.Begin(frame, media.ThumbnailPath,
@@ -363,8 +362,8 @@ internal sealed partial class Timeline
             // This is sent for photos and videos alike, after any viewer animation has begun.
             // Gallery items are addressed by index.
             _core.Send(galleryItem is { } i
-                ? new WR.Action.OpenMediaItem(_roomId, _root, line.Id, (uint)i)
-                : new WR.Action.OpenMedia(_roomId, _root, line.Id));
+                ? new Core.Action.OpenMediaItem(_roomId, _root, line.Id, (uint)i)
+                : new Core.Action.OpenMedia(_roomId, _root, line.Id));
         };
         // A null or empty caption returns the bare frame.
         if (caption is not { Length: > 0 })
