@@ -205,8 +205,7 @@ internal sealed class WebLogin
             web.NewWindowRequested += delegate(CoreWebView2 a, CoreWebView2NewWindowRequestedEventArgs e)
             {
                 e.Handled = true;
-                Uri result;
-                if (Uri.TryCreate(e.Uri, UriKind.Absolute, out result) && result.Scheme == Uri.UriSchemeHttps)
+                if (Uri.TryCreate(e.Uri, UriKind.Absolute, out var result) && result.Scheme == Uri.UriSchemeHttps)
                 {
                     web.Navigate(e.Uri);
                 }
@@ -246,14 +245,11 @@ internal sealed class WebLogin
     }
     private bool Trusted(string source)
     {
-        Uri result;
-        if (Uri.TryCreate(source, UriKind.Absolute, out result) && result.Scheme == Uri.UriSchemeHttps)
+        if (Uri.TryCreate(source, UriKind.Absolute, out var result) && result.Scheme == Uri.UriSchemeHttps)
         {
             string host = result.Host;
-            string host2;
-            Uri result2;
-            host2 = ((Uri.TryCreate(_page.Url, UriKind.Absolute, out result2) ? result2.Host : ""));
-            return _page.CookieDomains.Select((string d) => d.TrimStart('.')).Append(host2).Any((string d) => d.Length > 0 && (host.Equals(d, StringComparison.OrdinalIgnoreCase) || host.EndsWith("." + d, StringComparison.OrdinalIgnoreCase)));
+            string pageHost = Uri.TryCreate(_page.Url, UriKind.Absolute, out var page) ? page.Host : "";
+            return _page.CookieDomains.Select(d => d.TrimStart('.')).Append(pageHost).Any(d => d.Length > 0 && (host.Equals(d, StringComparison.OrdinalIgnoreCase) || host.EndsWith("." + d, StringComparison.OrdinalIgnoreCase)));
         }
         return false;
     }
