@@ -107,8 +107,8 @@ internal static class Documents
                 // Rendering leaves the position at the end, so copying without rewinding writes an
                 // empty file.
                 png.Seek(0);
-                using (var file2 = File.Create(dest))
-                    await png.AsStreamForRead().CopyToAsync(file2);
+                using (var output = File.Create(dest))
+                    await png.AsStreamForRead().CopyToAsync(output);
 
                 first = dest;
             }

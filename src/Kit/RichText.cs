@@ -160,12 +160,12 @@ internal static class RichText
         }
 
         // Bold only raises the weight: a 700 heading stays 700 and body text goes from 400 to 700.
-        var weight2 = span.Bold ? Math.Max(weight, 700) : weight;
+        var spanWeight = span.Bold ? Math.Max(weight, 700) : weight;
         var run = new Run
         {
             Text = span.Text,
-            FontFamily = Family(weight2),
-            FontWeight = new FontWeight((ushort)weight2),
+            FontFamily = Family(spanWeight),
+            FontWeight = new FontWeight((ushort)spanWeight),
             FontStyle = span.Italic ? FontStyle.Italic : FontStyle.Normal,
         };
         var decoration = TextDecorations.None;
@@ -217,13 +217,13 @@ internal static class RichText
     /// <summary>A hidden run that reveals on tap.</summary>
     private static InlineUIContainer Spoiler(TextSpan span, Windows.UI.Color ink, double size, int weight)
     {
-        var weight2 = span.Bold ? Math.Max(weight, 700) : weight;
+        var spanWeight = span.Bold ? Math.Max(weight, 700) : weight;
         var words = new TextBlock
         {
             Text = span.Text,
             FontSize = size,
-            FontFamily = Family(weight2),
-            FontWeight = new FontWeight((ushort)weight2),
+            FontFamily = Family(spanWeight),
+            FontWeight = new FontWeight((ushort)spanWeight),
             FontStyle = span.Italic ? FontStyle.Italic : FontStyle.Normal,
             Foreground = Theme.Brush(Theme.C(0)),
             TextWrapping = TextWrapping.Wrap,

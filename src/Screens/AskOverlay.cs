@@ -138,11 +138,11 @@ internal sealed class AskOverlay : Grid
             Visibility = Visibility.Collapsed,
         };
         // Words and spinner share one cell, so the spinner sits exactly where the words were.
-        var stack2 = new Grid();
+        var cell = new Grid();
         if (_confirmWords is not null)
-            stack2.Children.Add(_confirmWords);
-        stack2.Children.Add(_spinner);
-        _confirm.Content = stack2;
+            cell.Children.Add(_confirmWords);
+        cell.Children.Add(_spinner);
+        _confirm.Content = cell;
         Grid.SetColumn(_confirm, 1);
         buttons.Children.Add(_confirm);
         stack.Children.Add(buttons);

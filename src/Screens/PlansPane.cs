@@ -565,11 +565,11 @@ internal sealed class PlansPane : ListPage
         {
             var overlap = -size * 0.2;   // the logo circles overlap by a fifth
             var row = new StackPanel { Orientation = Orientation.Horizontal, Spacing = overlap, HorizontalAlignment = HorizontalAlignment.Center };
-            var part3 = part.Select(disc => disc(size)).ToList();
-            for (var i = 0; i < part3.Count; i++)
+            var built = part.Select(disc => disc(size)).ToList();
+            for (var i = 0; i < built.Count; i++)
             {
                 // Each disc but the last is bitten where the next one lies over it.
-                var shown = overlap < 0 && i < part3.Count - 1 ? CutUnder(part3[i], size, size + overlap) : part3[i];
+                var shown = overlap < 0 && i < built.Count - 1 ? CutUnder(built[i], size, size + overlap) : built[i];
                 // start offsets the second row's indices, so the callback sees each disc's place
                 // in the whole list.
                 placed?.Invoke(start + i, shown);

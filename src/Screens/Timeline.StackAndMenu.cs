@@ -70,10 +70,10 @@ internal sealed partial class Timeline
             };
             p.Children.Add(far);
         }
-        var front2 = Thumb(0);
+        var frontThumb = Thumb(0);
         // The front card is added after the ones behind, so it draws on top.
-        var top = new PhotoCard(w, h, mine ? Theme.PlasticWhite() : Theme.PlasticDark(), front2) { VerticalAlignment = VerticalAlignment.Top };
-        if (front2 is null)
+        var top = new PhotoCard(w, h, mine ? Theme.PlasticWhite() : Theme.PlasticDark(), frontThumb) { VerticalAlignment = VerticalAlignment.Top };
+        if (frontThumb is null)
         {
             var glyph = Pieces.Glyph("\uE91B", 28, Theme.TextSecondary);
             glyph.HorizontalAlignment = HorizontalAlignment.Center; glyph.VerticalAlignment = VerticalAlignment.Center;
@@ -85,12 +85,12 @@ internal sealed partial class Timeline
         p.Target = top; // the opening lands ON this picture, not a blank plate
         AutomationProperties.SetName(p, gallery.CountLabel);
         // The id is read now, when the card is built, and the tap handler sends that value.
-        var lineId0 = line.Id;
+        var lineId = line.Id;
         p.Tapped += (_, _) => { // Android's picture viewer, grown from the picture
             Sounds.Tap();
             // The viewer reports the index of each picture opened, and it goes to the core as an
             // item number within this line.
-            GalleryGrid.Current?.Show(top, items, mine, i => _core.Send(new Action.OpenMediaItem(_roomId, _root, lineId0, (uint)i)),
+            GalleryGrid.Current?.Show(top, items, mine, i => _core.Send(new Action.OpenMediaItem(_roomId, _root, lineId, (uint)i)),
                 _core.Word(l => l.PhotoNOfM), _core.Word(l => l.Close));
         };
         // Without a caption, the picture stack is the whole message.
