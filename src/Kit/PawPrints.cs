@@ -58,8 +58,8 @@ internal sealed class PawPrints : Canvas
             foreach (var g in PawPaths.All) geometry.Children.Add((Geometry)Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(Geometry), g));
             // Scales its own size in place, never moves.
             _grow[i] = new ScaleTransform { ScaleX = unit, ScaleY = unit };
-            var left = print * (0.85 + i * 1.45);          // each paw a clean step further along
-            var wobble = i == 1 ? -0.22 * print : Hop * print / 2;   // the middle paw sits a touch higher
+            var left = print * (First + i * Step);          // each paw a clean step further along
+            var wobble = i == 1 ? -Hop * print : Hop * print / 2;   // the middle paw sits a touch higher
             // Grow, then turn to its own angle, then sit at its place, all in one fixed spot.
             var twist = new TransformGroup();
             // Children apply in order, so each paw grows around the path origin before it is

@@ -277,7 +277,7 @@ internal sealed partial class Timeline
                 t.IsTextSelectionEnabled = true;
                 body.Children.Add(t);
             }
-            bubble = new Bubble(body, mine, above, true, false, false, faced) { MaxWidth = _maxBubble + 7 + 26 };
+            bubble = new Bubble(body, mine, above, true, false, false, faced) { MaxWidth = _maxBubble + bodyIndent + 26 };
         }
         // The card is told something sits above it when the previous line joins on or this line's
         // bubble does.
