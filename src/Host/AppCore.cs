@@ -155,7 +155,7 @@ internal sealed class AppCore : CoreListener, IDisposable
         if (room is null)
             return;
         ThreadItem[] items = room.Items.Select(item => item is ThreadItem.Run run
-            ? (ThreadItem)new ThreadItem.Run(run.RunValue with
+            ? new ThreadItem.Run(run.RunValue with
             {
                 Lines = [.. run.RunValue.Lines.Select(l => l.Id == lineId
                     ? l with { Kind = new LineKind.Deleted("Message deleted", true), Reactions = [], Carrots = 0 }

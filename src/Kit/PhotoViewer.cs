@@ -532,7 +532,7 @@ sealed class PhotoViewer : Grid
                 holder.Children.Clear();
                 var words = post.Caption.Length != 0
                     ? RichText.Build(post.Caption, Theme.Text, false, 15, 20)
-                    : (FrameworkElement)Pieces.Words(post.CaptionPlain, 15, Theme.Text, 400, 20, true);
+                    : Pieces.Words(post.CaptionPlain, 15, Theme.Text, 400, 20, true);
                 // The full caption scrolls within at least 120, or a third of the viewer; at 900
                 // high that is 300.
                 holder.Children.Add(new ScrollViewer

@@ -187,7 +187,7 @@ internal sealed class FilterReorder
         };
         Pieces.GlassStates(handle);
         // Hover is the hint that a borderless handle is hit-testable.
-        ((FrameworkElement)handle).Resources["ButtonBackgroundPointerOver"] = Theme.Brush(Theme.Hairline);
+        handle.Resources["ButtonBackgroundPointerOver"] = Theme.Brush(Theme.Hairline);
         AutomationProperties.SetName(handle, pill.Name);
         ToolTipService.SetToolTip(handle, _labels.ReorderHint);
         // The button marks PointerPressed handled itself, so only a handler registered for handled
