@@ -87,7 +87,7 @@ typedef struct SecretStoreVTable {
     void (*remove)(uint64_t handle, RustBuffer key, void *out_return, RustCallStatus *status);
 } SecretStoreVTable;
 
-/* The tables stay valid for the life of the process (FenteLix.Core.cs), so the pointers are kept. */
+/* The tables stay valid for the life of the process (NativeMethods.cs), so the pointers are kept. */
 static const CoreListenerVTable *g_listener_vtable;
 static const RabbitLanguageModelVTable *g_model_vtable;
 static const SecretStoreVTable *g_secrets_vtable;
