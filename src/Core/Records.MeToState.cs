@@ -1,4 +1,4 @@
-// Records, unions and converters the bindings name but the first commit lacks. Their fields come
+// Records, unions and converters the bindings name that no other file holds. Their fields come
 // from the converters that already read them and from the screens that show them; where no
 // converter fixes the order, fields cross in declaration order.
 
