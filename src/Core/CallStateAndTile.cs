@@ -161,7 +161,7 @@ internal record CallState : System.IEquatable<CallState> {
         builder.Append(", Title = ");
         builder.Append(Title);
         builder.Append(", Avatar = ");
-        builder.Append((object)this.Avatar);
+        builder.Append(this.Avatar);
         builder.Append(", IsDm = ");
         builder.Append(IsDm.ToString());
         builder.Append(", Status = ");
@@ -171,7 +171,7 @@ internal record CallState : System.IEquatable<CallState> {
         builder.Append(", Tiles = ");
         // Appending an array as object prints its type name, not its elements; KeyEmoji below
         // prints the same way.
-        builder.Append((object)Tiles);
+        builder.Append(Tiles);
         builder.Append(", Microphone = ");
         builder.Append(Microphone.ToString());
         builder.Append(", Camera = ");
@@ -183,13 +183,13 @@ internal record CallState : System.IEquatable<CallState> {
         builder.Append(", Verification = ");
         builder.Append(Verification);
         builder.Append(", KeyEmoji = ");
-        builder.Append((object)KeyEmoji);
+        builder.Append(KeyEmoji);
         builder.Append(", KeyEmojiHint = ");
         builder.Append(KeyEmojiHint);
         builder.Append(", AnswerElsewhere = ");
         builder.Append(AnswerElsewhere);
         builder.Append(", Labels = ");
-        builder.Append((object)this.Labels);
+        builder.Append(this.Labels);
         return true;
     }
     /// <summary>
@@ -477,7 +477,7 @@ internal record CallTile : System.IEquatable<CallTile> {
         builder.Append(", Name = ");
         builder.Append(Name);
         builder.Append(", Avatar = ");
-        builder.Append((object)this.Avatar);
+        builder.Append(this.Avatar);
         builder.Append(", IsMe = ");
         builder.Append(IsMe.ToString());
         builder.Append(", Speaking = ");

@@ -27,7 +27,7 @@ namespace FenteLix.Core
 	    if (PrintMembers(stringBuilder)) {
 	      stringBuilder.Append(' ');
 	    }
-	    stringBuilder.Append((char)'}');
+	    stringBuilder.Append('}');
 	    return stringBuilder.ToString();
 	  }
 
@@ -40,7 +40,7 @@ namespace FenteLix.Core
 	      if (PrintMembers(stringBuilder)) {
 	        stringBuilder.Append(' ');
 	      }
-	      stringBuilder.Append((char)'}');
+	      stringBuilder.Append('}');
 	      return stringBuilder.ToString();
 	    }
 
@@ -58,7 +58,7 @@ namespace FenteLix.Core
 	      if (PrintMembers(stringBuilder)) {
 	        stringBuilder.Append(' ');
 	      }
-	      stringBuilder.Append((char)'}');
+	      stringBuilder.Append('}');
 	      return stringBuilder.ToString();
 	    }
 
@@ -83,7 +83,7 @@ namespace FenteLix.Core
 	      if (PrintMembers(stringBuilder)) {
 	        stringBuilder.Append(' ');
 	      }
-	      stringBuilder.Append((char)'}');
+	      stringBuilder.Append('}');
 	      return stringBuilder.ToString();
 	    }
 
@@ -106,7 +106,7 @@ namespace FenteLix.Core
 	      if (PrintMembers(stringBuilder)) {
 	        stringBuilder.Append(' ');
 	      }
-	      stringBuilder.Append((char)'}');
+	      stringBuilder.Append('}');
 	      return stringBuilder.ToString();
 	    }
 
@@ -129,7 +129,7 @@ namespace FenteLix.Core
 	      if (PrintMembers(stringBuilder)) {
 	        stringBuilder.Append(' ');
 	      }
-	      stringBuilder.Append((char)'}');
+	      stringBuilder.Append('}');
 	      return stringBuilder.ToString();
 	    }
 
@@ -152,7 +152,7 @@ namespace FenteLix.Core
 	      if (PrintMembers(stringBuilder)) {
 	        stringBuilder.Append(' ');
 	      }
-	      stringBuilder.Append((char)'}');
+	      stringBuilder.Append('}');
 	      return stringBuilder.ToString();
 	    }
 
@@ -178,7 +178,7 @@ namespace FenteLix.Core
 	      if (PrintMembers(stringBuilder)) {
 	        stringBuilder.Append(' ');
 	      }
-	      stringBuilder.Append((char)'}');
+	      stringBuilder.Append('}');
 	      return stringBuilder.ToString();
 	    }
 
@@ -203,7 +203,7 @@ namespace FenteLix.Core
 	      if (PrintMembers(stringBuilder)) {
 	        stringBuilder.Append(' ');
 	      }
-	      stringBuilder.Append((char)'}');
+	      stringBuilder.Append('}');
 	      return stringBuilder.ToString();
 	    }
 
@@ -221,7 +221,7 @@ namespace FenteLix.Core
 	      if (PrintMembers(stringBuilder)) {
 	        stringBuilder.Append(' ');
 	      }
-	      stringBuilder.Append((char)'}');
+	      stringBuilder.Append('}');
 	      return stringBuilder.ToString();
 	    }
 
@@ -239,7 +239,7 @@ namespace FenteLix.Core
 	      if (PrintMembers(stringBuilder)) {
 	        stringBuilder.Append(' ');
 	      }
-	      stringBuilder.Append((char)'}');
+	      stringBuilder.Append('}');
 	      return stringBuilder.ToString();
 	    }
 
@@ -257,7 +257,7 @@ namespace FenteLix.Core
 	      if (PrintMembers(stringBuilder)) {
 	        stringBuilder.Append(' ');
 	      }
-	      stringBuilder.Append((char)'}');
+	      stringBuilder.Append('}');
 	      return stringBuilder.ToString();
 	    }
 
