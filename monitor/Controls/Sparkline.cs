@@ -50,7 +50,7 @@ public sealed class Sparkline : FrameworkElement
                 case { } ms:
                     // A minimum of 2 units keeps fast replies visible. With h 41, max 80 ms and a
                     // 20 ms reply, the bar is 10 units.
-                    var barH = Math.Max(2, Math.Round(baseY * ms / (double)max));
+                    var barH = Math.Max(2, Math.Round(baseY * ms / max));
                     dc.DrawRectangle(BarBrush, null, new Rect(x, baseY - barH, barW, barH));
                     break;
                 case null:
