@@ -811,14 +811,14 @@ public sealed class MainViewModel : ObservableObject, IDeviceHost
         }
 
         // Start the imported block on a fresh row below everything already here.
-        var startY = 40.0;
+        var startY = TileMetrics.Top;
         if (Devices.Count > 0)
         {
             var bottom = Devices.Max(d => d.Y + d.Height);
             // The block starts at least 60 pixels below the lowest tile, rounded up to a multiple
             // of 20. Example: bottom 135 gives (135 + 60) / 20 = 9.75, rounded up to 10, so startY
             // is 200.
-            startY = Math.Ceiling((bottom + 60) / 20) * 20;
+            startY = Math.Ceiling((bottom + 60) / TileMetrics.GridSize) * TileMetrics.GridSize;
         }
 
         var placed = CsvImport.Arrange(
@@ -841,7 +841,7 @@ public sealed class MainViewModel : ObservableObject, IDeviceHost
             UpdateExtent();
             // Scrolls so the new block sits 40 pixels below the top edge. On an empty canvas
             // startY is 40, giving offset 0.
-            ScrollRequested?.Invoke(0, Math.Max(0, startY - 40));
+            ScrollRequested?.Invoke(0, Math.Max(0, startY - TileMetrics.Top));
         }
         RefreshStatus();
 
@@ -884,7 +884,7 @@ public sealed class MainViewModel : ObservableObject, IDeviceHost
         if (shortened > 0)
         {
             var fields = shortened == 1 ? "SHORTENED 1 NAME OR GROUP" : $"SHORTENED {shortened} NAMES OR GROUPS";
-            lines.Add($"{fields} TO {24} CHARACTERS.");
+            lines.Add($"{fields} TO {CsvImport.MaxFieldLength} CHARACTERS.");
         }
 
         if (overLimit > 0)
@@ -925,8 +925,8 @@ public sealed class MainViewModel : ObservableObject, IDeviceHost
         {
             for (var column = 0; column < columns; column++)
             {
-                var x = 40.0 + column * pitchX;
-                var y = 40.0 + row * pitchY;
+                var x = TileMetrics.Left + column * pitchX;
+                var y = TileMetrics.Top + row * pitchY;
                 var taken = Devices.Any(d =>
                     Math.Abs(d.X - x) < (pitchX - 20) && Math.Abs(d.Y - y) < (pitchY - 20));
                 if (!taken)
@@ -1203,7 +1203,7 @@ public sealed class MainViewModel : ObservableObject, IDeviceHost
         // 01:02:03".
         if (after == DeviceStatus.Down)
         {
-            text = $"AFTER {3} LOST PINGS";
+            text = $"AFTER {PingStats.DownThreshold} LOST PINGS";
             if (before == DeviceStatus.Up && duration is { } up)
             {
                 // Hours are total hours, so one day and two hours shows as 26:00:00.
