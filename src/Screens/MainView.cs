@@ -95,7 +95,7 @@ internal sealed class MainView : Grid, IDisposable
             w => SetListWidth(w),
             () => WindowLayout.ListWidth = _listWidth,
             () => {
-                SetListWidth(360);
+                SetListWidth(WindowLayout.DefaultList);
                 WindowLayout.ListWidth = _listWidth;
             });
         Grid.SetColumn(_rule, 1);
@@ -382,9 +382,9 @@ internal sealed class MainView : Grid, IDisposable
     {
         // Never so wide that the room is what gets squeezed to nothing.
         var limit = ActualWidth > 0
-            ? Math.Min(560, Math.Max(280, ActualWidth - 380))
-            : 560;
-        _listWidth = Math.Clamp(width, 280, limit);
+            ? Math.Min(WindowLayout.MaxList, Math.Max(WindowLayout.MinList, ActualWidth - WindowLayout.MinDetail))
+            : WindowLayout.MaxList;
+        _listWidth = Math.Clamp(width, WindowLayout.MinList, limit);
         // On a narrow window the first column is Arrange's to set, so only the stored width
         // changes and it is applied on the way back up.
         if (ActualWidth >= Narrow) {
