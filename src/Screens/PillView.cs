@@ -33,7 +33,7 @@ sealed class PillView : Grid
         };
         if (FilterReorder.Mark(pill) is { } mark)
             face.Children.Add(mark);
-        var name = Words(pill.Name, 14, ink, 600);
+        var name = Words(pill.Name, FilterPillLabel, ink, 600);
         name.VerticalAlignment = VerticalAlignment.Center;
         face.Children.Add(name);
         var hasBadge = !string.IsNullOrEmpty(pill.Badge);
@@ -45,7 +45,7 @@ sealed class PillView : Grid
             count.HorizontalAlignment = HorizontalAlignment.Center; count.VerticalAlignment = VerticalAlignment.Center;
             face.Children.Add(new Border
             {
-                Height = 18, MinWidth = 18, Padding = new(5, 0, 5, 0), CornerRadius = new(9),
+                Height = FilterPillBadge, MinWidth = FilterPillBadge, Padding = new(5, 0, 5, 0), CornerRadius = new(9),
                 Background = Brush(pill.Selected ? OnLight : Text),
                 VerticalAlignment = VerticalAlignment.Center, Child = count,
             });
@@ -55,7 +55,7 @@ sealed class PillView : Grid
         // pill's edge than the label does.
         _face = new()
         {
-            Height = 32, Padding = new(12, 0, hasBadge ? 7 : 12, 0), CornerRadius = new(16),
+            Height = FilterPillHeight, Padding = new(FilterPillPadH, 0, hasBadge ? FilterPillPadBadge : FilterPillPadH, 0), CornerRadius = new(16),
             Background = pill.Selected ? PlasticWhite() : Glass(),
             BorderBrush = pill.Selected ? Brush(C(0x1A000000)) : GlassRim(), BorderThickness = new(1),
             Child = face,
