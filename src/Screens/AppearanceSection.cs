@@ -241,15 +241,15 @@ internal sealed class AppearanceSection
             .FirstOrDefault(p => p.Line is not null);
         if (incoming.Line is { } quoted)
         {
-            var sender = Pieces.Words(incoming.Run.SenderName, 12, Theme.TextSecondary, 500);
+            var sender = Pieces.Words(incoming.Run.SenderName, Theme.SenderName, Theme.TextSecondary, 500);
             sender.Margin = new(55.5, 0, 0, 2);
             panel.Children.Add(sender);
             var row = new Grid { ColumnSpacing = 1.5 };
-            row.ColumnDefinitions.Add(new() { Width = new(34) });
+            row.ColumnDefinitions.Add(new() { Width = new(Theme.SenderFace) });
             row.ColumnDefinitions.Add(new() { Width = GridLength.Auto });
             if (incoming.Run.SenderAvatar is { } avatar)
             {
-                var face = Pieces.Face(avatar, 34);
+                var face = Pieces.Face(avatar, Theme.SenderFace);
                 face.VerticalAlignment = VerticalAlignment.Bottom;
                 row.Children.Add(face);
             }
@@ -263,12 +263,12 @@ internal sealed class AppearanceSection
                 {
                     Child = quotePanel,
                     Padding = new(10, 6, 10, 6),
-                    CornerRadius = new(11),
+                    CornerRadius = new(Theme.QuoteRadius),
                     Margin = new(-5, 0, -5, 0),
                     Background = Theme.Brush(Theme.Ink6),
                 });
             }
-            content.Children.Add(Pieces.Words(Body(quoted), 17, Theme.Text, lineHeight: 22));
+            content.Children.Add(Pieces.Words(Body(quoted), Theme.BubbleText, Theme.Text, lineHeight: Theme.BubbleLine));
             var bubble = new Bubble(content, false, false, false, false, false, true)
             {
                 HorizontalAlignment = HorizontalAlignment.Left,
@@ -287,7 +287,7 @@ internal sealed class AppearanceSection
         if (own is not null)
         {
             var holder = new Grid { HorizontalAlignment = HorizontalAlignment.Right, Margin = new(0, 20, 0, 0) };
-            var bubble = new Bubble(Pieces.Words(Body(own), 17, Theme.OnLight, lineHeight: 22), true, false, false, false, false, false);
+            var bubble = new Bubble(Pieces.Words(Body(own), Theme.BubbleText, Theme.OnLight, lineHeight: Theme.BubbleLine), true, false, false, false, false, false);
             holder.Children.Add(bubble);
             // Shows at least 3 carrots.
             var amount = Math.Max(own.Carrots, 3);
