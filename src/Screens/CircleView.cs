@@ -80,7 +80,7 @@ internal sealed class CircleView : Canvas
     public void Update(CallTile tile, bool dimmed)
     {
         Dimmed = dimmed;
-        Opacity = dimmed ? 0.45 : 1;
+        Opacity = dimmed ? Theme.CallCallingDim : 1;
         _name.Text = tile.Name;
         _verified.Visibility = tile.Verified && !tile.IsMe ? Visibility.Visible : Visibility.Collapsed;
         _muted.Visibility = tile.Microphone ? Visibility.Collapsed : Visibility.Visible;
@@ -170,7 +170,7 @@ internal sealed class CircleView : Canvas
     void Speak(bool immediate = false)
     {
         // Circles of 240 or more do not grow.
-        double scale = _speaking && _motion && _base < 240 ? 1.4 : 1;
+        double scale = _speaking && _motion && _base < 240 ? Theme.CallSpeakerScale : 1;
         _halo.Set(_speaking, _level);
         // The label drops by the growth below the circle plus a speaking margin: base 160,
         // speaking with motion, gives 32 + 30.8 = 62.8.
@@ -217,8 +217,8 @@ internal sealed class CircleView : Canvas
         {
             // Each axis moves 4 to 8 px each way over a 6 to 9 s cycle, starting somewhere within
             // the cycle's first half.
-            double amp = 4 + rng.NextDouble() * 4;
-            int period = 6000 + rng.Next(3000);
+            double amp = Theme.CallDriftMin + rng.NextDouble() * (Theme.CallDriftMax - Theme.CallDriftMin);
+            int period = Theme.CallDriftPeriodMinMs + rng.Next(Theme.CallDriftPeriodMaxMs - Theme.CallDriftPeriodMinMs);
             var a = new DoubleAnimation
             {
                 From = -amp, To = amp, Duration = TimeSpan.FromMilliseconds(period / 2d),
@@ -239,7 +239,7 @@ internal sealed class CircleView : Canvas
     static void Animate(Storyboard story, DependencyObject target, string property, double value)
     {
         // BackEase overshoots slightly before it settles.
-        var a = new DoubleAnimation { To = value, Duration = TimeSpan.FromMilliseconds(350), EasingFunction = new BackEase { Amplitude = 0.3, EasingMode = EasingMode.EaseOut } };
+        var a = new DoubleAnimation { To = value, Duration = TimeSpan.FromMilliseconds(Theme.CallSpeakerGrowMs), EasingFunction = new BackEase { Amplitude = 0.3, EasingMode = EasingMode.EaseOut } };
         Storyboard.SetTarget(a, target);
         Storyboard.SetTargetProperty(a, property);
         story.Children.Add(a);
