@@ -40,7 +40,7 @@ internal sealed class Composer : StackPanel, IDisposable
     readonly Border _mic;
     readonly Border _strip = new() { Visibility = Visibility.Collapsed };
     readonly Border _tray = new() { Visibility = Visibility.Collapsed };
-    readonly StackPanel _trayRow = new() { Orientation = Orientation.Horizontal, Spacing = 8 };
+    readonly StackPanel _trayRow = new() { Orientation = Orientation.Horizontal, Spacing = Theme.TrayGap };
     readonly StackPanel _recording = new()
     {
         Orientation = Orientation.Horizontal, Spacing = 10,
@@ -127,7 +127,7 @@ internal sealed class Composer : StackPanel, IDisposable
         Pieces.GlassStates(_sendOn);
 
         // Photos, a file, a place and a poll.
-        var attach = new Button { Width = 32, Height = 32, Padding = new Thickness(0),
+        var attach = new Button { Width = Theme.AttachSize, Height = Theme.AttachSize, Padding = new Thickness(0),
             CornerRadius = new CornerRadius(16), Background = Theme.PlasticDark(),
             BorderThickness = new Thickness(0), VerticalAlignment = VerticalAlignment.Bottom,
             Margin = new Thickness(5, 0, 0, 5),
@@ -172,7 +172,7 @@ internal sealed class Composer : StackPanel, IDisposable
         _field.AcceptsReturn = true;
         _field.TextWrapping = TextWrapping.Wrap;
         _field.MaxHeight = 170;
-        _field.FontSize = 17;
+        _field.FontSize = Theme.ComposerText;
         _field.FontFamily = Theme.Inter;
         _field.BorderThickness = new Thickness(0);
         _field.Background = Theme.Brush(Microsoft.UI.Colors.Transparent);
@@ -217,7 +217,7 @@ internal sealed class Composer : StackPanel, IDisposable
             { e.Handled = true; PasteBitmap(clip); }
         };
 
-        _send = new Button { Width = 32, Height = 32, Padding = new Thickness(0),
+        _send = new Button { Width = Theme.SendSize, Height = Theme.SendSize, Padding = new Thickness(0),
             CornerRadius = new CornerRadius(16), Background = Theme.PlasticWhite(),
             BorderThickness = new Thickness(0), VerticalAlignment = VerticalAlignment.Bottom,
             Margin = new Thickness(0, 0, 5, 5),
@@ -869,7 +869,7 @@ internal sealed class Composer : StackPanel, IDisposable
         // The tray holds at most 9 photos. With 7 queued and 4 picked, the first 2 are taken and
         // the limit notice is said. `Math.Max` keeps the count at zero, never negative, if the
         // queue is already full.
-        var room = 9 - _photos.Count;
+        var room = Theme.PhotoMax - _photos.Count;
         foreach (var file in files.Take(Math.Max(0, room)))
         {
             // The file may come back blank about what it is; a picture is the only thing
@@ -954,7 +954,7 @@ internal sealed class Composer : StackPanel, IDisposable
                 RenderTransform = new Microsoft.UI.Xaml.Media.TranslateTransform() };
             cell.Children.Add(new Border
             {
-                CornerRadius = new CornerRadius(10),
+                CornerRadius = new CornerRadius(Theme.TrayRadius),
                 Background = new ImageBrush { ImageSource = new BitmapImage(new Uri(photo.Path)) { DecodePixelWidth = 112 }, Stretch = Stretch.UniformToFill },
             });
             var remove = new Button { Width = 20, Height = 20, Padding = new Thickness(0),
@@ -989,9 +989,9 @@ internal sealed class Composer : StackPanel, IDisposable
                 // One slot is the cell plus the row's 8 px spacing, 64 px. The offset is clamped
                 // between the first and last slot. With 4 photos and `at` 1, the range is
                 // -64..128, and an offset of 100 rounds 1.56 up to a target of 3.
-                offset = Math.Clamp(offset, -at * (TrayCell + 8.0), (_photos.Count - 1 - at) * (TrayCell + 8.0));
+                offset = Math.Clamp(offset, -at * (TrayCell + Theme.TrayGap), (_photos.Count - 1 - at) * (TrayCell + Theme.TrayGap));
                 ((Microsoft.UI.Xaml.Media.TranslateTransform)cell.RenderTransform).X = offset;
-                _trayTarget = Math.Clamp(at + (int)Math.Round(offset / (TrayCell + 8.0)), 0, _photos.Count - 1);
+                _trayTarget = Math.Clamp(at + (int)Math.Round(offset / (TrayCell + Theme.TrayGap)), 0, _photos.Count - 1);
             };
             void TrayLet()
             {
