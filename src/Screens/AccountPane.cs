@@ -24,13 +24,13 @@ internal sealed class AccountPane : ListPage
         // Each row shows only when settings carry its link, so the pane may hold just the title.
         if (Core.Settings is { AccountUrl: { } url })
         {
-            Page.Children.Add(Card(Pieces.TapRow(Core.Word(l => l.ManageInBrowser), "\uE71B", Theme.Text,
+            Page.Children.Add(Card(Pieces.TapRow(Core.Word(l => l.ManageInBrowser), Glyphs.Link, Theme.Text,
                 () => ShellView.OpenLink(url))));
             Page.Children.Add(Pieces.Words(Core.Word(l => l.ManageAccountHint), 13, Theme.TextSecondary, 400, null, true));
         }
         if (Core.Settings is { DeleteAccountUrl: { } deleteUrl })
         {
-            Page.Children.Add(Card(Pieces.TapRow(Core.Word(l => l.DeleteAccount), "\uE74D", Theme.Orange,
+            Page.Children.Add(Card(Pieces.TapRow(Core.Word(l => l.DeleteAccount), Glyphs.Delete, Theme.Orange,
                 () => ShellView.OpenLink(deleteUrl))));
         }
     }

@@ -68,7 +68,7 @@ internal sealed class ArchivedPane : ListPage
 		var item = new MenuFlyoutItem
 		{
 			Text = unarchive,
-			Icon = new FontIcon { Glyph = "\ue7a7", FontFamily = Theme.Icons },
+			Icon = new FontIcon { Glyph = Glyphs.Unarchive, FontFamily = Theme.Icons },
 		};
 		item.Click += (_, _) => Core.Send(new Core.Action.UnarchiveChat(roomId));
 		flyout.Items.Add(item);

@@ -110,11 +110,11 @@ namespace FenteLix.Screens
                         core.Send(new Action.SetChatFace(roomId, option.RoomId))));
                 }
                 var rows = new StackPanel();
-                rows.Children.Add(CheckRow(face2.AutomaticLabel, "\uE72C", Theme.Text,
+                rows.Children.Add(CheckRow(face2.AutomaticLabel, Glyphs.Refresh, Theme.Text,
                     face2.Automatic, () =>
                     core.Send(new Action.SetChatFace(roomId, null))));
                 rows.Children.Add(Pieces.Hairline());
-                rows.Children.Add(CheckRow(face2.UploadLabel, "\uE91B", Theme.Text, false, async () =>
+                rows.Children.Add(CheckRow(face2.UploadLabel, Glyphs.Gallery, Theme.Text, false, async () =>
                 {
                     // Closes the dialog before the picker opens. This also ends Show, which
                     // unsubscribes OnChange, so the upload's state changes never redraw a closed
@@ -160,7 +160,7 @@ namespace FenteLix.Screens
             AutomationProperties.SetName(box, name.Label);
             stack.Children.Add(box);
             ContentDialog? dialog = null;
-            var row = CheckRow(name.ResetLabel, "\uE72C", Theme.Text, name.OwnName, () =>
+            var row = CheckRow(name.ResetLabel, Glyphs.Refresh, Theme.Text, name.OwnName, () =>
             {
                 // Hiding makes Show return None rather than Primary, so the save path below is
                 // skipped after a reset.
@@ -205,7 +205,7 @@ namespace FenteLix.Screens
                     }));
                 }
                 var rows = new StackPanel();
-                rows.Children.Add(CheckRow(photo2.UploadLabel, "\uE91B", Theme.Text, false, async () =>
+                rows.Children.Add(CheckRow(photo2.UploadLabel, Glyphs.Gallery, Theme.Text, false, async () =>
                 {
                     dialog?.Hide();
                     if (await PickPicture(window) is { } picked)
@@ -219,7 +219,7 @@ namespace FenteLix.Screens
                     rows.Children.Add(Pieces.Hairline());
                     rows.Children.Add(CheckRow(
                         removeLabel,
-                        "\uE74D",
+                        Glyphs.Delete,
                         Theme.Destructive,
                         false,
                         () =>
@@ -361,7 +361,7 @@ namespace FenteLix.Screens
             {
                 var tick = new FontIcon
                 {
-                    Glyph = "\uE73E",
+                    Glyph = Glyphs.Check,
                     FontFamily = Theme.Icons,
                     FontSize = 14,
                     Foreground = Theme.Brush(Theme.Text),

@@ -53,7 +53,7 @@ sealed class ChatSearch : IDisposable
         field.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
         field.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
-        var magnifier = Glyph("\uE721", 14, Theme.TextSecondary);
+        var magnifier = Glyph(Glyphs.Search, 14, Theme.TextSecondary);
         magnifier.Margin = new Thickness(12, 0, 0, 0);
         magnifier.VerticalAlignment = VerticalAlignment.Center;
         field.Children.Add(magnifier);

@@ -32,7 +32,7 @@ internal sealed class CircleView : Canvas
     readonly TextBlock _name = Pieces.Words("", 14, Theme.Text, weight: 600);
     readonly FontIcon _verified = new()
     {
-        Glyph = "\uE73E", FontFamily = Theme.Icons, FontSize = 10, Width = 10,
+        Glyph = CallGlyphs.Tick, FontFamily = Theme.Icons, FontSize = 10, Width = 10,
         Foreground = Theme.Brush(Theme.Green),
         VerticalAlignment = VerticalAlignment.Center, HorizontalAlignment = HorizontalAlignment.Right,
         Margin = new(0, 0, -14, 0),
@@ -137,7 +137,7 @@ internal sealed class CircleView : Canvas
         _muted.Margin = new(headCut - badge / 2, headCut - badge / 2, -badge, -badge);
         _muted.Children.Clear();
         _muted.Children.Add(new Ellipse { Fill = Theme.Brush(Theme.CallMuteBadge) });
-        var slash = Pieces.SlashedGlyph("\uE720", Math.Round(badge * 0.46), Theme.Text);
+        var slash = Pieces.SlashedGlyph(CallGlyphs.Microphone, Math.Round(badge * 0.46), Theme.Text);
         slash.HorizontalAlignment = HorizontalAlignment.Center;
         slash.VerticalAlignment = VerticalAlignment.Center;
         _muted.Children.Add(slash);

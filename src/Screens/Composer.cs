@@ -131,7 +131,7 @@ internal sealed class Composer : StackPanel, IDisposable
             CornerRadius = new CornerRadius(16), Background = Theme.PlasticDark(),
             BorderThickness = new Thickness(0), VerticalAlignment = VerticalAlignment.Bottom,
             Margin = new Thickness(5, 0, 0, 5),
-            Content = new FontIcon { Glyph = "\uE710", FontFamily = Theme.Icons, FontSize = 14,
+            Content = new FontIcon { Glyph = Glyphs.Add, FontFamily = Theme.Icons, FontSize = 14,
                 Foreground = Theme.Brush(Theme.Text) } };
         // The HUD's hover, on a plastic surface.
         attach.Resources["ButtonBackgroundPointerOver"] = Theme.Brush(Theme.PlasticDarkHover);
@@ -143,14 +143,14 @@ internal sealed class Composer : StackPanel, IDisposable
         var photos = new MenuFlyoutItem
         {
             Text = core.Word(l => l.AddPhotos),
-            Icon = new FontIcon { Glyph = "\uE91B", FontFamily = Theme.Icons },
+            Icon = new FontIcon { Glyph = Glyphs.Gallery, FontFamily = Theme.Icons },
         };
         photos.Click += (_, _) => PickPhotos();
         menu.Items.Add(photos);
         var file = new MenuFlyoutItem
         {
             Text = core.Word(l => l.Attach),
-            Icon = new FontIcon { Glyph = "\uE723", FontFamily = Theme.Icons },
+            Icon = new FontIcon { Glyph = Glyphs.Attach, FontFamily = Theme.Icons },
         };
         file.Click += (_, _) => Attach();
         menu.Items.Add(file);
@@ -160,7 +160,7 @@ internal sealed class Composer : StackPanel, IDisposable
         var poll = new MenuFlyoutItem
         {
             Text = core.Word(l => l.Poll),
-            Icon = new FontIcon { Glyph = "\uE9D2", FontFamily = Theme.Icons },
+            Icon = new FontIcon { Glyph = Glyphs.Poll, FontFamily = Theme.Icons },
         };
         poll.Click += (_, _) => NewPoll();
         menu.Items.Add(poll);
@@ -507,7 +507,7 @@ internal sealed class Composer : StackPanel, IDisposable
         var dismiss = new Button { Width = 32, Height = 32, Padding = new Thickness(0),
             CornerRadius = new CornerRadius(16), Background = Theme.Brush(Theme.SurfaceRaised),
             BorderThickness = new Thickness(0), VerticalAlignment = VerticalAlignment.Center,
-            Content = new FontIcon { Glyph = "\uE711", FontFamily = Theme.Icons, FontSize = 14,
+            Content = new FontIcon { Glyph = Glyphs.Cancel, FontFamily = Theme.Icons, FontSize = 14,
                 Foreground = Theme.Brush(Theme.TextSecondary) } };
         Pieces.GlassStates(dismiss);
         ToolTipService.SetToolTip(dismiss, _core.Word(l => l.Cancel));
@@ -961,7 +961,7 @@ internal sealed class Composer : StackPanel, IDisposable
                 CornerRadius = new CornerRadius(10), HorizontalAlignment = HorizontalAlignment.Right,
                 VerticalAlignment = VerticalAlignment.Top, Margin = new Thickness(0, 3, 3, 0),
                 Background = Theme.Glass(), BorderBrush = Theme.GlassRim(), BorderThickness = new Thickness(1),
-                Content = new FontIcon { Glyph = "\uE711", FontFamily = Theme.Icons, FontSize = 9,
+                Content = new FontIcon { Glyph = Glyphs.Cancel, FontFamily = Theme.Icons, FontSize = 9,
                     Foreground = Theme.Brush(Theme.Text) } };
             Pieces.GlassStates(remove);
             ToolTipService.SetToolTip(remove, _core.Word(l => l.RemovePhoto));

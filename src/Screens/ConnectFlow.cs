@@ -243,7 +243,7 @@ internal sealed class ConnectFlow: IDisposable {
             name.VerticalAlignment = VerticalAlignment.Center;
             Grid.SetColumn(name, 1);
             row.Children.Add(name);
-            var check = Pieces.Glyph("\uE73E", 16, Theme.Text);
+            var check = Pieces.Glyph(Glyphs.Check, 16, Theme.Text);
             check.VerticalAlignment = VerticalAlignment.Center;
             // _picked is set at the Servers step before this list is built.
             check.Visibility = _picked!.Contains(server.Id) ? Visibility.Visible : Visibility.Collapsed;
@@ -460,7 +460,7 @@ internal sealed class ConnectFlow: IDisposable {
         var flag = new TextBlock { Text = country.Flag, FontSize = 18, VerticalAlignment = VerticalAlignment.Center };
         var dial = Pieces.Words(country.DialCode, 15, Theme.Text, 500, wrap: false);
         dial.VerticalAlignment = VerticalAlignment.Center;
-        var chevron = new FontIcon { Glyph = "\uE74B", FontFamily = Theme.Icons, FontSize = 12 };
+        var chevron = new FontIcon { Glyph = Glyphs.Down, FontFamily = Theme.Icons, FontSize = 12 };
         chevron.Foreground = Theme.Brush(Theme.TextSecondary);
         chevron.VerticalAlignment = VerticalAlignment.Center;
         var code = new StackPanel

@@ -126,7 +126,7 @@ sealed class FilterEditorView : Grid
         _search.TextChanged += (_, _) => FillGrid();
         var searchRow = new Grid();
         searchRow.Children.Add(_search);
-        var searchGlyph = Glyph("\uE721", 14, TextSecondary);
+        var searchGlyph = Glyph(Glyphs.Search, 14, TextSecondary);
         searchGlyph.HorizontalAlignment = HorizontalAlignment.Left;
         searchGlyph.VerticalAlignment = VerticalAlignment.Center;
         searchGlyph.Margin = new Thickness(11, 0, 0, 0);

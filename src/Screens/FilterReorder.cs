@@ -183,7 +183,7 @@ internal sealed class FilterReorder
             // Borderless and transparent until hovered.
             Background = Theme.Brush(Microsoft.UI.Colors.Transparent), BorderThickness = new(0),
             VerticalAlignment = VerticalAlignment.Center,
-            Content = Kit.Pieces.Glyph("\uE700", 16, Kit.Theme.TextSecondary)
+            Content = Kit.Pieces.Glyph(Glyphs.Grip, 16, Kit.Theme.TextSecondary)
         };
         Pieces.GlassStates(handle);
         // Hover is the hint that a borderless handle is hit-testable.

@@ -170,7 +170,7 @@ internal sealed class LockOverlay : Grid
             Place(grid, Key(digit.ToString(CultureInfo.InvariantCulture)), (digit - 1) / 3, (digit - 1) % 3);
         Place(grid, Key("0"), 3, 1);
 
-        Place(grid, Pieces.GlassCircle("\uE750", "", Erase, 64), 3, 2);
+        Place(grid, Pieces.GlassCircle(Glyphs.Backspace, "", Erase, 64), 3, 2);
 
         panel.Children.Add(grid);
 
