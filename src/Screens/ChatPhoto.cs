@@ -98,23 +98,23 @@ namespace FenteLix.Screens
             }
             var stack = new StackPanel { Spacing = 14, MinWidth = 360 };
             ContentDialog? dialog = null;
-            void Redraw(FaceSetting face2)
+            void Redraw(FaceSetting setting)
             {
-                if (dialog != null) dialog.Title = face2.Title;
+                if (dialog != null) dialog.Title = setting.Title;
                 // Each change rebuilds every child, so no control from an earlier state survives a
                 // redraw.
                 stack.Children.Clear();
-                if (face2.Options.Length > 0)
+                if (setting.Options.Length > 0)
                 {
-                    stack.Children.Add(Options(face2.Options, option =>
+                    stack.Children.Add(Options(setting.Options, option =>
                         core.Send(new Action.SetChatFace(roomId, option.RoomId))));
                 }
                 var rows = new StackPanel();
-                rows.Children.Add(CheckRow(face2.AutomaticLabel, Glyphs.Refresh, Theme.Text,
-                    face2.Automatic, () =>
+                rows.Children.Add(CheckRow(setting.AutomaticLabel, Glyphs.Refresh, Theme.Text,
+                    setting.Automatic, () =>
                     core.Send(new Action.SetChatFace(roomId, null))));
                 rows.Children.Add(Pieces.Hairline());
-                rows.Children.Add(CheckRow(face2.UploadLabel, Glyphs.Gallery, Theme.Text, false, async () =>
+                rows.Children.Add(CheckRow(setting.UploadLabel, Glyphs.Gallery, Theme.Text, false, async () =>
                 {
                     // Closes the dialog before the picker opens. This also ends Show, which
                     // unsubscribes OnChange, so the upload's state changes never redraw a closed
@@ -126,7 +126,7 @@ namespace FenteLix.Screens
                     }
                 }));
                 stack.Children.Add(Pieces.Section(rows));
-                stack.Children.Add(Note(face2.Note));
+                stack.Children.Add(Note(setting.Note));
             }
             dialog = Pieces.Dialog(root, face.Title, stack, null, core.Word(l => l.Close));
             Redraw(face);
@@ -189,13 +189,13 @@ namespace FenteLix.Screens
             if (root == null || core.Settings?.Photo is not PhotoSetting photo) return;
             var stack = new StackPanel { Spacing = 14, MinWidth = 360 };
             ContentDialog? dialog = null;
-            void Redraw(PhotoSetting photo2)
+            void Redraw(PhotoSetting setting)
             {
-                if (dialog != null) dialog.Title = photo2.Title;
+                if (dialog != null) dialog.Title = setting.Title;
                 stack.Children.Clear();
-                if (photo2.Options.Length > 0)
+                if (setting.Options.Length > 0)
                 {
-                    stack.Children.Add(Options(photo2.Options, option =>
+                    stack.Children.Add(Options(setting.Options, option =>
                     {
                         // Options without a network are ignored.
                         if (option.Network is { } network)
@@ -205,7 +205,7 @@ namespace FenteLix.Screens
                     }));
                 }
                 var rows = new StackPanel();
-                rows.Children.Add(CheckRow(photo2.UploadLabel, Glyphs.Gallery, Theme.Text, false, async () =>
+                rows.Children.Add(CheckRow(setting.UploadLabel, Glyphs.Gallery, Theme.Text, false, async () =>
                 {
                     dialog?.Hide();
                     if (await PickPicture(window) is { } picked)
@@ -214,7 +214,7 @@ namespace FenteLix.Screens
                     }
                 }));
                 // The remove row appears only when a remove label is supplied.
-                if (photo2.RemoveLabel is { } removeLabel)
+                if (setting.RemoveLabel is { } removeLabel)
                 {
                     rows.Children.Add(Pieces.Hairline());
                     rows.Children.Add(CheckRow(
@@ -229,7 +229,7 @@ namespace FenteLix.Screens
                         }));
                 }
                 stack.Children.Add(Pieces.Section(rows));
-                stack.Children.Add(Note(photo2.Note));
+                stack.Children.Add(Note(setting.Note));
             }
             dialog = Pieces.Dialog(root, photo.Title, stack, null, core.Word(l => l.Close));
             Redraw(photo);
