@@ -580,14 +580,14 @@ internal sealed class Composer : StackPanel, IDisposable
     // The '@...' being typed just before the caret, and where it starts.
     (int Start, string Text)? MentionWord()
     {
-        var te = _field.Text;
-        var caretAt = Math.Min(_field.SelectionStart, te.Length);
+        var text = _field.Text;
+        var caretAt = Math.Min(_field.SelectionStart, text.Length);
         if (_field.SelectionLength > 0) return null;
         var start = caretAt - 1;
-        while (start >= 0 && te[start] is not '@' && !char.IsWhiteSpace(te[start])) start--;
-        if (start < 0 || te[start] != '@') return null;
-        if (start > 0 && !char.IsWhiteSpace(te[start - 1])) return null;
-        return (start, te[(start + 1)..caretAt]);
+        while (start >= 0 && text[start] is not '@' && !char.IsWhiteSpace(text[start])) start--;
+        if (start < 0 || text[start] != '@') return null;
+        if (start > 0 && !char.IsWhiteSpace(text[start - 1])) return null;
+        return (start, text[(start + 1)..caretAt]);
     }
 
     void WaitForMention()

@@ -561,9 +561,9 @@ internal sealed class ConnectFlow: IDisposable {
         list.ItemTemplate = CountryTemplate();
         // The built-in hover, press and selected fills are replaced by the
         // theme's own shades
-        foreach (var state_ in new[] { "Selected", "SelectedPointerOver", "SelectedPressed", "PointerOver", "Pressed" })
-            list.Resources["ListViewItemBackground" + state_] =
-                Theme.Brush(state_.StartsWith("Selected", StringComparison.Ordinal) ? Theme.SurfaceRaised : Theme.Ink6);
+        foreach (var visualState in new[] { "Selected", "SelectedPointerOver", "SelectedPressed", "PointerOver", "Pressed" })
+            list.Resources["ListViewItemBackground" + visualState] =
+                Theme.Brush(visualState.StartsWith("Selected", StringComparison.Ordinal) ? Theme.SurfaceRaised : Theme.Ink6);
         // the selected row's text and its selection pill use the text colour
         list.Resources["ListViewItemForegroundSelected"] = Theme.Brush(Theme.Text);
         list.Resources["ListViewItemSelectionIndicatorBrush"] = Theme.Brush(Theme.Text);

@@ -481,14 +481,14 @@ internal sealed class FilterReorder
     private static void Animate(DependencyObject target, string property, double to, int ms, System.Action? done = null)
     {
         Stop(target, property);
-        var to_ = new DoubleAnimation { To = to, Duration = TimeSpan.FromMilliseconds(ms) };
+        var animation = new DoubleAnimation { To = to, Duration = TimeSpan.FromMilliseconds(ms) };
         // A slight overshoot for slides.
-        to_.EasingFunction = ms == SlideMs
+        animation.EasingFunction = ms == SlideMs
             ? new BackEase { Amplitude = 0.2, EasingMode = EasingMode.EaseOut }
             : new CubicEase { EasingMode = EasingMode.EaseOut };
-        var story = new Storyboard { Children = { to_ } };
-        Storyboard.SetTarget(to_, target);
-        Storyboard.SetTargetProperty(to_, property);
+        var story = new Storyboard { Children = { animation } };
+        Storyboard.SetTarget(animation, target);
+        Storyboard.SetTargetProperty(animation, property);
         Running[(target, property)] = story;
         story.Completed += (_, _) =>
         {
