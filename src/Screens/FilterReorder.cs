@@ -32,7 +32,7 @@ internal sealed class FilterReorder
     private bool _closedByCore;
     private readonly Canvas _rows = new();
     /// <summary>Top-to-bottom, as rendered.</summary>
-    private readonly List<(FilterPill Pill, Grid Mark)> _order = [];
+    private readonly List<(FilterPill Pill, Grid Row)> _order = [];
 
     /// <summary>The OS animation setting, read once. Off means the rows land in their
     /// new place at once, with a short fade instead of a slide.</summary>
@@ -241,7 +241,7 @@ internal sealed class FilterReorder
         return row;
     }
 
-    private int IndexOf(Grid row) => _order.FindIndex(o => o.Mark == row);
+    private int IndexOf(Grid row) => _order.FindIndex(o => o.Row == row);
 
     /// <summary>Put every row where the order says; when animating, each slides there
     /// from where it is shown now.</summary>
@@ -249,7 +249,7 @@ internal sealed class FilterReorder
     {
         for (int i = 0; i < _order.Count; i++)
         {
-            var row = _order[i].Mark;
+            var row = _order[i].Row;
             // Only the first pass adds rows to the canvas. Later passes only move them.
             if (row.Parent == null) { _rows.Children.Add(row); }
             double top = i * RowHeight;
@@ -384,7 +384,7 @@ internal sealed class FilterReorder
             // drag moves rows from target through _from−1 down by one. All other rows return to 0.
             double shift = _from < target && i > _from && i <= target ? -RowHeight
                          : _from > target && i < _from && i >= target ? RowHeight : 0;
-            var t = (CompositeTransform)_order[i].Mark.RenderTransform;
+            var t = (CompositeTransform)_order[i].Row.RenderTransform;
             if (Motion)
             {
                 Animate(t, nameof(CompositeTransform.TranslateY), shift, SlideMs);
