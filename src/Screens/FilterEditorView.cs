@@ -20,7 +20,7 @@ namespace FenteLix.Screens;
 /// The filter editor, shown as a modal.
 sealed class FilterEditorView : Grid
 {
-    const double Width420 = 420;
+    const double CardWidth = 420;
 
     readonly AppCore _core;
     readonly MainView _main;
@@ -180,7 +180,7 @@ sealed class FilterEditorView : Grid
         // Card: scrolling content above the pinned actions, opaque raised surface.
         var card = new Grid
         {
-            Width = Width420,
+            Width = CardWidth,
             CornerRadius = new CornerRadius(8),
             Background = Brush(SurfaceRaised),
             BorderBrush = GlassRim(),
