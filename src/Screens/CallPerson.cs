@@ -93,9 +93,9 @@ internal sealed class CallPerson
         var px = System.Runtime.InteropServices.MemoryMarshal.Cast<byte, uint>(rgba);
         for (int i = 0; i < px.Length; i++)
         {
-            uint r = px[i], a = r >> 24, b = r & 0xFF, g = (r >> 8) & 0xFF, q = (r >> 16) & 0xFF;
-            if (a != 255) { b = b * a / 255; g = g * a / 255; q = q * a / 255; }
-            px[i] = (a << 24) | (b << 16) | (g << 8) | q;
+            uint pixel = px[i], a = pixel >> 24, r = pixel & 0xFF, g = (pixel >> 8) & 0xFF, b = (pixel >> 16) & 0xFF;
+            if (a != 255) { r = r * a / 255; g = g * a / 255; b = b * a / 255; }
+            px[i] = (a << 24) | (r << 16) | (g << 8) | b;
         }
     }
 }
