@@ -40,7 +40,7 @@ internal sealed class Composer : StackPanel, IDisposable
     readonly Border _mic;
     readonly Border _strip = new() { Visibility = Visibility.Collapsed };
     readonly Border _tray = new() { Visibility = Visibility.Collapsed };
-    readonly StackPanel _trayRow = new() { Orientation = Orientation.Horizontal, Spacing = 8 };
+    readonly StackPanel _trayRow = new() { Orientation = Orientation.Horizontal, Spacing = Theme.TrayGap };
     readonly StackPanel _recording = new()
     {
         Orientation = Orientation.Horizontal, Spacing = 10,
@@ -127,11 +127,11 @@ internal sealed class Composer : StackPanel, IDisposable
         Pieces.GlassStates(_sendOn);
 
         // Photos, a file, a place and a poll.
-        var attach = new Button { Width = 32, Height = 32, Padding = new Thickness(0),
+        var attach = new Button { Width = Theme.AttachSize, Height = Theme.AttachSize, Padding = new Thickness(0),
             CornerRadius = new CornerRadius(16), Background = Theme.PlasticDark(),
             BorderThickness = new Thickness(0), VerticalAlignment = VerticalAlignment.Bottom,
             Margin = new Thickness(5, 0, 0, 5),
-            Content = new FontIcon { Glyph = "\uE710", FontFamily = Theme.Icons, FontSize = 14,
+            Content = new FontIcon { Glyph = Glyphs.Add, FontFamily = Theme.Icons, FontSize = 14,
                 Foreground = Theme.Brush(Theme.Text) } };
         // The HUD's hover, on a plastic surface.
         attach.Resources["ButtonBackgroundPointerOver"] = Theme.Brush(Theme.PlasticDarkHover);
@@ -143,14 +143,14 @@ internal sealed class Composer : StackPanel, IDisposable
         var photos = new MenuFlyoutItem
         {
             Text = core.Word(l => l.AddPhotos),
-            Icon = new FontIcon { Glyph = "\uE91B", FontFamily = Theme.Icons },
+            Icon = new FontIcon { Glyph = Glyphs.Gallery, FontFamily = Theme.Icons },
         };
         photos.Click += (_, _) => PickPhotos();
         menu.Items.Add(photos);
         var file = new MenuFlyoutItem
         {
             Text = core.Word(l => l.Attach),
-            Icon = new FontIcon { Glyph = "\uE723", FontFamily = Theme.Icons },
+            Icon = new FontIcon { Glyph = Glyphs.Attach, FontFamily = Theme.Icons },
         };
         file.Click += (_, _) => Attach();
         menu.Items.Add(file);
@@ -160,7 +160,7 @@ internal sealed class Composer : StackPanel, IDisposable
         var poll = new MenuFlyoutItem
         {
             Text = core.Word(l => l.Poll),
-            Icon = new FontIcon { Glyph = "\uE9D2", FontFamily = Theme.Icons },
+            Icon = new FontIcon { Glyph = Glyphs.Poll, FontFamily = Theme.Icons },
         };
         poll.Click += (_, _) => NewPoll();
         menu.Items.Add(poll);
@@ -172,7 +172,7 @@ internal sealed class Composer : StackPanel, IDisposable
         _field.AcceptsReturn = true;
         _field.TextWrapping = TextWrapping.Wrap;
         _field.MaxHeight = 170;
-        _field.FontSize = 17;
+        _field.FontSize = Theme.ComposerText;
         _field.FontFamily = Theme.Inter;
         _field.BorderThickness = new Thickness(0);
         _field.Background = Theme.Brush(Microsoft.UI.Colors.Transparent);
@@ -217,7 +217,7 @@ internal sealed class Composer : StackPanel, IDisposable
             { e.Handled = true; PasteBitmap(clip); }
         };
 
-        _send = new Button { Width = 32, Height = 32, Padding = new Thickness(0),
+        _send = new Button { Width = Theme.SendSize, Height = Theme.SendSize, Padding = new Thickness(0),
             CornerRadius = new CornerRadius(16), Background = Theme.PlasticWhite(),
             BorderThickness = new Thickness(0), VerticalAlignment = VerticalAlignment.Bottom,
             Margin = new Thickness(0, 0, 5, 5),
@@ -507,7 +507,7 @@ internal sealed class Composer : StackPanel, IDisposable
         var dismiss = new Button { Width = 32, Height = 32, Padding = new Thickness(0),
             CornerRadius = new CornerRadius(16), Background = Theme.Brush(Theme.SurfaceRaised),
             BorderThickness = new Thickness(0), VerticalAlignment = VerticalAlignment.Center,
-            Content = new FontIcon { Glyph = "\uE711", FontFamily = Theme.Icons, FontSize = 14,
+            Content = new FontIcon { Glyph = Glyphs.Cancel, FontFamily = Theme.Icons, FontSize = 14,
                 Foreground = Theme.Brush(Theme.TextSecondary) } };
         Pieces.GlassStates(dismiss);
         ToolTipService.SetToolTip(dismiss, _core.Word(l => l.Cancel));
@@ -580,14 +580,14 @@ internal sealed class Composer : StackPanel, IDisposable
     // The '@...' being typed just before the caret, and where it starts.
     (int Start, string Text)? MentionWord()
     {
-        var te = _field.Text;
-        var caretAt = Math.Min(_field.SelectionStart, te.Length);
+        var text = _field.Text;
+        var caretAt = Math.Min(_field.SelectionStart, text.Length);
         if (_field.SelectionLength > 0) return null;
         var start = caretAt - 1;
-        while (start >= 0 && te[start] is not '@' && !char.IsWhiteSpace(te[start])) start--;
-        if (start < 0 || te[start] != '@') return null;
-        if (start > 0 && !char.IsWhiteSpace(te[start - 1])) return null;
-        return (start, te[(start + 1)..caretAt]);
+        while (start >= 0 && text[start] is not '@' && !char.IsWhiteSpace(text[start])) start--;
+        if (start < 0 || text[start] != '@') return null;
+        if (start > 0 && !char.IsWhiteSpace(text[start - 1])) return null;
+        return (start, text[(start + 1)..caretAt]);
     }
 
     void WaitForMention()
@@ -869,7 +869,7 @@ internal sealed class Composer : StackPanel, IDisposable
         // The tray holds at most 9 photos. With 7 queued and 4 picked, the first 2 are taken and
         // the limit notice is said. `Math.Max` keeps the count at zero, never negative, if the
         // queue is already full.
-        var room = 9 - _photos.Count;
+        var room = Theme.PhotoMax - _photos.Count;
         foreach (var file in files.Take(Math.Max(0, room)))
         {
             // The file may come back blank about what it is; a picture is the only thing
@@ -954,14 +954,14 @@ internal sealed class Composer : StackPanel, IDisposable
                 RenderTransform = new Microsoft.UI.Xaml.Media.TranslateTransform() };
             cell.Children.Add(new Border
             {
-                CornerRadius = new CornerRadius(10),
+                CornerRadius = new CornerRadius(Theme.TrayRadius),
                 Background = new ImageBrush { ImageSource = new BitmapImage(new Uri(photo.Path)) { DecodePixelWidth = 112 }, Stretch = Stretch.UniformToFill },
             });
             var remove = new Button { Width = 20, Height = 20, Padding = new Thickness(0),
                 CornerRadius = new CornerRadius(10), HorizontalAlignment = HorizontalAlignment.Right,
                 VerticalAlignment = VerticalAlignment.Top, Margin = new Thickness(0, 3, 3, 0),
                 Background = Theme.Glass(), BorderBrush = Theme.GlassRim(), BorderThickness = new Thickness(1),
-                Content = new FontIcon { Glyph = "\uE711", FontFamily = Theme.Icons, FontSize = 9,
+                Content = new FontIcon { Glyph = Glyphs.Cancel, FontFamily = Theme.Icons, FontSize = 9,
                     Foreground = Theme.Brush(Theme.Text) } };
             Pieces.GlassStates(remove);
             ToolTipService.SetToolTip(remove, _core.Word(l => l.RemovePhoto));
@@ -989,9 +989,9 @@ internal sealed class Composer : StackPanel, IDisposable
                 // One slot is the cell plus the row's 8 px spacing, 64 px. The offset is clamped
                 // between the first and last slot. With 4 photos and `at` 1, the range is
                 // -64..128, and an offset of 100 rounds 1.56 up to a target of 3.
-                offset = Math.Clamp(offset, -at * (TrayCell + 8.0), (_photos.Count - 1 - at) * (TrayCell + 8.0));
+                offset = Math.Clamp(offset, -at * (TrayCell + Theme.TrayGap), (_photos.Count - 1 - at) * (TrayCell + Theme.TrayGap));
                 ((Microsoft.UI.Xaml.Media.TranslateTransform)cell.RenderTransform).X = offset;
-                _trayTarget = Math.Clamp(at + (int)Math.Round(offset / (TrayCell + 8.0)), 0, _photos.Count - 1);
+                _trayTarget = Math.Clamp(at + (int)Math.Round(offset / (TrayCell + Theme.TrayGap)), 0, _photos.Count - 1);
             };
             void TrayLet()
             {

@@ -32,7 +32,7 @@ internal sealed class FilterReorder
     private bool _closedByCore;
     private readonly Canvas _rows = new();
     /// <summary>Top-to-bottom, as rendered.</summary>
-    private readonly List<(FilterPill Pill, Grid Mark)> _order = [];
+    private readonly List<(FilterPill Pill, Grid Row)> _order = [];
 
     /// <summary>The OS animation setting, read once. Off means the rows land in their
     /// new place at once, with a short fade instead of a slide.</summary>
@@ -183,7 +183,7 @@ internal sealed class FilterReorder
             // Borderless and transparent until hovered.
             Background = Theme.Brush(Microsoft.UI.Colors.Transparent), BorderThickness = new(0),
             VerticalAlignment = VerticalAlignment.Center,
-            Content = Kit.Pieces.Glyph("\uE700", 16, Kit.Theme.TextSecondary)
+            Content = Kit.Pieces.Glyph(Glyphs.Grip, 16, Kit.Theme.TextSecondary)
         };
         Pieces.GlassStates(handle);
         // Hover is the hint that a borderless handle is hit-testable.
@@ -241,7 +241,7 @@ internal sealed class FilterReorder
         return row;
     }
 
-    private int IndexOf(Grid row) => _order.FindIndex(o => o.Mark == row);
+    private int IndexOf(Grid row) => _order.FindIndex(o => o.Row == row);
 
     /// <summary>Put every row where the order says; when animating, each slides there
     /// from where it is shown now.</summary>
@@ -249,7 +249,7 @@ internal sealed class FilterReorder
     {
         for (int i = 0; i < _order.Count; i++)
         {
-            var row = _order[i].Mark;
+            var row = _order[i].Row;
             // Only the first pass adds rows to the canvas. Later passes only move them.
             if (row.Parent == null) { _rows.Children.Add(row); }
             double top = i * RowHeight;
@@ -384,7 +384,7 @@ internal sealed class FilterReorder
             // drag moves rows from target through _from−1 down by one. All other rows return to 0.
             double shift = _from < target && i > _from && i <= target ? -RowHeight
                          : _from > target && i < _from && i >= target ? RowHeight : 0;
-            var t = (CompositeTransform)_order[i].Mark.RenderTransform;
+            var t = (CompositeTransform)_order[i].Row.RenderTransform;
             if (Motion)
             {
                 Animate(t, nameof(CompositeTransform.TranslateY), shift, SlideMs);
@@ -481,14 +481,14 @@ internal sealed class FilterReorder
     private static void Animate(DependencyObject target, string property, double to, int ms, System.Action? done = null)
     {
         Stop(target, property);
-        var to_ = new DoubleAnimation { To = to, Duration = TimeSpan.FromMilliseconds(ms) };
+        var animation = new DoubleAnimation { To = to, Duration = TimeSpan.FromMilliseconds(ms) };
         // A slight overshoot for slides.
-        to_.EasingFunction = ms == SlideMs
+        animation.EasingFunction = ms == SlideMs
             ? new BackEase { Amplitude = 0.2, EasingMode = EasingMode.EaseOut }
             : new CubicEase { EasingMode = EasingMode.EaseOut };
-        var story = new Storyboard { Children = { to_ } };
-        Storyboard.SetTarget(to_, target);
-        Storyboard.SetTargetProperty(to_, property);
+        var story = new Storyboard { Children = { animation } };
+        Storyboard.SetTarget(animation, target);
+        Storyboard.SetTargetProperty(animation, property);
         Running[(target, property)] = story;
         story.Completed += (_, _) =>
         {
