@@ -719,7 +719,7 @@ internal sealed class PlansPane : ListPage
         caption.TextAlignment = TextAlignment.Center;
         plan.Children.Add(caption);
         card.Children.Add(new Border { Child = plan, CornerRadius = new CornerRadius(8), Background = Theme.Brush(Theme.Ground) });
-        foreach (var gap in option.Points)
+        foreach (var point in option.Points)
         {
             var grid = new Grid { ColumnSpacing = 10 };
             grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
@@ -730,7 +730,7 @@ internal sealed class PlansPane : ListPage
                 Foreground = Theme.Brush(Theme.TextSecondary), VerticalAlignment = VerticalAlignment.Top,
                 Margin = new Thickness(0, 3, 0, 0)
             });
-            var text = Pieces.Words(gap, 13, Theme.Text);
+            var text = Pieces.Words(point, 13, Theme.Text);
             Grid.SetColumn(text, 1);
             grid.Children.Add(text);
             card.Children.Add(grid);
@@ -1032,14 +1032,14 @@ internal sealed class PlansPane : ListPage
                 ? Pieces.Words(account.StatusWords, 11, Theme.TextSecondary, 400, null, false)
                 : Pieces.Words(overage.WillPause, 11, Theme.Orange, 500, null, false));
             row.Children.Add(names);
-            Ellipse bar;
+            Ellipse mark;
             if (!kept)
-                bar = new Ellipse { Width = 18, Height = 18, Stroke = Theme.Brush(Theme.TextSecondary), StrokeThickness = 1.5 };
+                mark = new Ellipse { Width = 18, Height = 18, Stroke = Theme.Brush(Theme.TextSecondary), StrokeThickness = 1.5 };
             else
-                bar = new Ellipse { Width = 18, Height = 18, Fill = Theme.Brush(Theme.Green) };
-            bar.VerticalAlignment = VerticalAlignment.Center;
-            Grid.SetColumn(bar, 1);
-            row.Children.Add(bar);
+                mark = new Ellipse { Width = 18, Height = 18, Fill = Theme.Brush(Theme.Green) };
+            mark.VerticalAlignment = VerticalAlignment.Center;
+            Grid.SetColumn(mark, 1);
+            row.Children.Add(mark);
             AutomationProperties.SetName(row, account.Name);
             // A tap on a kept account drops it. A tap on any other account adds it, first evicting
             // one kept account when the limit is already reached, so the set never grows past the

@@ -406,9 +406,9 @@ internal sealed class ShellView : Grid
             _toast.MaxWidth = width;
             // DesiredSize is only current after Measure, and the centring needs it.
             _toast.Measure(new Windows.Foundation.Size(width, double.PositiveInfinity));
-            var left = Math.Min(width, _toast.DesiredSize.Width);
+            var toastWidth = Math.Min(width, _toast.DesiredSize.Width);
             _toast.HorizontalAlignment = HorizontalAlignment.Left;
-            _toast.Margin = new Thickness(detail.X + (detail.Width - left) / 2, detail.Y + 64, 0, 0);
+            _toast.Margin = new Thickness(detail.X + (detail.Width - toastWidth) / 2, detail.Y + 64, 0, 0);
         }
         else
         {

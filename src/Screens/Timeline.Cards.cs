@@ -294,7 +294,7 @@ internal sealed partial class Timeline
         {
             var width = CardWidth(260);
             // The map top is 130 high, matching the height passed to CardFrame below.
-            var (picture, bold) = PlaceTop(line.Id, place, width, face);
+            var (picture, fill) = PlaceTop(line.Id, place, width, face);
             // These are copied out for the tap handler, which runs long after this builder
             // returns.
             var lat = place.Latitude;
@@ -314,7 +314,7 @@ internal sealed partial class Timeline
             }
 
             var card = new CardFrame(width, mine, joinAbove, below, body,
-                130, bold, picture);
+                130, fill, picture);
             // A tap on the map opens it in Maps; a double tap there is swallowed so it
             // goes no further than the map.
             if (card.Top is { } top)

@@ -126,9 +126,9 @@ internal sealed partial class Timeline
             // sender stay in line.
             if (face != null)
             {
-                var carol = Pieces.Face(face, size: 34);
-                carol.VerticalAlignment = VerticalAlignment.Bottom; // pegged to the bottom of THIS bubble's slot
-                row.Children.Add(carol);
+                var senderFace = Pieces.Face(face, size: 34);
+                senderFace.VerticalAlignment = VerticalAlignment.Bottom; // pegged to the bottom of THIS bubble's slot
+                row.Children.Add(senderFace);
             }
             Grid.SetColumn(body, 1);
             row.Children.Add(body);

@@ -253,12 +253,12 @@ internal sealed partial class Timeline
         if (hasCaption)
         {
             var body = inner();
-            var sub = mine ? Theme.OnLight : Theme.Text;
+            var ink = mine ? Theme.OnLight : Theme.Text;
             if (post.Text.Length > 0)
-                body.Children.Add(RichText.Build(post.Text, sub, mine, 17, 22));
+                body.Children.Add(RichText.Build(post.Text, ink, mine, 17, 22));
             else if (post.TextPlain.Length > 0)
             {
-                var text = Pieces.Words(post.TextPlain, 17, sub, 400, 22.0);
+                var text = Pieces.Words(post.TextPlain, 17, ink, 400, 22.0);
                 text.IsTextSelectionEnabled = true;
                 body.Children.Add(text);
             }
