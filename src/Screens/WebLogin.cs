@@ -283,8 +283,7 @@ internal sealed class WebLogin
             // Cookies for one URL include those of its parent domains, so overlapping entries in
             // CookieDomains can return the same cookie twice. The first (name, domain) pair wins.
             HashSet<(string, string)> added = new HashSet<(string, string)>();
-            string[] cookieDomains = _page.CookieDomains;
-            foreach (string d in cookieDomains)
+            foreach (string d in _page.CookieDomains)
             {
                 IReadOnlyList<CoreWebView2Cookie> result = await coreWebView.CookieManager.GetCookiesAsync("https://" + d.TrimStart('.'));
                 if (_done)
@@ -355,8 +354,7 @@ internal sealed class WebLogin
     {
         if (Directory.Exists(Root))
         {
-            string[] directories = Directory.GetDirectories(Root);
-            foreach (string folder in directories)
+            foreach (string folder in Directory.GetDirectories(Root))
             {
                 Delete(folder);
             }
