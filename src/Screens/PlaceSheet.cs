@@ -46,13 +46,13 @@ internal sealed class PlaceSheet
             _demo = demo.Places;
         }
 
-        StackPanel column = new StackPanel { Spacing = 14 };
-        column.Children.Add(new Border { Width = 36, Height = 5, CornerRadius = new CornerRadius(2.5), Background = Theme.Brush(Theme.SheetGrabber), HorizontalAlignment = HorizontalAlignment.Center });
+        StackPanel column = new StackPanel { Spacing = Theme.SheetGap };
+        column.Children.Add(new Border { Width = Theme.SheetGrabberWidth, Height = Theme.SheetGrabberHeight, CornerRadius = new CornerRadius(2.5), Background = Theme.Brush(Theme.SheetGrabber), HorizontalAlignment = HorizontalAlignment.Center });
         Grid header = new Grid();
         TextBlock title = Pieces.Words(sheet.Title, 17, Theme.Text, 600, wrap: false);
         title.VerticalAlignment = VerticalAlignment.Center;
         header.Children.Add(title);
-        Button close = Pieces.GlassClose(core.Word(static l => l.Close), Close, 32);
+        Button close = Pieces.GlassClose(core.Word(static l => l.Close), Close, Theme.SheetClose);
         close.HorizontalAlignment = HorizontalAlignment.Right;
         header.Children.Add(close);
         column.Children.Add(header);
@@ -61,7 +61,7 @@ internal sealed class PlaceSheet
         _search.FontSize = 16;
         _search.FontFamily = Theme.Inter;
         _search.Padding = new Thickness(14, 10, 14, 10);
-        _search.CornerRadius = new CornerRadius(14);
+        _search.CornerRadius = new CornerRadius(Theme.SheetFieldRadius);
         _search.BorderThickness = new Thickness(0);
         _search.IsSpellCheckEnabled = false;
         _search.IsTextPredictionEnabled = false;
@@ -82,7 +82,7 @@ internal sealed class PlaceSheet
         column.Children.Add(new Border
         {
             Child = new ScrollViewer { Content = _group, MaxHeight = 380, VerticalScrollBarVisibility = ScrollBarVisibility.Auto },
-            CornerRadius = new CornerRadius(16),
+            CornerRadius = new CornerRadius(Theme.SheetGroupRadius),
             Background = Theme.Brush(Theme.SheetGroup),
         });
 
@@ -92,10 +92,10 @@ internal sealed class PlaceSheet
         Border card = new Border
         {
             Child = column,
-            Width = 402,
+            Width = Theme.SheetWidth,
             Margin = new Thickness(24),
-            Padding = new Thickness(16, 10, 16, 24),
-            CornerRadius = new CornerRadius(24),
+            Padding = new Thickness(Theme.SheetPadH, Theme.SheetPadTop, Theme.SheetPadH, Theme.SheetPadBottom),
+            CornerRadius = new CornerRadius(Theme.SheetRadius),
             Background = Theme.Brush(Theme.SurfaceRaised),
             BorderBrush = Theme.Brush(Theme.SheetRim),
             BorderThickness = new Thickness(1),
@@ -220,7 +220,7 @@ internal sealed class PlaceSheet
             // The tap sends the position captured when the row was drawn. With no position yet,
             // the row gets no tap action.
             Position here = _here;
-            _group.Children.Add(Row(PlaceIcons.Current(18, Theme.Text), Theme.PlaceDiscCurrent, _sheet.SendCurrent,
+            _group.Children.Add(Row(PlaceIcons.Current(Theme.PlaceGlyph, Theme.Text), Theme.PlaceDiscCurrent, _sheet.SendCurrent,
                 status, here is null ? null : () => Send(new SendPlace(here.Latitude, here.Longitude, here.AccuracyM, Title: null, Address: null, Kind: null, IsCurrent: true))));
             if (_sheet.Live is { } live) _group.Children.Add(LiveRow(live));
         }
@@ -230,7 +230,7 @@ internal sealed class PlaceSheet
             // "Main St · 1 km". A distance alone gives "1 km". With neither, the row has no detail
             // line.
             string detail = string.Join(" · ", new[] { row.Address, row.Distance }.Where(static s => s is { Length: > 0 }));
-            _group.Children.Add(Row(PlaceIcons.Glyph(row.Kind, 18, Theme.Text), Theme.PlaceDiscFill, row.Title, detail.Length == 0 ? null : detail,
+            _group.Children.Add(Row(PlaceIcons.Glyph(row.Kind, Theme.PlaceGlyph, Theme.Text), Theme.PlaceDiscFill, row.Title, detail.Length == 0 ? null : detail,
                 () => Send(new SendPlace(row.Latitude, row.Longitude, null, Title: row.Title, Address: row.Address, Kind: row.Kind, IsCurrent: false))));
         }
         // The text is checked again because it may have been cleared after the last search ran. An
@@ -298,7 +298,7 @@ internal sealed class PlaceSheet
     /// The live-location icon, shown on the green disc.
     private static FontIcon LiveIcon()
     {
-        FontIcon icon = new FontIcon { Glyph = "\uE93E", FontFamily = Theme.Icons, FontSize = 18 };
+        FontIcon icon = new FontIcon { Glyph = "\uE93E", FontFamily = Theme.Icons, FontSize = Theme.PlaceGlyph };
         // A glyph colour that reads on the green disc.
         icon.Foreground = Theme.Brush(Theme.OnOrange);
         icon.HorizontalAlignment = HorizontalAlignment.Center;
@@ -317,10 +317,10 @@ internal sealed class PlaceSheet
     private static Grid Row(FrameworkElement icon, global::Windows.UI.Color disc, string title, string detail, System.Action onTap, bool wrapDetail = false)
     {
         // The transparent fill lets the empty parts of the row receive taps too.
-        Grid row = new Grid { Padding = new Thickness(14, 12, 14, 12), ColumnSpacing = 12, Background = Theme.Brush(Microsoft.UI.Colors.Transparent) };
+        Grid row = new Grid { Padding = new Thickness(Theme.PlaceRowPadH, Theme.PlaceRowPadV, Theme.PlaceRowPadH, Theme.PlaceRowPadV), ColumnSpacing = 12, Background = Theme.Brush(Microsoft.UI.Colors.Transparent) };
         row.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
         row.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
-        row.Children.Add(new Border { Width = 36, Height = 36, CornerRadius = new CornerRadius(18), Background = Theme.Brush(disc), Child = icon, VerticalAlignment = VerticalAlignment.Center });
+        row.Children.Add(new Border { Width = Theme.PlaceDisc, Height = Theme.PlaceDisc, CornerRadius = new CornerRadius(18), Background = Theme.Brush(disc), Child = icon, VerticalAlignment = VerticalAlignment.Center });
         StackPanel texts = new StackPanel { Spacing = 1, VerticalAlignment = VerticalAlignment.Center };
         texts.Children.Add(Pieces.Words(title, 16, Theme.Text, 600, wrap: false));
         if (detail is { Length: > 0 }) texts.Children.Add(Pieces.Words(detail, 13, Theme.TextSecondary, 400, wrap: wrapDetail));
