@@ -47,12 +47,12 @@ internal sealed class RabbitPane : Grid
     public FrameworkElement? Mark => _conv == 0 && _convTo == 0 && _rabbit.ActualWidth > 0 ? _rabbit : null;
 
     private readonly Canvas _layer = new();
-    private readonly RabbitMark _rabbit = new(120);
+    private readonly RabbitMark _rabbit = new(Theme.RabbitHomeMark);
     private readonly ScaleTransform _rabbitScale = new();
     private readonly TextBlock _status = Pieces.Words("",
-        size: 13, Theme.TextSecondary, weight: 500);
+        size: Theme.RabbitStatus, Theme.TextSecondary, weight: 500);
     private readonly TextBlock _greeting = Pieces.Words("",
-        size: 26, Theme.Text, weight: 600);
+        size: Theme.RabbitGreeting, Theme.Text, weight: 600);
     private readonly StackPanel _chips = new() { Spacing = 8 };
     private readonly ScrollViewer _scroll = new() { VerticalScrollBarVisibility = ScrollBarVisibility.Hidden };
     private readonly StackPanel _thread = new() { HorizontalAlignment = HorizontalAlignment.Center };
@@ -166,7 +166,7 @@ internal sealed class RabbitPane : Grid
 
         _menu = new RabbitSideMenu(core)
         {
-            Width = 320,
+            Width = Theme.RabbitMenuWidth,
             HorizontalAlignment = HorizontalAlignment.Right,
             RenderTransform = _menuAt,
             Visibility = Visibility.Collapsed,
@@ -177,13 +177,13 @@ internal sealed class RabbitPane : Grid
         _back = Pieces.GlassCircle("\uE72B", strings?.Back ?? "", () => _core.Send(new RabbitClose()));
         _back.HorizontalAlignment = HorizontalAlignment.Left;
         _back.VerticalAlignment = VerticalAlignment.Top;
-        _back.Margin = new Thickness(26, 26, 0, 0);
+        _back.Margin = new Thickness(Theme.RabbitCornerInset, Theme.RabbitCornerInset, 0, 0);
         Children.Add(_back);
 
         _menuButton = IconButton(MenuIcon(), strings?.Menu ?? "", () => OpenMenu(_menuTo == 0));
         _menuButton.HorizontalAlignment = HorizontalAlignment.Right;
         _menuButton.VerticalAlignment = VerticalAlignment.Top;
-        _menuButton.Margin = new Thickness(0, 26, 26, 0);
+        _menuButton.Margin = new Thickness(0, Theme.RabbitCornerInset, Theme.RabbitCornerInset, 0);
         Children.Add(_menuButton);
 
         KeyDown += (_, e) =>
@@ -343,7 +343,7 @@ internal sealed class RabbitPane : Grid
 
         // Measured against the pane until the thread has been given a width of its own.
         double width = double.IsNaN(_thread.Width)
-            ? Math.Min(Math.Max(ActualWidth, 320), 760)
+            ? Math.Min(Math.Max(ActualWidth, 320), Theme.RabbitThreadMaxWidth)
             : _thread.Width;
         // Redraws only when the conversation, labels or width actually differ.
         if (_drawn is not null && Structural.Equal(_drawn, conversation) &&
@@ -398,15 +398,15 @@ internal sealed class RabbitPane : Grid
         for (int i = 0, n = conversation.Pending.Length; i < n; i++)
         {
             bool last = i == n - 1;
-            TextBlock words = Pieces.Words(conversation.Pending[i], size: 17, Theme.OnLight, lineHeight: 22);
+            TextBlock words = Pieces.Words(conversation.Pending[i], size: Theme.BubbleText, Theme.OnLight, lineHeight: Theme.BubbleLine);
             // For example, a 640-wide thread gives 640 × 0.74 − 33 ≈ 440.6.
-            words.MaxWidth = width * 0.74 - 26 - 7;
+            words.MaxWidth = width * Theme.BubbleMaxWidthFraction - 26 - 7;
             // Every pending bubble but the first joins the one above and every one but the last the one below.
             // A failure marks only the last.
             Bubble bubble = new(words, mine: true, joinAbove: i > 0, joinBelow: !last, failed: last && conversation.Failed)
             {
                 HorizontalAlignment = HorizontalAlignment.Right,
-                Opacity = conversation.Failed ? 1 : 0.6,
+                Opacity = conversation.Failed ? 1 : Theme.SendingOpacity,
             };
             column.Children.Add(bubble);
         }
@@ -487,8 +487,8 @@ internal sealed class RabbitPane : Grid
 
     private void AddTypingRow()
     {
-        double size = 36;
-        _beside = new RabbitMark(size * 681.8 / 911)
+        double size = Theme.RabbitTypingMark;
+        _beside = new RabbitMark(size * RabbitPaths.BoundsWidth / RabbitPaths.BoundsHeight)
         {
             IsHitTestVisible = false,
             Opacity = 0,
@@ -569,7 +569,7 @@ internal sealed class RabbitPane : Grid
         Fly(motion ? elapsed : -1);
         // The menu travels linearly, taking 250 ms from shut to open. Ease() shapes it later in
         // Layout.
-        _menuOpen = Step(_menuOpen, _menuTo, motion ? elapsed * 1000 / 250 : 1);
+        _menuOpen = Step(_menuOpen, _menuTo, motion ? elapsed * 1000 / Theme.RabbitMenuMs : 1);
 
         Layout();
         if (_conv == _convTo && _menuOpen == _menuTo)
@@ -631,8 +631,8 @@ internal sealed class RabbitPane : Grid
 
         // With the cubic ease-out, the menu at half its travel is already 87.5% open (280 of 320).
         // The column narrows by the same amount.
-        double offset = Ease(_menuOpen) * 320;
-        _menuAt.X = 320 - offset;
+        double offset = Ease(_menuOpen) * Theme.RabbitMenuWidth;
+        _menuAt.X = Theme.RabbitMenuWidth - offset;
         double column = Math.Max(200, pane - offset);
 
         // conv is left unclamped so the spring's overshoot carries the rabbit and dock slightly
@@ -648,7 +648,7 @@ internal sealed class RabbitPane : Grid
         const double railAt = 18.0;
 
         // The dock follows the column's width, within bounds.
-        double dockWide = Math.Max(160, Math.Min(640, column - 32));
+        double dockWide = Math.Max(160, Math.Min(Theme.RabbitDockMaxWidth, column - 32));
         _dock.Width = dockWide;
         _dock.Measure(new Size(dockWide, double.PositiveInfinity));
         double dockHeight = _dock.DesiredSize.Height;
@@ -668,18 +668,18 @@ internal sealed class RabbitPane : Grid
         double statusHeight = _status.Visibility == Visibility.Visible ? _status.DesiredSize.Height : 0;
 
         // At rest the rabbit, greeting, dock and suggestions are centred in the pane as one stack.
-        double stack = sceneHeight + 18 + greetingHeight + 28 + dockHeight + (chipsHeight > 0 ? 16 + chipsHeight : 0);
+        double stack = sceneHeight + Theme.RabbitGreetingGap + greetingHeight + Theme.RabbitDockGap + dockHeight + (chipsHeight > 0 ? Theme.RabbitChipsGap + chipsHeight : 0);
         // The stack is centred, but it never starts above 66. That is the 26 margin plus the 40
         // diameter of the menu button.
         double home = Math.Max(16 + 50.0, (height - stack) / 2);
-        double homeGreeting = home + sceneHeight + 18;
-        double homeDock = homeGreeting + greetingHeight + 28;
+        double homeGreeting = home + sceneHeight + Theme.RabbitGreetingGap;
+        double homeDock = homeGreeting + greetingHeight + Theme.RabbitDockGap;
 
         // The rabbit's scale goes from 1 at rest to 0.5333 in the conversation, so its width goes
         // from 120 to 64.
         double scale = 1 + (measureRatio - 1) * conv;
         // The dock's place in the conversation: 12 above the bottom.
-        double railDock = height - 12 - dockHeight;
+        double railDock = height - Theme.DockBottom - dockHeight;
 
         double sceneTop = home + (railAt - home) * conv;
 
@@ -688,7 +688,7 @@ internal sealed class RabbitPane : Grid
         _rabbitScale.CenterX = 60;
         _rabbitScale.CenterY = 0;
         _rabbitScale.ScaleX = _rabbitScale.ScaleY = scale;
-        Canvas.SetLeft(_rabbit, center - 120 / 2);
+        Canvas.SetLeft(_rabbit, center - Theme.RabbitHomeMark / 2);
         Canvas.SetTop(_rabbit, sceneTop);
 
         // The status line hangs under the rabbit, at whatever scale it has.
@@ -712,7 +712,7 @@ internal sealed class RabbitPane : Grid
         // flight reaches only one of them.
         _chips.IsHitTestVisible = f < 0.5;
         Canvas.SetLeft(_chips, center - lineWidth / 2);
-        Canvas.SetTop(_chips, railPrompt + dockHeight + 16);
+        Canvas.SetTop(_chips, railPrompt + dockHeight + Theme.RabbitChipsGap);
 
         // The back button comes in with the conversation.
         _back.Opacity = f;
@@ -720,15 +720,15 @@ internal sealed class RabbitPane : Grid
         _back.Visibility = f <= 0 ? Visibility.Collapsed : Visibility.Visible;
 
         // The rabbit's bottom at conversation scale: 18 + 160.34 × 0.5333 ≈ 103.5.
-        double markBottom = 18 + sceneHeight * measureRatio;
+        double markBottom = railAt + sceneHeight * measureRatio;
         double railTop = markBottom + statusHeight + 12;
 
         _scroll.Margin = new Thickness(0, 0, offset, 0);
         // The top padding clears the shrunken rabbit and status. The bottom padding clears the
         // dock, which sits 12 above the edge.
-        _thread.Padding = new Thickness(0, railTop + 8, 0, dockHeight + 12 + 16);
+        _thread.Padding = new Thickness(0, railTop + 8, 0, dockHeight + Theme.DockBottom + 16);
         // The thread is the column less 32, kept between 280 and 640.
-        _thread.Width = Math.Min(760, Math.Max(280, Math.Min(640, column - 32)));
+        _thread.Width = Math.Min(Theme.RabbitThreadMaxWidth, Math.Max(280, Math.Min(640, column - 32)));
         _scroll.Opacity = f;
         _scroll.IsHitTestVisible = f > 0.5;
 
@@ -737,7 +737,7 @@ internal sealed class RabbitPane : Grid
         _fade.Opacity = f;
 
         _bottomFade.Margin = new Thickness(0, 0, offset, 0);
-        _bottomFade.Set(dockHeight + 12);
+        _bottomFade.Set(dockHeight + Theme.DockBottom);
         _bottomFade.Opacity = f;
     }
 
@@ -745,7 +745,7 @@ internal sealed class RabbitPane : Grid
 
     private static Button IconButton(FrameworkElement icon, string label, Action onClick)
     {
-        const double diameter = 40;
+        const double diameter = Theme.RabbitCornerButton;
         Button button = new()
         {
             Width = diameter,
