@@ -40,7 +40,7 @@ internal sealed class RabbitTypingHop
 		BesideAway = true;
 		Changed?.Invoke();
 		// Return beside the items after one hop.
-		After(1.02, step: hop => hop.BesideAway = false);
+		After(Kit.RabbitMark.DiveSeconds, step: hop => hop.BesideAway = false);
 	}
 
 	public void Reset()
@@ -63,12 +63,12 @@ internal sealed class RabbitTypingHop
 		{
 			TopAway = true;
 			BesideAway = false;
-			After(1.02, step: hop => hop.Beside = true);
+			After(Kit.RabbitMark.DiveSeconds, step: hop => hop.Beside = true);
 		}
 		else if (Beside)
 		{
 			BesideAway = true;
-			After(1.02, step: hop =>
+			After(Kit.RabbitMark.DiveSeconds, step: hop =>
 			{
 				hop.Beside = false;
 				hop.BesideAway = false;
