@@ -274,7 +274,7 @@ internal sealed class PlansPane : ListPage
             Duration = TimeSpan.FromMilliseconds(1800),
             AutoReverse = true,
             RepeatBehavior = RepeatBehavior.Forever,
-            BeginTime = TimeSpan.FromMilliseconds(index * 3600 / 4.0),
+            BeginTime = TimeSpan.FromMilliseconds(index * Theme.PlansHeroLoopMs / 4.0),
             EasingFunction = new SineEase { EasingMode = EasingMode.EaseInOut }
         };
         Storyboard.SetTarget(bob, transform);
@@ -406,7 +406,7 @@ internal sealed class PlansPane : ListPage
         var storyboard = new Storyboard();
         var slide = new DoubleAnimationUsingKeyFrames { BeginTime = TimeSpan.FromMilliseconds(delay) };
         // The card slides up the 24 pixels over 550 ms. The fade finishes earlier, at 330 ms.
-        slide.KeyFrames.Add(new SplineDoubleKeyFrame { KeyTime = TimeSpan.FromMilliseconds(550), Value = 0, KeySpline = spline });
+        slide.KeyFrames.Add(new SplineDoubleKeyFrame { KeyTime = TimeSpan.FromMilliseconds(Theme.PlansCardRiseMs), Value = 0, KeySpline = spline });
         var fade = new DoubleAnimation
         {
             To = 1,
