@@ -59,7 +59,7 @@ internal sealed partial class Timeline
                                         bool faced, bool ghost = false) =>
         new Kit.Bubble(content, mine, above, below, ghost, line.Send == SendStatus.Failed, faced)
         {
-            MaxWidth = _maxBubble + 7 + 26,
+            MaxWidth = _maxBubble + bodyIndent + 26,
         };
 
     // The column a bubble's content starts from: the quoted reply, when there is one.

@@ -43,7 +43,7 @@ internal sealed partial class Timeline
             Canvas.SetZIndex(column, 1);
         }
         // a send still in flight shows faded, a dimmed line fainter still
-        body.Opacity = line.Send == SendStatus.Sending ? 0.6 : Dimmed(line) ? 0.45 : 1;
+        body.Opacity = line.Send == SendStatus.Sending ? Theme.SendingOpacity : Dimmed(line) ? Theme.RabbitCardDimmed : 1;
         // ordinary lines carry the carrot; a rabbit card is not one line — the carrots ride on the
         // sentences inside it — so it keeps its gesture to itself and the card's own background
         if (line.Kind is not LineKind.RabbitCard)
@@ -166,17 +166,17 @@ internal sealed partial class Timeline
             // Only a message that is nothing BUT emoji qualifies: put text beside it
             // and it is back in a bubble.
             case LineKind.Text o when o.OnlyEmoji && line.Reply == null:
-                return Words(o.Body, 44, Theme.Text);
+                return Words(o.Body, Theme.EmojiOnly, Theme.Text);
             case LineKind.Text o:
             {
                 var column = Block();
                 // Rich content wins whenever it is non-empty. The emote italic applies only to the
                 // plain path.
                 if (o.Rich.Length > 0)
-                    column.Children.Add(RichText.Build(o.Rich, ink, mine, size: 17, line: 22));
+                    column.Children.Add(RichText.Build(o.Rich, ink, mine, size: Theme.BubbleText, line: Theme.BubbleLine));
                 else
                 {
-                    var body = Words(o.Body, 17, ink, lineHeight: 22);
+                    var body = Words(o.Body, Theme.BubbleText, ink, lineHeight: Theme.BubbleLine);
                     body.IsTextSelectionEnabled = true; // keyboard users get a text range to select; no effect on mouse drag, which stays the timeline scroll — on every text surface, not only markdown
                     if (o.IsEmote) body.FontStyle = FontStyle.Italic;
                     column.Children.Add(body);

@@ -62,7 +62,7 @@ internal sealed partial class Timeline
         // An empty text adds no body block.
         if (card.Text.Length > 0)
         {
-            var body = Pieces.Words(card.Text, 17, text, 400, 22.0);
+            var body = Pieces.Words(card.Text, Theme.BubbleText, text, 400, Theme.BubbleLine);
             // When the card can open something, selection stays off. Selectable text would
             // otherwise take pointer input from the bubble's Tapped handler.
             body.IsTextSelectionEnabled = opens is null;
@@ -194,7 +194,7 @@ internal sealed partial class Timeline
         var cardKind = card.Kind;
         var bubble = new Bubble(stack, mine, above, below, faced: faced)
         {
-            MaxWidth = _maxBubble + 7 + 26,
+            MaxWidth = _maxBubble + bodyIndent + 26,
         };
         // The spoken name joins label, text, place title, address and time. An example is "Label.
         // Text. Title, Address. When".
@@ -255,16 +255,16 @@ internal sealed partial class Timeline
             var body = inner();
             var ink = mine ? Theme.OnLight : Theme.Text;
             if (post.Text.Length > 0)
-                body.Children.Add(RichText.Build(post.Text, ink, mine, 17, 22));
+                body.Children.Add(RichText.Build(post.Text, ink, mine, Theme.BubbleText, Theme.BubbleLine));
             else if (post.TextPlain.Length > 0)
             {
-                var text = Pieces.Words(post.TextPlain, 17, ink, 400, 22.0);
+                var text = Pieces.Words(post.TextPlain, Theme.BubbleText, ink, 400, Theme.BubbleLine);
                 text.IsTextSelectionEnabled = true;
                 body.Children.Add(text);
             }
             // below is true because the post card always sits directly under its caption.
             caption = new Bubble(body, mine, above, true, faced: faced)
-                { MaxWidth = _maxBubble + 7 + 26 };
+                { MaxWidth = _maxBubble + bodyIndent + 26 };
         }
         return new PostLine(caption, view, mine);
     }

@@ -36,7 +36,7 @@ internal sealed partial class Timeline
         {
             // A null caption becomes empty text, so this branch never fails on a gallery with
             // neither pictures nor caption.
-            var t = Pieces.Words(gallery.Caption ?? "", 17, mine ? Theme.OnLight : Theme.Text, line: 22);
+            var t = Pieces.Words(gallery.Caption ?? "", Theme.BubbleText, mine ? Theme.OnLight : Theme.Text, line: Theme.BubbleLine);
             t.IsTextSelectionEnabled = true;
             return new Bubble(t, mine, above, below, false, false, faced) { MaxWidth = _maxBubble, HorizontalAlignment = mine ? HorizontalAlignment.Right : HorizontalAlignment.Left };
         }
@@ -97,7 +97,7 @@ internal sealed partial class Timeline
         if (string.IsNullOrEmpty(gallery.Caption)) return p;
         var stack = new StackPanel { Spacing = 4, HorizontalAlignment = mine ? HorizontalAlignment.Right : HorizontalAlignment.Left };
         stack.Children.Add(p);
-        var capt = Pieces.Words(gallery.Caption, 17, mine ? Theme.OnLight : Theme.Text, line: 22);
+        var capt = Pieces.Words(gallery.Caption, Theme.BubbleText, mine ? Theme.OnLight : Theme.Text, line: Theme.BubbleLine);
         capt.IsTextSelectionEnabled = true;
         // Passing true for "above" joins the caption bubble to the pictures. Its width allows the
         // stack plus its indent.
@@ -270,10 +270,10 @@ internal sealed partial class Timeline
             var ink = mine ? Theme.OnLight : Theme.Text;
             // Rich text takes precedence over plain text when both are given.
             if (text is { Length: > 0 })
-                body.Children.Add(RichText.Build(text, ink, mine, 17, 22));
+                body.Children.Add(RichText.Build(text, ink, mine, Theme.BubbleText, Theme.BubbleLine));
             else if (textPlain is { Length: > 0 })
             {
-                var t = Pieces.Words(textPlain, 17, ink, 400, 22, true);
+                var t = Pieces.Words(textPlain, Theme.BubbleText, ink, 400, Theme.BubbleLine, true);
                 t.IsTextSelectionEnabled = true;
                 body.Children.Add(t);
             }

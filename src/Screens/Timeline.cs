@@ -48,7 +48,7 @@ internal sealed partial class Timeline
         _root = root;
         // Bubbles take 74% of the width but never more than 560, so a width of 600 gives 444 and a
         // width of 900 gives 560.
-        _maxBubble = Math.Min(width * 0.74, 560);
+        _maxBubble = Math.Min(width * Theme.BubbleMaxWidthFraction, 560);
         _openHole = openHole;
     }
 
