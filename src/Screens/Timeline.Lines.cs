@@ -120,13 +120,13 @@ internal sealed partial class Timeline
         {
             var row = new Grid { ColumnSpacing = 1.5 };
             // in a group every bubble owns its own left area: the face of THIS bubble's sender, then the bubble
-            row.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(34) });
+            row.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(Theme.SenderFace) });
             row.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
             // Without a face the 34 column still stands empty, so consecutive bubbles from one
             // sender stay in line.
             if (face != null)
             {
-                var senderFace = Pieces.Face(face, size: 34);
+                var senderFace = Pieces.Face(face, size: Theme.SenderFace);
                 senderFace.VerticalAlignment = VerticalAlignment.Bottom; // pegged to the bottom of THIS bubble's slot
                 row.Children.Add(senderFace);
             }

@@ -83,8 +83,8 @@ internal sealed partial class Timeline
         LastElements = [];
         FrameworkElement e = item switch
         {
-            ThreadItem.DateDivider d => Centred(d.Id, d.Label, 12, 600,
-                new Thickness(0, 18, 0, 8)),
+            ThreadItem.DateDivider d => Centred(d.Id, d.Label, Theme.DividerText, 600,
+                new Thickness(0, Theme.DividerTop, 0, Theme.DividerBottom)),
             ThreadItem.Notice n => Centred(n.Id, n.Text, 12, 400,
                 new Thickness(24, 6, 24, 6)),
             ThreadItem.Start s => Centred(s.Id, s.Text, 12, 400,
@@ -160,7 +160,7 @@ internal sealed partial class Timeline
 
         if (!own && run.SenderName.Length > 0)
         {
-            senderName = Pieces.Words(run.SenderName, 12, Theme.TextSecondary, 500);
+            senderName = Pieces.Words(run.SenderName, Theme.SenderName, Theme.TextSecondary, 500);
             senderName.Margin = new Thickness(box + 7 + 13, 0, 0, 2);
             stack.Children.Add(senderName);
         }
@@ -182,7 +182,7 @@ internal sealed partial class Timeline
             }
             stack.Children.Add(row);
         }
-        var time = Pieces.Words(run.Time, 11, Theme.TextSecondary);
+        var time = Pieces.Words(run.Time, Theme.TimeText, Theme.TextSecondary);
         time.VerticalAlignment = VerticalAlignment.Center;
 
         // The network a run came over: the first line that carries a mark speaks
@@ -191,7 +191,7 @@ internal sealed partial class Timeline
         var onBridge = run.Lines.Select(l => l.NetworkMark).FirstOrDefault(m => m is not null);
         if (onBridge is not null)
         {
-            over = Pieces.BrandLogo(onBridge.Network, 10);
+            over = Pieces.BrandLogo(onBridge.Network, Theme.NetworkMark);
             over.VerticalAlignment = VerticalAlignment.Center;
             ToolTipService.SetToolTip(over, onBridge.Label);
             AutomationProperties.SetName(over, onBridge.Label);
@@ -243,7 +243,7 @@ internal sealed partial class Timeline
             Spacing = 4,
             VerticalAlignment = VerticalAlignment.Center,
         };
-        var word = Pieces.Words(seen.Label, 11, Theme.TextSecondary);
+        var word = Pieces.Words(seen.Label, Theme.SeenText, Theme.TextSecondary);
         word.VerticalAlignment = VerticalAlignment.Center;
         row.Children.Add(word);
 
@@ -267,7 +267,7 @@ internal sealed partial class Timeline
         // At most five faces are shown. A reader beyond the fifth appears only in the names
         // flyout.
         var shown = seen.Avatars.Take(5).ToList();
-        var size = 14d;
+        var size = Theme.SeenFace;
         for (int i = 0; i < shown.Count; i++)
         {
             var face = shown[i];
