@@ -309,8 +309,8 @@ internal sealed partial class Timeline
         }
         return new Border
         {
-            Child = inner, Padding = new Thickness(10, 6, 10, 6), CornerRadius = new CornerRadius(11),
-            Margin = new Thickness(-5, 0, -5, 0),
+            Child = inner, Padding = new Thickness(10, 6, 10, 6), CornerRadius = new CornerRadius(Theme.QuoteRadius),
+            Margin = new Thickness(-Theme.QuoteOutset, 0, -Theme.QuoteOutset, 0),
             Background = Theme.Brush(mine ? Theme.C(0x0F000000u) : Theme.Ink6),
         };
     }
@@ -321,12 +321,12 @@ internal sealed partial class Timeline
         // A path is used only when it is non-empty and the file exists. Otherwise the frame shows
         // its placeholder.
         var image = media.ThumbnailPath is { Length: > 0 } path && File.Exists(path) ? path : null;
-        var width = Math.Min(240, _maxBubble);
+        var width = Math.Min(Theme.PhotoWidth, _maxBubble);
         // Height follows the media aspect at the frame width, capped at 320. Unknown dimensions
         // give 4:3. With width 240, a 1000x2000 image gives 480, which is capped to 320. A
         // 2000x1000 image gives 120. Unknown dimensions give 180.
         var height = media.Width > 0 && media.Height > 0
-            ? Math.Min(width * media.Height / media.Width, 320) : width * 0.75;
+            ? Math.Min(width * media.Height / media.Width, Theme.PhotoMaxHeight) : width * 0.75;
         var frame = new PhotoCard(width, height, mine ? Theme.PlasticWhite() : Theme.PlasticDark(), image);
         // The muted glyph is for others' photos that have no image yet. Own messages, videos and
         // anything with a duration never get it.

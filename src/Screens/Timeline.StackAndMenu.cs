@@ -31,7 +31,7 @@ internal sealed partial class Timeline
     private FrameworkElement Stack(ChatLine line, LineKind.Gallery gallery, bool mine, bool above, bool below, bool faced) {
         var items = gallery.Items;
         // The card is 220 wide unless the bubble limit is narrower.
-        var w = Math.Min(220.0, _maxBubble);
+        var w = Math.Min(Theme.PhotoStack, _maxBubble);
         if (items.Length == 0) // a caption without a picture: as plain as a message
         {
             // A null caption becomes empty text, so this branch never fails on a gallery with
@@ -44,11 +44,11 @@ internal sealed partial class Timeline
         // Height follows the front picture's aspect ratio, clamped between 0.6 of the width and
         // 320. For example, at w = 220 a 4000×3000 photo gets 165 and a 1000×3000 one is capped at
         // 320. Unknown sizes get 0.75 of the width.
-        var h = front.Width > 0 && front.Height > 0 ? Math.Clamp(w * front.Height / front.Width, w * 0.6, 320) : w * 0.75;
+        var h = front.Width > 0 && front.Height > 0 ? Math.Clamp(w * front.Height / front.Width, w * 0.6, Theme.PhotoMaxHeight) : w * 0.75;
         // The plate is taller than the picture by the cards' 6 downward shift, plus w·sin 4°/2 for
         // a 4° tilt's corner drop, plus 4 spare. At w = 220 that comes to about h + 17.7.
         var p = new CutForward {
-            Width = w, Height = h + 6 + w * Math.Sin(4 * Math.PI / 180) / 2 + 4,
+            Width = w, Height = h + Theme.PhotoStackOffset + w * Math.Sin(Theme.PhotoStackFan * Math.PI / 180) / 2 + 4,
             Margin = new Thickness(mine ? 0 : bodyIndent, 0, mine ? bodyIndent : 0, 0),
             HorizontalAlignment = mine ? HorizontalAlignment.Right : HorizontalAlignment.Left,
         };
@@ -66,7 +66,7 @@ internal sealed partial class Timeline
                 Background = under is null ? (mine ? Theme.PlasticWhite() : Theme.PlasticDark()) : new ImageBrush { ImageSource = new BitmapImage(new Uri(under)) { DecodePixelWidth = (int)(w * 2) }, Stretch = Stretch.UniformToFill },
                 BorderBrush = Theme.Brush(Theme.Hairline), BorderThickness = new Thickness(1),
                 RenderTransformOrigin = new Point(0.5, 0.5),
-                RenderTransform = new TransformGroup { Children = { new RotateTransform { Angle = (i == 1 ? 1 : -1) * 4 }, new TranslateTransform { Y = 6 } } },
+                RenderTransform = new TransformGroup { Children = { new RotateTransform { Angle = (i == 1 ? 1 : -1) * Theme.PhotoStackFan }, new TranslateTransform { Y = Theme.PhotoStackOffset } } },
             };
             p.Children.Add(far);
         }
