@@ -203,8 +203,8 @@ internal sealed partial class Timeline
             note.VerticalAlignment = VerticalAlignment.Center;
             body.Children.Add(new Border
             {
-                Width = 110,
-                Height = 64,
+                Width = Theme.StoryPictureWidth,
+                Height = Theme.StoryExpiredHeight,
                 CornerRadius = new CornerRadius(12),
                 HorizontalAlignment = HorizontalAlignment.Left,
                 Background = Theme.Brush(Theme.CardWell),
@@ -213,7 +213,7 @@ internal sealed partial class Timeline
         }
         else
         {
-            var media = CardParts.Picture(story.Media, 110, 196, 12, "\uEB9F", 26);
+            var media = CardParts.Picture(story.Media, Theme.StoryPictureWidth, Theme.StoryPictureHeight, 12, "\uEB9F", 26);
             media.HorizontalAlignment = HorizontalAlignment.Left;
 
             var stack = new Grid { HorizontalAlignment = HorizontalAlignment.Left };
@@ -277,7 +277,7 @@ internal sealed partial class Timeline
             body.Children.Add(caption);
         }
 
-        var frame = new CardFrame(width: CardWidth(200), mine,
+        var frame = new CardFrame(width: CardWidth(Theme.StoryCardWidth), mine,
             joinAbove: joinAbove, joinBelow: below, body: body);
         // For example, label "Story" and caption "Hi" are read as "Story. Hi", while an empty
         // caption leaves just the label.
@@ -305,12 +305,12 @@ internal sealed partial class Timeline
         // The image is decoded at 300 px, twice the 150 px page width, so memory stays bounded.
         var page = new Border
         {
-            Width = 150,
-            Height = 200,
+            Width = Theme.DocPageWidth,
+            Height = Theme.DocPageHeight,
             CornerRadius = new CornerRadius(3),
             HorizontalAlignment = HorizontalAlignment.Center,
             VerticalAlignment = VerticalAlignment.Top,
-            Margin = new Thickness(0, 18, 0, 0),
+            Margin = new Thickness(0, Theme.DocPageTop, 0, 0),
             Background = background is null ? Theme.Brush(Theme.DocPage) : new ImageBrush
             {
                 ImageSource = new Microsoft.UI.Xaml.Media.Imaging.BitmapImage(new Uri(background))
@@ -350,7 +350,7 @@ internal sealed partial class Timeline
             CardParts.Words(file.Name, stats, detailSize: 12, titleLines: 2), open, gap: 10));
 
         var frame = new CardFrame(width, mine, joinAbove, below, body,
-            topHeight: 150, topFill: Theme.Brush(Theme.DocGround), top: lead);
+            topHeight: Theme.DocPreviewHeight, topFill: Theme.Brush(Theme.DocGround), top: lead);
 
         // The frame's lead is the tappable page — that's what opens the document.
         if (frame.Top is { } top)

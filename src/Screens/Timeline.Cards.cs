@@ -29,7 +29,7 @@ internal sealed partial class Timeline
         var icon = call.Video ? "\uE714" : "\uE717";
         var mark = new Border
         {
-            Width = 40, Height = 40, CornerRadius = new(20),
+            Width = Theme.CardDisc, Height = Theme.CardDisc, CornerRadius = new(20),
             Background = Theme.Brush(live ? Theme.Green : Theme.PostOpenFill),
             Child = new FontIcon
             {
@@ -80,7 +80,7 @@ internal sealed partial class Timeline
                 openLabel));
         }
 
-        var card = new CardFrame(CardWidth(240), mine, joinAbove, below, body);
+        var card = new CardFrame(CardWidth(Theme.CallCardWidth), mine, joinAbove, below, body);
         Name(card, call.Title + ". " + call.Detail);
         return card;
     });
@@ -164,7 +164,7 @@ internal sealed partial class Timeline
                 row.ColumnDefinitions.Add(new() { Width = new(1, GridUnitType.Star) });
                 row.ColumnDefinitions.Add(new() { Width = GridLength.Auto });
                 row.Children.Add(texts);
-                var picture = CardParts.Picture(link.Image, 64, 64, 12, "\uE909");
+                var picture = CardParts.Picture(link.Image, Theme.LinkThumb, Theme.LinkThumb, 12, "\uE909");
                 picture.VerticalAlignment = VerticalAlignment.Top;
                 Grid.SetColumn(picture, 1);
                 row.Children.Add(picture);
@@ -184,7 +184,7 @@ internal sealed partial class Timeline
             // A wide card whose image has no local copy keeps the 136 top band, filled with the
             // raised surface instead.
             var card = wide
-                ? new CardFrame(width, mine, joinAbove, below, body, 136,
+                ? new CardFrame(width, mine, joinAbove, below, body, Theme.LinkImageHeight,
                     local == null ? Theme.Brush(Theme.SurfaceRaised) : CardParts.Image(local, width))
                 : new CardFrame(width, mine, joinAbove, below, body);
             // Empty parts are dropped before joining, so the separators never double: site "a", no
@@ -202,7 +202,7 @@ internal sealed partial class Timeline
         CardLine(line, mine, above, faced, inner, joinAbove =>
         {
             var url = music.Url;
-            var artwork = CardParts.Picture(music.Cover, 64, 64, 10, "\uE8D6");
+            var artwork = CardParts.Picture(music.Cover, Theme.MusicCover, Theme.MusicCover, 10, "\uE8D6");
 
             var texts = new StackPanel { Spacing = 1, VerticalAlignment = VerticalAlignment.Center };
             var title = Pieces.Words(music.Title, 15, Theme.Text, 600);
@@ -224,7 +224,7 @@ internal sealed partial class Timeline
             var body = CardBody(0, 11, 11, 11);
             body.Children.Add(CardParts.Row(artwork, texts, open));
 
-            var card = new CardFrame(CardWidth(300), mine, joinAbove, below, body);
+            var card = new CardFrame(CardWidth(Theme.MusicCardWidth), mine, joinAbove, below, body);
             Name(card, string.Join(". ", new[] { music.Title, music.Artist, music.ServiceName }
                     .Where(s => s is { Length: > 0 })));
             return card;
@@ -314,7 +314,7 @@ internal sealed partial class Timeline
             }
 
             var card = new CardFrame(width, mine, joinAbove, below, body,
-                130, fill, picture);
+                Theme.MapHeight, fill, picture);
             // A tap on the map opens it in Maps; a double tap there is swallowed so it
             // goes no further than the map.
             if (card.Top is { } top)

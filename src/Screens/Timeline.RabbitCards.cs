@@ -33,21 +33,21 @@ internal sealed partial class Timeline
 
         // The card is at least 270 wide but never wider than the bubble limit. With _maxBubble at
         // 240 the minimum is 240.
-        var stack = new StackPanel { Spacing = 6, MinWidth = Math.Min(270, _maxBubble) };
+        var stack = new StackPanel { Spacing = 6, MinWidth = Math.Min(Theme.RabbitCardMinWidth, _maxBubble) };
         var header = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 6 };
         if (card.Avatar is { } avatar)
         {
-            var face = Pieces.Face(avatar, 18);
+            var face = Pieces.Face(avatar, Theme.RabbitCardFace);
             face.VerticalAlignment = VerticalAlignment.Center;
             header.Children.Add(face);
         }
         if (card.Bridge is { } bridge)
         {
-            var logo = Pieces.BrandLogo(bridge, 12);
+            var logo = Pieces.BrandLogo(bridge, Theme.RabbitCardLogo);
             logo.VerticalAlignment = VerticalAlignment.Center;
             header.Children.Add(logo);
         }
-        var label = Pieces.Words(card.Label, 12, sub, 600);
+        var label = Pieces.Words(card.Label, Theme.RabbitCardLabel, sub, 600);
         label.TextTrimming = TextTrimming.CharacterEllipsis;
         label.VerticalAlignment = VerticalAlignment.Center;
         header.Children.Add(label);
@@ -70,7 +70,7 @@ internal sealed partial class Timeline
         }
 
         if (card.Place is { } place)
-            stack.Children.Add(RabbitPlace(card.Id, place, Math.Min(270, _maxBubble), text, sub));
+            stack.Children.Add(RabbitPlace(card.Id, place, Math.Min(Theme.RabbitCardMinWidth, _maxBubble), text, sub));
 
         if (card.When is { Length: > 0 } when)
         {
@@ -97,7 +97,7 @@ internal sealed partial class Timeline
                 row.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
                 row.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
-                var face = Pieces.Face(choice.Avatar, 32);
+                var face = Pieces.Face(choice.Avatar, Theme.RabbitChoiceFace);
                 face.VerticalAlignment = VerticalAlignment.Center;
                 row.Children.Add(face);
 
@@ -111,7 +111,7 @@ internal sealed partial class Timeline
                     VerticalAlignment = VerticalAlignment.Center };
                 foreach (var network in choice.Networks)
                 {
-                    var badge = Pieces.BrandLogo(network.Bridge, 12);
+                    var badge = Pieces.BrandLogo(network.Bridge, Theme.RabbitCardLogo);
                     ToolTipService.SetToolTip(badge, network.Label);
                     AutomationProperties.SetName(badge, network.Label);
                     badges.Children.Add(badge);
@@ -158,7 +158,7 @@ internal sealed partial class Timeline
                 Microsoft.UI.Xaml.Controls.Button widget;
                 if (button.Destructive)
                 {
-                    widget = Pieces.DestructiveFilled(button.Label, () => PressCardButton(cardId, id), 32, true);
+                    widget = Pieces.DestructiveFilled(button.Label, () => PressCardButton(cardId, id), Theme.RabbitCardButton, true);
                     widget.Padding = new Thickness(10, 0, 10, 0);
                     // The font size is overridden only when the button content is a TextBlock.
                     // Other content keeps its size.
@@ -167,7 +167,7 @@ internal sealed partial class Timeline
                 else if (button.Primary)
                 {
                     widget = Pieces.Plastic(button.Label, true,
-                        () => PressCardButton(cardId, id), 32.0, true, 14.0);
+                        () => PressCardButton(cardId, id), Theme.RabbitCardButton, true, 14.0);
                     widget.Padding = new Thickness(10, 0, 10, 0);
                     if (widget.Content is TextBlock bl) bl.FontSize = 14;
                 }
@@ -175,7 +175,7 @@ internal sealed partial class Timeline
                 {
                     widget = Pieces.GlassPill(
                         Pieces.Words(button.Label, 14, Theme.Text, 600),
-                        () => PressCardButton(cardId, id), height: 32);
+                        () => PressCardButton(cardId, id), height: Theme.RabbitCardButton);
                     widget.HorizontalAlignment = HorizontalAlignment.Stretch;
                     widget.HorizontalContentAlignment = HorizontalAlignment.Center;
                     widget.Padding = new Thickness(10, 0, 10, 0);
