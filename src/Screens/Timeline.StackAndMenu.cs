@@ -121,7 +121,7 @@ internal sealed partial class Timeline
             // Picks 32 evenly spaced samples. With 8 bars, each repeats four times; with 100 bars,
             // it takes indices 0, 3, 6 … 96. A value of 1024 gives a full 24-pixel bar, and the
             // 30% fallback gives 10.
-            var h = bars.Length == 0 ? 0.30 : bars[i * bars.Length / n] / 1024.0;
+            var h = bars.Length == 0 ? 0.30 : bars[i * bars.Length / n] / (double)VoiceRecorder.Full;
             row.Children.Add(new Border { Width = 3, Height = 4 + h * 20, CornerRadius = new CornerRadius(1.5), Background = Theme.Brush(ink), VerticalAlignment = VerticalAlignment.Center });
         }
         return row;
