@@ -43,7 +43,7 @@ internal sealed partial class Timeline
             Canvas.SetZIndex(column, 1);
         }
         // a send still in flight shows faded, a dimmed line fainter still
-        body.Opacity = line.Send == SendStatus.Sending ? 0.6 : Dimmed(line) ? 0.45 : 1;
+        body.Opacity = line.Send == SendStatus.Sending ? Theme.SendingOpacity : Dimmed(line) ? Theme.RabbitCardDimmed : 1;
         // ordinary lines carry the carrot; a rabbit card is not one line — the carrots ride on the
         // sentences inside it — so it keeps its gesture to itself and the card's own background
         if (line.Kind is not LineKind.RabbitCard)
@@ -120,15 +120,15 @@ internal sealed partial class Timeline
         {
             var row = new Grid { ColumnSpacing = 1.5 };
             // in a group every bubble owns its own left area: the face of THIS bubble's sender, then the bubble
-            row.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(34) });
+            row.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(Theme.SenderFace) });
             row.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
             // Without a face the 34 column still stands empty, so consecutive bubbles from one
             // sender stay in line.
             if (face != null)
             {
-                var carol = Pieces.Face(face, size: 34);
-                carol.VerticalAlignment = VerticalAlignment.Bottom; // pegged to the bottom of THIS bubble's slot
-                row.Children.Add(carol);
+                var senderFace = Pieces.Face(face, size: Theme.SenderFace);
+                senderFace.VerticalAlignment = VerticalAlignment.Bottom; // pegged to the bottom of THIS bubble's slot
+                row.Children.Add(senderFace);
             }
             Grid.SetColumn(body, 1);
             row.Children.Add(body);
@@ -166,17 +166,17 @@ internal sealed partial class Timeline
             // Only a message that is nothing BUT emoji qualifies: put text beside it
             // and it is back in a bubble.
             case LineKind.Text o when o.OnlyEmoji && line.Reply == null:
-                return Words(o.Body, 44, Theme.Text);
+                return Words(o.Body, Theme.EmojiOnly, Theme.Text);
             case LineKind.Text o:
             {
                 var column = Block();
                 // Rich content wins whenever it is non-empty. The emote italic applies only to the
                 // plain path.
                 if (o.Rich.Length > 0)
-                    column.Children.Add(RichText.Build(o.Rich, ink, mine, size: 17, line: 22));
+                    column.Children.Add(RichText.Build(o.Rich, ink, mine, size: Theme.BubbleText, line: Theme.BubbleLine));
                 else
                 {
-                    var body = Words(o.Body, 17, ink, lineHeight: 22);
+                    var body = Words(o.Body, Theme.BubbleText, ink, lineHeight: Theme.BubbleLine);
                     body.IsTextSelectionEnabled = true; // keyboard users get a text range to select; no effect on mouse drag, which stays the timeline scroll — on every text surface, not only markdown
                     if (o.IsEmote) body.FontStyle = FontStyle.Italic;
                     column.Children.Add(body);

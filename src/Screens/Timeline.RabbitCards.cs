@@ -33,21 +33,21 @@ internal sealed partial class Timeline
 
         // The card is at least 270 wide but never wider than the bubble limit. With _maxBubble at
         // 240 the minimum is 240.
-        var stack = new StackPanel { Spacing = 6, MinWidth = Math.Min(270, _maxBubble) };
+        var stack = new StackPanel { Spacing = 6, MinWidth = Math.Min(Theme.RabbitCardMinWidth, _maxBubble) };
         var header = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 6 };
         if (card.Avatar is { } avatar)
         {
-            var face = Pieces.Face(avatar, 18);
+            var face = Pieces.Face(avatar, Theme.RabbitCardFace);
             face.VerticalAlignment = VerticalAlignment.Center;
             header.Children.Add(face);
         }
         if (card.Bridge is { } bridge)
         {
-            var logo = Pieces.BrandLogo(bridge, 12);
+            var logo = Pieces.BrandLogo(bridge, Theme.RabbitCardLogo);
             logo.VerticalAlignment = VerticalAlignment.Center;
             header.Children.Add(logo);
         }
-        var label = Pieces.Words(card.Label, 12, sub, 600);
+        var label = Pieces.Words(card.Label, Theme.RabbitCardLabel, sub, 600);
         label.TextTrimming = TextTrimming.CharacterEllipsis;
         label.VerticalAlignment = VerticalAlignment.Center;
         header.Children.Add(label);
@@ -62,7 +62,7 @@ internal sealed partial class Timeline
         // An empty text adds no body block.
         if (card.Text.Length > 0)
         {
-            var body = Pieces.Words(card.Text, 17, text, 400, 22.0);
+            var body = Pieces.Words(card.Text, Theme.BubbleText, text, 400, Theme.BubbleLine);
             // When the card can open something, selection stays off. Selectable text would
             // otherwise take pointer input from the bubble's Tapped handler.
             body.IsTextSelectionEnabled = opens is null;
@@ -70,7 +70,7 @@ internal sealed partial class Timeline
         }
 
         if (card.Place is { } place)
-            stack.Children.Add(RabbitPlace(card.Id, place, Math.Min(270, _maxBubble), text, sub));
+            stack.Children.Add(RabbitPlace(card.Id, place, Math.Min(Theme.RabbitCardMinWidth, _maxBubble), text, sub));
 
         if (card.When is { Length: > 0 } when)
         {
@@ -97,7 +97,7 @@ internal sealed partial class Timeline
                 row.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
                 row.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
-                var face = Pieces.Face(choice.Avatar, 32);
+                var face = Pieces.Face(choice.Avatar, Theme.RabbitChoiceFace);
                 face.VerticalAlignment = VerticalAlignment.Center;
                 row.Children.Add(face);
 
@@ -111,7 +111,7 @@ internal sealed partial class Timeline
                     VerticalAlignment = VerticalAlignment.Center };
                 foreach (var network in choice.Networks)
                 {
-                    var badge = Pieces.BrandLogo(network.Bridge, 12);
+                    var badge = Pieces.BrandLogo(network.Bridge, Theme.RabbitCardLogo);
                     ToolTipService.SetToolTip(badge, network.Label);
                     AutomationProperties.SetName(badge, network.Label);
                     badges.Children.Add(badge);
@@ -158,7 +158,7 @@ internal sealed partial class Timeline
                 Microsoft.UI.Xaml.Controls.Button widget;
                 if (button.Destructive)
                 {
-                    widget = Pieces.DestructiveFilled(button.Label, () => PressCardButton(cardId, id), 32, true);
+                    widget = Pieces.DestructiveFilled(button.Label, () => PressCardButton(cardId, id), Theme.RabbitCardButton, true);
                     widget.Padding = new Thickness(10, 0, 10, 0);
                     // The font size is overridden only when the button content is a TextBlock.
                     // Other content keeps its size.
@@ -167,7 +167,7 @@ internal sealed partial class Timeline
                 else if (button.Primary)
                 {
                     widget = Pieces.Plastic(button.Label, true,
-                        () => PressCardButton(cardId, id), 32.0, true, 14.0);
+                        () => PressCardButton(cardId, id), Theme.RabbitCardButton, true, 14.0);
                     widget.Padding = new Thickness(10, 0, 10, 0);
                     if (widget.Content is TextBlock bl) bl.FontSize = 14;
                 }
@@ -175,7 +175,7 @@ internal sealed partial class Timeline
                 {
                     widget = Pieces.GlassPill(
                         Pieces.Words(button.Label, 14, Theme.Text, 600),
-                        () => PressCardButton(cardId, id), height: 32);
+                        () => PressCardButton(cardId, id), height: Theme.RabbitCardButton);
                     widget.HorizontalAlignment = HorizontalAlignment.Stretch;
                     widget.HorizontalContentAlignment = HorizontalAlignment.Center;
                     widget.Padding = new Thickness(10, 0, 10, 0);
@@ -194,7 +194,7 @@ internal sealed partial class Timeline
         var cardKind = card.Kind;
         var bubble = new Bubble(stack, mine, above, below, faced: faced)
         {
-            MaxWidth = _maxBubble + 7 + 26,
+            MaxWidth = _maxBubble + bodyIndent + 26,
         };
         // The spoken name joins label, text, place title, address and time. An example is "Label.
         // Text. Title, Address. When".
@@ -253,18 +253,18 @@ internal sealed partial class Timeline
         if (hasCaption)
         {
             var body = inner();
-            var sub = mine ? Theme.OnLight : Theme.Text;
+            var ink = mine ? Theme.OnLight : Theme.Text;
             if (post.Text.Length > 0)
-                body.Children.Add(RichText.Build(post.Text, sub, mine, 17, 22));
+                body.Children.Add(RichText.Build(post.Text, ink, mine, Theme.BubbleText, Theme.BubbleLine));
             else if (post.TextPlain.Length > 0)
             {
-                var text = Pieces.Words(post.TextPlain, 17, sub, 400, 22.0);
+                var text = Pieces.Words(post.TextPlain, Theme.BubbleText, ink, 400, Theme.BubbleLine);
                 text.IsTextSelectionEnabled = true;
                 body.Children.Add(text);
             }
             // below is true because the post card always sits directly under its caption.
             caption = new Bubble(body, mine, above, true, faced: faced)
-                { MaxWidth = _maxBubble + 7 + 26 };
+                { MaxWidth = _maxBubble + bodyIndent + 26 };
         }
         return new PostLine(caption, view, mine);
     }
@@ -309,8 +309,8 @@ internal sealed partial class Timeline
         }
         return new Border
         {
-            Child = inner, Padding = new Thickness(10, 6, 10, 6), CornerRadius = new CornerRadius(11),
-            Margin = new Thickness(-5, 0, -5, 0),
+            Child = inner, Padding = new Thickness(10, 6, 10, 6), CornerRadius = new CornerRadius(Theme.QuoteRadius),
+            Margin = new Thickness(-Theme.QuoteOutset, 0, -Theme.QuoteOutset, 0),
             Background = Theme.Brush(mine ? Theme.C(0x0F000000u) : Theme.Ink6),
         };
     }
@@ -321,12 +321,12 @@ internal sealed partial class Timeline
         // A path is used only when it is non-empty and the file exists. Otherwise the frame shows
         // its placeholder.
         var image = media.ThumbnailPath is { Length: > 0 } path && File.Exists(path) ? path : null;
-        var width = Math.Min(240, _maxBubble);
+        var width = Math.Min(Theme.PhotoWidth, _maxBubble);
         // Height follows the media aspect at the frame width, capped at 320. Unknown dimensions
         // give 4:3. With width 240, a 1000x2000 image gives 480, which is capped to 320. A
         // 2000x1000 image gives 120. Unknown dimensions give 180.
         var height = media.Width > 0 && media.Height > 0
-            ? Math.Min(width * media.Height / media.Width, 320) : width * 0.75;
+            ? Math.Min(width * media.Height / media.Width, Theme.PhotoMaxHeight) : width * 0.75;
         var frame = new PhotoCard(width, height, mine ? Theme.PlasticWhite() : Theme.PlasticDark(), image);
         // The muted glyph is for others' photos that have no image yet. Own messages, videos and
         // anything with a duration never get it.

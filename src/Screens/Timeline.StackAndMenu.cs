@@ -31,12 +31,12 @@ internal sealed partial class Timeline
     private FrameworkElement Stack(ChatLine line, LineKind.Gallery gallery, bool mine, bool above, bool below, bool faced) {
         var items = gallery.Items;
         // The card is 220 wide unless the bubble limit is narrower.
-        var w = Math.Min(220.0, _maxBubble);
+        var w = Math.Min(Theme.PhotoStack, _maxBubble);
         if (items.Length == 0) // a caption without a picture: as plain as a message
         {
             // A null caption becomes empty text, so this branch never fails on a gallery with
             // neither pictures nor caption.
-            var t = Pieces.Words(gallery.Caption ?? "", 17, mine ? Theme.OnLight : Theme.Text, line: 22);
+            var t = Pieces.Words(gallery.Caption ?? "", Theme.BubbleText, mine ? Theme.OnLight : Theme.Text, line: Theme.BubbleLine);
             t.IsTextSelectionEnabled = true;
             return new Bubble(t, mine, above, below, false, false, faced) { MaxWidth = _maxBubble, HorizontalAlignment = mine ? HorizontalAlignment.Right : HorizontalAlignment.Left };
         }
@@ -44,11 +44,11 @@ internal sealed partial class Timeline
         // Height follows the front picture's aspect ratio, clamped between 0.6 of the width and
         // 320. For example, at w = 220 a 4000×3000 photo gets 165 and a 1000×3000 one is capped at
         // 320. Unknown sizes get 0.75 of the width.
-        var h = front.Width > 0 && front.Height > 0 ? Math.Clamp(w * front.Height / front.Width, w * 0.6, 320) : w * 0.75;
+        var h = front.Width > 0 && front.Height > 0 ? Math.Clamp(w * front.Height / front.Width, w * 0.6, Theme.PhotoMaxHeight) : w * 0.75;
         // The plate is taller than the picture by the cards' 6 downward shift, plus w·sin 4°/2 for
         // a 4° tilt's corner drop, plus 4 spare. At w = 220 that comes to about h + 17.7.
         var p = new CutForward {
-            Width = w, Height = h + 6 + w * Math.Sin(4 * Math.PI / 180) / 2 + 4,
+            Width = w, Height = h + Theme.PhotoStackOffset + w * Math.Sin(Theme.PhotoStackFan * Math.PI / 180) / 2 + 4,
             Margin = new Thickness(mine ? 0 : bodyIndent, 0, mine ? bodyIndent : 0, 0),
             HorizontalAlignment = mine ? HorizontalAlignment.Right : HorizontalAlignment.Left,
         };
@@ -66,7 +66,7 @@ internal sealed partial class Timeline
                 Background = under is null ? (mine ? Theme.PlasticWhite() : Theme.PlasticDark()) : new ImageBrush { ImageSource = new BitmapImage(new Uri(under)) { DecodePixelWidth = (int)(w * 2) }, Stretch = Stretch.UniformToFill },
                 BorderBrush = Theme.Brush(Theme.Hairline), BorderThickness = new Thickness(1),
                 RenderTransformOrigin = new Point(0.5, 0.5),
-                RenderTransform = new TransformGroup { Children = { new RotateTransform { Angle = (i == 1 ? 1 : -1) * 4 }, new TranslateTransform { Y = 6 } } },
+                RenderTransform = new TransformGroup { Children = { new RotateTransform { Angle = (i == 1 ? 1 : -1) * Theme.PhotoStackFan }, new TranslateTransform { Y = Theme.PhotoStackOffset } } },
             };
             p.Children.Add(far);
         }
@@ -97,7 +97,7 @@ internal sealed partial class Timeline
         if (string.IsNullOrEmpty(gallery.Caption)) return p;
         var stack = new StackPanel { Spacing = 4, HorizontalAlignment = mine ? HorizontalAlignment.Right : HorizontalAlignment.Left };
         stack.Children.Add(p);
-        var capt = Pieces.Words(gallery.Caption, 17, mine ? Theme.OnLight : Theme.Text, line: 22);
+        var capt = Pieces.Words(gallery.Caption, Theme.BubbleText, mine ? Theme.OnLight : Theme.Text, line: Theme.BubbleLine);
         capt.IsTextSelectionEnabled = true;
         // Passing true for "above" joins the caption bubble to the pictures. Its width allows the
         // stack plus its indent.
@@ -121,7 +121,7 @@ internal sealed partial class Timeline
             // Picks 32 evenly spaced samples. With 8 bars, each repeats four times; with 100 bars,
             // it takes indices 0, 3, 6 … 96. A value of 1024 gives a full 24-pixel bar, and the
             // 30% fallback gives 10.
-            var h = bars.Length == 0 ? 0.30 : bars[i * bars.Length / n] / 1024.0;
+            var h = bars.Length == 0 ? 0.30 : bars[i * bars.Length / n] / (double)VoiceRecorder.Full;
             row.Children.Add(new Border { Width = 3, Height = 4 + h * 20, CornerRadius = new CornerRadius(1.5), Background = Theme.Brush(ink), VerticalAlignment = VerticalAlignment.Center });
         }
         return row;
@@ -270,10 +270,10 @@ internal sealed partial class Timeline
             var ink = mine ? Theme.OnLight : Theme.Text;
             // Rich text takes precedence over plain text when both are given.
             if (text is { Length: > 0 })
-                body.Children.Add(RichText.Build(text, ink, mine, 17, 22));
+                body.Children.Add(RichText.Build(text, ink, mine, Theme.BubbleText, Theme.BubbleLine));
             else if (textPlain is { Length: > 0 })
             {
-                var t = Pieces.Words(textPlain, 17, ink, 400, 22, true);
+                var t = Pieces.Words(textPlain, Theme.BubbleText, ink, 400, Theme.BubbleLine, true);
                 t.IsTextSelectionEnabled = true;
                 body.Children.Add(t);
             }
