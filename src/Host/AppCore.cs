@@ -124,19 +124,19 @@ internal sealed class AppCore : CoreListener, IDisposable
             name = "rabbit-home";
 
         // An unknown name falls back to "chats". First throws if the demo has no "chats" screen.
-        DemoScreen screen0 = screens.FirstOrDefault(s => s.Name == name) ?? screens.First(s => s.Name == "chats");
+        DemoScreen shown = screens.FirstOrDefault(s => s.Name == name) ?? screens.First(s => s.Name == "chats");
         // The loop above stored every screen's Rabbit state, so non-rabbit screens clear it again
         // and RabbitOn stays false.
-        if (!screen0.Name.StartsWith("rabbit-", StringComparison.Ordinal))
+        if (!shown.Name.StartsWith("rabbit-", StringComparison.Ordinal))
             Rabbit = null;
         // The shell is set here because Store ignores shells while demo is true.
-        Shell = screen0.Shell;
+        Shell = shown.Shell;
         Sounds.Apply(Shell.Feedback);
-        if (screen0.State is State s)
+        if (shown.State is State s)
             Store(s, demo: true);
-        DemoRoom = (screen0.State as State.Room)?.V1;
-        DemoInfo = (screen0.State as State.RoomInfo)?.V1.RoomId;
-        Call = (screen0.State as State.Call)?.V1;
+        DemoRoom = (shown.State as State.Room)?.V1;
+        DemoInfo = (shown.State as State.RoomInfo)?.V1.RoomId;
+        Call = (shown.State as State.Call)?.V1;
     }
 
     /// <summary>Replaces the demo's snapshot of a topic, for a demonstration of our own actions: marking a photograph as seen, hiding a line.</summary>

@@ -80,31 +80,31 @@ internal sealed class Bubble : Grid, ICuttable
         double w = size.Width, h = size.Height;
         // The body is w minus the 7-wide tail, which sits on the right for mine and on the left
         // otherwise; w 100 not mine spans 7 to 100.
-        double bodyLeft = mine ? 0 : T, bodyRight = w - T;
-        double left = bodyLeft, right = bodyLeft + bodyRight;
+        double bodyLeft = mine ? 0 : T, bodyWidth = w - T;
+        double left = bodyLeft, right = bodyLeft + bodyWidth;
         double top = 0, bottom = h;
         // Capped at 19 and at half the body height or width, so a 30-high bubble gets 15.
-        double r = Math.Min(19, Math.Min(h / 2, bodyRight / 2));
+        double r = Math.Min(19, Math.Min(h / 2, bodyWidth / 2));
         double stem = Math.Min(6, r);
         // Only the corners on the tail side tighten; the other two always keep r.
-        double tl = above ? stem : r;
-        double br = below ? stem : r;
-        double bl = mine ? r : tl;
-        double tr = mine ? tl : r;
-        double bl2 = mine ? r : br;
-        double br2 = mine ? br : r;
+        double tailTop = above ? stem : r;
+        double tailBottom = below ? stem : r;
+        double topLeft = mine ? r : tailTop;
+        double topRight = mine ? tailTop : r;
+        double bottomLeft = mine ? r : tailBottom;
+        double bottomRight = mine ? tailBottom : r;
         // The tail appears only when nothing joins below, so only the last message of a run has
         // one.
         bool sharpTail = !below;
 
         PathFigure figure = new()
         {
-            StartPoint = new Point(left + bl, top),
+            StartPoint = new Point(left + topLeft, top),
             IsClosed = true, IsFilled = true,
             Segments =
             {
-                Line(right - tr, top),
-                Arc(right, top + tr, tr),
+                Line(right - topRight, top),
+                Arc(right, top + topRight, topRight),
             }
         };
         PathSegmentCollection segments = figure.Segments;
@@ -116,8 +116,8 @@ internal sealed class Bubble : Grid, ICuttable
         }
         else
         {
-            segments.Add(Line(right, bottom - br2));
-            segments.Add(Arc(right - br2, bottom, br2));
+            segments.Add(Line(right, bottom - bottomRight));
+            segments.Add(Arc(right - bottomRight, bottom, bottomRight));
         }
         if (sharpTail && !mine && faced)
         {
@@ -141,11 +141,11 @@ internal sealed class Bubble : Grid, ICuttable
         }
         else
         {
-            segments.Add(Line(left + bl2, bottom));
-            segments.Add(Arc(left, bottom - bl2, bl2));
+            segments.Add(Line(left + bottomLeft, bottom));
+            segments.Add(Arc(left, bottom - bottomLeft, bottomLeft));
         }
-        segments.Add(Line(left, top + bl));
-        segments.Add(Arc(left + bl, top, bl));
+        segments.Add(Line(left, top + topLeft));
+        segments.Add(Arc(left + topLeft, top, topLeft));
         return new PathGeometry { Figures = { figure } };
     }
 

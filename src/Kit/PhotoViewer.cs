@@ -990,17 +990,17 @@ sealed class PhotoViewer : Grid
             // The picture keeps at least 80.
             height = Math.Max(80, height - top - _postBottom.ActualHeight - 12 - 16);
         }
-        var width2 = width;
+        var pictureWidth = width;
         // The picture is fitted to the width first, then to the height if it would be too tall. In
         // 1000 × 600 at aspect 2 that gives 1000 × 500 at 0, 50; at aspect 1 it gives 600 × 600 at
         // 200, 0.
-        var height2 = width / _aspect;
-        if (height2 > height)
+        var pictureHeight = width / _aspect;
+        if (pictureHeight > height)
         {
-            height2 = height;
-            width2 = height * _aspect;
+            pictureHeight = height;
+            pictureWidth = height * _aspect;
         }
-        return new Rect((width - width2) / 2, top + (height - height2) / 2, width2, height2);
+        return new Rect((width - pictureWidth) / 2, top + (height - pictureHeight) / 2, pictureWidth, pictureHeight);
     }
 
     void Place(Rect rect, double radius)

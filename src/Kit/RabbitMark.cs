@@ -313,11 +313,11 @@ internal sealed class RabbitMark : Grid
                 opening = Crack;
                 break;
             case Move.Dive:
-                double shut0 = Crouch + Rise + Fall; // the hole starts closing once it is down
+                double shutAt = Crouch + Rise + Fall; // the hole starts closing once it is down
                 // The hole opens over Open, holds, then closes by 0.55 to end at 0.45, which is
                 // Crack. A later PopOut from down starts from that same opening, so the hole does
                 // not jump.
-                opening = t < Open ? Ease(t / Open) : t < shut0 ? 1 : 1 - 0.55 * Ease(Math.Min(1, (t - shut0) / Shut));
+                opening = t < Open ? Ease(t / Open) : t < shutAt ? 1 : 1 - 0.55 * Ease(Math.Min(1, (t - shutAt) / Shut));
                 if (t < Crouch)
                 {
                     double a = Math.Sin(t / Crouch * Math.PI / 2);
@@ -332,7 +332,7 @@ internal sealed class RabbitMark : Grid
                     squashX = 1 - 0.08 * a;
                     squashY = 1 + 0.08 * a;
                 }
-                else if (t < shut0)
+                else if (t < shutAt)
                 {
                     // Falling: slow off the top, quick past the edge.
                     double a = Math.Pow((t - Crouch - Rise) / Fall, 2);
