@@ -50,8 +50,8 @@ internal sealed class BurnFront(double w, double h, int seed)
         double d = (x - X0) / W;
         // Capped at 1.3 below; points far from X0 trail behind the front.
         double dip = d * d * 2.2;
-        double w = 0.09 * x + _p1 + 2.1 * t, w2 = 0.23 * x + _p2 - 3.3 * t, w3 = 0.51 * x + _p3 + 5.7 * t;
-        double flicker = _amp * (0.55 * Math.Sin(w) + 0.3 * Math.Sin(w2) + 0.15 * Math.Sin(w3));
+        double wave1 = 0.09 * x + _p1 + 2.1 * t, wave2 = 0.23 * x + _p2 - 3.3 * t, wave3 = 0.51 * x + _p3 + 5.7 * t;
+        double flicker = _amp * (0.55 * Math.Sin(wave1) + 0.3 * Math.Sin(wave2) + 0.15 * Math.Sin(wave3));
         return baseline + _spread * Math.Min(1.3, dip) + flicker;
     }
 }

@@ -56,12 +56,12 @@ internal sealed class CarrotMark : Grid
                 GradientStops = { new GradientStop { Color = Theme.C(0xFFFF8F3A), Offset = 0 }, new GradientStop { Color = Theme.Carrot, Offset = 0.5 }, new GradientStop { Color = Theme.C(0xFFD9570A), Offset = 1 } },
             },
         });
-        Path rings = Stroke("M23 37 C23.6 51 25.4 63 28 74", 0xFFB27A, 2.2);
-        rings.Opacity = 0.55;
-        moving.Children.Add(rings);
+        Path highlight = Stroke("M23 37 C23.6 51 25.4 63 28 74", 0xFFB27A, 2.2);
+        highlight.Opacity = 0.55;
+        moving.Children.Add(highlight);
         _glint = Stroke("M23 37 C23.6 51 25.4 63 28 74", 0xFFD2AE, GlintWidth);
         _glint.Opacity = 0;
-        // Added after the rings and before the grate, so the grate lines draw over the glint.
+        // Added after the highlight and before the grate, so the grate lines draw over the glint.
         moving.Children.Add(_glint);
         Path grate = Stroke("M24.5 42 C28 43.2 33 43.4 37.5 42.4 M27 55 C30.5 56 35 56 38.5 55.2 M28.5 67 C31 67.8 34 67.8 36.5 67.2 M30 79 C31.6 79.6 33.6 79.6 35 79.2 M31 89 C32 89.4 33 89.4 33.8 89.1", 0xB94E08, 1.3);
         grate.Opacity = 0.6;

@@ -299,11 +299,11 @@ internal sealed class RabbitMark : Grid
             return 1 + (c + 1) * Math.Pow(y - 1, 3) + c * Math.Pow(y - 1, 2);
         }
 
-        double width = Width, wide = Height;
+        double width = Width, height = Height;
         // Far enough down that the whole rabbit is below the edge.
-        double away = wide * 1.1 + width * 0.12 + 4;
+        double away = height * 1.1 + width * 0.12 + 4;
         // How high the hop goes before the fall.
-        double mouth = 0.22 * wide;
+        double mouth = 0.22 * height;
         double lift = 0, squashX = 1, squashY = 1, opening = 0;
 
         switch (_move)
@@ -393,7 +393,7 @@ internal sealed class RabbitMark : Grid
         double headX = width * 413.2 / 681.8;
         _squash.CenterX = headX;
         // Squashing about the bottom edge keeps the feet on the ground while the body widens.
-        _squash.CenterY = wide;
+        _squash.CenterY = height;
         _squash.ScaleX = squashX;
         _squash.ScaleY = squashY;
         _lift.Y = -lift;
@@ -404,7 +404,7 @@ internal sealed class RabbitMark : Grid
         _hole.Width = Math.Max(0.01, O * 1.25 * opening);
         _hole.Height = Math.Max(0.01, O * 1.25 * 0.24 * opening);
         _holeAt.X = headX - _hole.Width / 2;
-        _holeAt.Y = wide - _hole.Height / 2;
+        _holeAt.Y = height - _hole.Height / 2;
 
         // The rim along the top of the hole, only as wide as the mouth.
         double rx = _hole.Width / 2, ry = _hole.Height / 2;
@@ -813,9 +813,9 @@ internal sealed class RabbitMark : Grid
         _glint.Width = _glint.Height = g;
         _glint.Stroke = Theme.Brush(Theme.C(0xFFD1D1D6));
         _glint.StrokeThickness = 8;
-        double gap = 3.75;
+        double dashLength = 3.75;
         // One 3.75-unit (30 px) dash, with the rest of the lap as gap, so exactly one glint shows.
-        _glint.StrokeDashArray = new DoubleCollection { gap, GlintRound - gap };
+        _glint.StrokeDashArray = new DoubleCollection { dashLength, GlintRound - dashLength };
         _glint.StrokeDashCap = PenLineCap.Round;
         Canvas.SetLeft(_glint, Cx - g / 2);
         Canvas.SetTop(_glint, Cy - g / 2);

@@ -199,18 +199,18 @@ internal sealed class SpeakingHalo : Canvas
     /// near a head occasionally change character while the clock runs.</summary>
     private void DrawFrame(double dt)
     {
-        var comets = _glyphs.Count;
+        var count = _glyphs.Count;
         // Before the first Size there are no glyphs to draw.
-        if (comets == 0)
+        if (count == 0)
         {
             return;
         }
         const int tail = 4;
         // Four heads, 90° apart, each with a trail of 0.75 of that gap (67.5°).
         var trail = 2 * Math.PI / tail * 0.75;
-        for (int i = 0; i < comets; i++)
+        for (int i = 0; i < count; i++)
         {
-            var glyph = 2 * Math.PI * i / comets;
+            var angle = 2 * Math.PI * i / count;
             var lit = Dim;
             // How far behind each head this glyph is, in radians.
             for (int t = 0; t < tail; t++)
@@ -218,7 +218,7 @@ internal sealed class SpeakingHalo : Canvas
                 var at = _phase + 2 * Math.PI * t / tail;
                 // C# % keeps the dividend's sign, so adding 2π and taking % again brings any
                 // difference into [0, 2π).
-                var behind = (((at - glyph) % (2 * Math.PI)) + 2 * Math.PI) % (2 * Math.PI);
+                var behind = (((at - angle) % (2 * Math.PI)) + 2 * Math.PI) % (2 * Math.PI);
                 if (behind < trail)
                 {
                     // Full brightness at a head, easing to Dim at the trail's end; halfway down it

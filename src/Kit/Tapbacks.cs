@@ -94,13 +94,13 @@ static class Tapbacks
         // top, with a 2-point gap (1.5 around trail dots).
         for (int i = layers.Count - 1; i >= 0; i--)
         {
-            var esc = layers[i];
+            var layer = layers[i];
             var shape = new Path
             {
-                Data = Cutout.Subtract(esc.Shape, layers.Take(i).Select(l => l.Grown)),
-                Fill = esc.Fill,
+                Data = Cutout.Subtract(layer.Shape, layers.Take(i).Select(l => l.Grown)),
+                Fill = layer.Fill,
             };
-            esc.Box.Children.Add(shape);
+            layer.Box.Children.Add(shape);
         }
         // Added first so it sits lowest in z-order; pills then go in reverse, leaving the first
         // pill on top to match the cutouts.
