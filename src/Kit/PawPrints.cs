@@ -67,10 +67,9 @@ internal sealed class PawPrints : Canvas
             twist.Children.Add(_grow[i]);
             twist.Children.Add(new RotateTransform { Angle = Tilt[i] });
             twist.Children.Add(new TranslateTransform { X = left, Y = Height / 2 + wobble });
-            var transform = twist;
 
             // Starts invisible so nothing flashes before the first Frame.
-            _prints[i] = new Path { Data = geometry, Fill = c, RenderTransform = transform, Opacity = 0 };
+            _prints[i] = new Path { Data = geometry, Fill = c, RenderTransform = twist, Opacity = 0 };
             Children.Add(_prints[i]);
         }
 

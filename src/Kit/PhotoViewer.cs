@@ -42,7 +42,7 @@ sealed class PhotoViewer : Grid
 
         Children.Add(_shade);
 
-        var load = new Border
+        _play = new Border
         {
             Width = 64, Height = 64, CornerRadius = new CornerRadius(32),
             Background = Theme.Glass(), BorderBrush = Theme.GlassRim(),
@@ -56,7 +56,6 @@ sealed class PhotoViewer : Grid
                 Foreground = Theme.Brush(Theme.Text),
             },
         };
-        _play = load;
         // Handled here so the tap neither reaches the shade, which would close, nor the zoom.
         _play.Tapped += (_, e) => { e.Handled = true; Play(); };
         _play.DoubleTapped += (_, e) => e.Handled = true;

@@ -240,7 +240,7 @@ static class Pieces
     /// A rounded secure field: the round 17 box with the dots it owes.
     public static PasswordBox Secret(string placeholder)
     {
-        var box = new PasswordBox
+        return new PasswordBox
         {
             PlaceholderText = placeholder,
             FontSize = 17,
@@ -248,7 +248,6 @@ static class Pieces
             Padding = new Thickness(14, 13, 14, 11),
             CornerRadius = new CornerRadius(12),
         };
-        return box;
     }
 
     // MARK: Destructive

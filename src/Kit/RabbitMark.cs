@@ -836,8 +836,7 @@ internal sealed class RabbitMark : Grid
 
     internal static Microsoft.UI.Xaml.Shapes.Path Trace(string data, Windows.UI.Color color, double width, double opacity = 1)
     {
-        var path = new Microsoft.UI.Xaml.Shapes.Path { Data = Geometry(data), Stroke = Theme.Brush(color), StrokeThickness = width, StrokeStartLineCap = PenLineCap.Round, StrokeEndLineCap = PenLineCap.Round, Opacity = opacity };
-        return path;
+        return new Microsoft.UI.Xaml.Shapes.Path { Data = Geometry(data), Stroke = Theme.Brush(color), StrokeThickness = width, StrokeStartLineCap = PenLineCap.Round, StrokeEndLineCap = PenLineCap.Round, Opacity = opacity };
     }
 
     internal static Microsoft.UI.Xaml.Shapes.Ellipse Blob(double cx, double cy, double r, uint color, double opacity = 1)
