@@ -40,7 +40,7 @@ internal sealed class BurnPainter
         _front = new(w, h, seed);
         // Example: w 200, h 40 and scale 1.5 give a 390 × 225 stage.
         PixelWidth = (int)Math.Ceiling((w + 60) * scale);
-        PixelHeight = (int)Math.Ceiling((h + 60 + 50) * scale);
+        PixelHeight = (int)Math.Ceiling((h + Burn.SpillTop + Burn.SpillBottom) * scale);
         // Both buffers hold four channels per stage pixel, and the bitmap passed to Paint must be
         // PixelWidth × PixelHeight.
         _buf = new float[PixelWidth * PixelHeight * 4];
@@ -58,7 +58,7 @@ internal sealed class BurnPainter
         // Put blends into whatever is already there, so every frame starts from transparent.
         Array.Clear(_buf);
         // Remains writes its pixels outright rather than blending, so it has to run before Fire.
-        if (t < 1.4) Remains(t);
+        if (t < Burn.FrontS) Remains(t);
         Fire(t);
         for (int i = 0, n = _buf.Length; i < n; i += 4)
         {
@@ -75,12 +75,12 @@ internal sealed class BurnPainter
     private static byte Byte(float v) => (byte)(Math.Clamp(v, 0f, 1f) * 255f + 0.5f);
 
     // Pixel -> bubble space: the pad is 30 wide on either side and 60 tall above.
-    private double Lx(int px) => (px + 0.5) / _s - 30;
+    private double Lx(int px) => (px + 0.5) / _s - Burn.SpillSide;
     /// <summary>
     /// Pixels are sampled at their centre: at scale 2, pixel 0 maps to -29.75 across and -59.75
     /// down.
     /// </summary>
-    private double Ly(int py) => (py + 0.5) / _s - 60;
+    private double Ly(int py) => (py + 0.5) / _s - Burn.SpillTop;
 
     private static double Cov(double v) => Math.Clamp(v, 0, 1);
 
@@ -116,8 +116,8 @@ internal sealed class BurnPainter
         stops.Add((0, 0.55, WhiteHot, charge));
 
         // Only the scanlines the bubble covers.
-        int y0 = Math.Max(0, (int)Math.Floor(60 * _s));
-        int y1 = Math.Min(PixelHeight, (int)Math.Ceiling((60 + h) * _s));
+        int y0 = Math.Max(0, (int)Math.Floor(Burn.SpillTop * _s));
+        int y1 = Math.Min(PixelHeight, (int)Math.Ceiling((Burn.SpillTop + h) * _s));
 
         for (int px = 0; px < PixelWidth; px++)
         {
@@ -310,10 +310,10 @@ internal sealed class BurnPainter
 
     /// <summary>The pixel box (x0, x1, y0, y1) around a point, clamped to the stage.</summary>
     private (int X0, int X1, int Y0, int Y1) Box(double cx, double cy, double rx, double ry) =>
-        (Math.Max(0, (int)Math.Floor((cx - rx + 30) * _s)),
-         Math.Min(PixelWidth, (int)Math.Ceiling((cx + rx + 30) * _s) + 1),
-         Math.Max(0, (int)Math.Floor((cy - ry + 60) * _s)),
-         Math.Min(PixelHeight, (int)Math.Ceiling((cy + ry + 60) * _s) + 1));
+        (Math.Max(0, (int)Math.Floor((cx - rx + Burn.SpillSide) * _s)),
+         Math.Min(PixelWidth, (int)Math.Ceiling((cx + rx + Burn.SpillSide) * _s) + 1),
+         Math.Max(0, (int)Math.Floor((cy - ry + Burn.SpillTop) * _s)),
+         Math.Min(PixelHeight, (int)Math.Ceiling((cy + ry + Burn.SpillTop) * _s) + 1));
 
     // ── the spend ──────────────────────────────────────────────────────────────────────────
     /// <summary>

@@ -114,7 +114,7 @@ internal sealed class BurningLine
     /// <summary>
     /// The plain bubble stays hidden through the flare and then fades back in underneath the fire.
     /// </summary>
-    private static double GhostOpacity(double t) => Math.Clamp((t - 1.4) / 0.45, 0, 1);
+    private static double GhostOpacity(double t) => Math.Clamp((t - Burn.FrontS) / Burn.GhostFadeS, 0, 1);
 
     // Rasterises the bubble and hands the picture to the painter. A call made while a capture is already
     // running, or after the picture exists, does nothing.
@@ -212,8 +212,8 @@ internal sealed class BurningLine
             IsHitTestVisible = false,
         };
         // The picture reaches past the bubble to its left and above it.
-        Canvas.SetLeft(image, -30);
-        Canvas.SetTop(image, -60);
+        Canvas.SetLeft(image, -Burn.SpillSide);
+        Canvas.SetTop(image, -Burn.SpillTop);
         // A Canvas does not clip its children, which lets the negative offsets reach outside the
         // bubble.
         inner.Children.Add(new Canvas { IsHitTestVisible = false, Children = { image } });
@@ -224,7 +224,7 @@ internal sealed class BurningLine
         if (_painter is null || _bitmap is null)
             return;
         // Clamped: past the fire's own span the picture stays as it ended.
-        var elapsed = Math.Min(Time, 2.4);
+        var elapsed = Math.Min(Time, Burn.TotalS);
         // _painted starts as NaN, so the first frame always paints. After that, a frozen clock or
         // a time past 2.4 repaints nothing.
         if (elapsed == _painted)
@@ -248,7 +248,7 @@ internal sealed class BurningLine
             _ghost.Opacity = GhostOpacity(Time);
         // While the time is frozen, the burn never ends. Otherwise the fire layer leaves once its
         // 2.4 seconds are up, by which time the plain bubble is fully opaque.
-        if (Burn.FrozenAt is null && Time >= 2.4)
+        if (Burn.FrozenAt is null && Time >= Burn.TotalS)
         {
             if (_inner is not null)
                 _box?.Children.Remove(_inner);
@@ -266,8 +266,7 @@ internal sealed class BurningLine
         if (_box is null)
             return;
         // ease-out-cubic over the settle time.
-        const double seconds = 0.3;
-        var t = Math.Clamp(_settle.Elapsed.TotalSeconds / seconds, 0, 1);
+        var t = Math.Clamp(_settle.Elapsed.TotalSeconds / Burn.SettleS, 0, 1);
         // For example, at t = 0.5, eased is 0.875, so a 40-high line still holds 5.
         var eased = 1 - (1 - t) * (1 - t) * (1 - t);
         _box.MinHeight = _h * (1 - eased);
