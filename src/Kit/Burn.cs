@@ -29,13 +29,13 @@ internal sealed class BurnFront(double w, double h, int seed)
     const double Tau = Math.PI + Math.PI;
 
     private readonly double _spread = Math.Clamp(h * 0.35, 8, 26);
-    private readonly double _amp = Math.Min(5, h * CatchS);
+    private readonly double _amp = Math.Min(5, h * 0.12);
     private readonly double _p1 = Tau * Burn.Rnd(0, 2, seed), _p2 = Tau * Burn.Rnd(0, 3, seed), _p3 = Tau * Burn.Rnd(0, 4, seed);
     /// <summary>
     /// Covers the largest offset: spread times 1.3, plus full flicker amplitude, plus 2. The front
     /// therefore starts and ends fully off the card; h 40 gives 25.
     /// </summary>
-    private readonly double _reach = Math.Clamp(h * 0.35, 8, 26) * 1.3 + Math.Min(5, h * CatchS) + 2;
+    private readonly double _reach = Math.Clamp(h * 0.35, 8, 26) * 1.3 + Math.Min(5, h * 0.12) + 2;
 
     public double W { get; } = w;
     public double H { get; } = h;

@@ -105,7 +105,7 @@ internal sealed class BurnPainter
         // ── the glow reaching further back ──
         for (int i = 0; i < GlowSteps; i++)
         {
-            double u = (i + 1.0) / CharBand;
+            double u = (i + 1.0) / GlowSteps;
             stops.Add((u * GlowBand, 1.9285714285714286, Carrot,
                 0.16 * (1 - u)));
         }
