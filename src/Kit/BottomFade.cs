@@ -20,7 +20,7 @@ internal sealed class BottomFade : Grid
         fog.GradientStops.Add(new GradientStop { Color = Color.FromArgb(0, Theme.Ground.R, Theme.Ground.G, Theme.Ground.B), Offset = 0 });
         // Fully transparent at the top, 217 of 255 alpha at 40 percent, opaque ground at the
         // bottom edge.
-        fog.GradientStops.Add(new GradientStop { Color = Color.FromArgb(217, Theme.Ground.R, Theme.Ground.G, Theme.Ground.B), Offset = 0.4 });
+        fog.GradientStops.Add(new GradientStop { Color = Color.FromArgb(Theme.BottomFadeMidAlpha, Theme.Ground.R, Theme.Ground.G, Theme.Ground.B), Offset = 0.4 });
         fog.GradientStops.Add(new GradientStop { Color = Theme.Ground, Offset = 1 });
         Background = fog;
 
@@ -30,5 +30,5 @@ internal sealed class BottomFade : Grid
     /// <summary>
     /// Negative heights clamp to zero.
     /// </summary>
-    public void Set(double controlsHeight) => Height = Math.Max(0, controlsHeight) + 0;
+    public void Set(double controlsHeight) => Height = Math.Max(0, controlsHeight) + Theme.BottomFadeOverhang;
 }

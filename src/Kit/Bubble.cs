@@ -46,7 +46,7 @@ internal sealed class Bubble : Grid, ICuttable
         Children.Add(new Border
         {
             Child = content,
-            Padding = new Thickness(13 + (mine ? 0 : 7), 8, 13 + (mine ? 7 : 0), 8)
+            Padding = new Thickness(Theme.BubblePadH + (mine ? 0 : Theme.BubbleTail), Theme.BubblePadV, Theme.BubblePadH + (mine ? Theme.BubbleTail : 0), Theme.BubblePadV)
         });
         SizeChanged += (_, e) => Draw(e.NewSize);
     }
@@ -76,7 +76,7 @@ internal sealed class Bubble : Grid, ICuttable
 
     public static Geometry Outline(Size size, bool mine, bool above, bool below, bool faced = false)
     {
-        const double T = 7;
+        const double T = Theme.BubbleTail;
         double w = size.Width, h = size.Height;
         // The body is w minus the 7-wide tail, which sits on the right for mine and on the left
         // otherwise; w 100 not mine spans 7 to 100.
@@ -84,8 +84,8 @@ internal sealed class Bubble : Grid, ICuttable
         double left = bodyLeft, right = bodyLeft + bodyWidth;
         double top = 0, bottom = h;
         // Capped at 19 and at half the body height or width, so a 30-high bubble gets 15.
-        double r = Math.Min(19, Math.Min(h / 2, bodyWidth / 2));
-        double stem = Math.Min(6, r);
+        double r = Math.Min(Theme.BubbleRadius, Math.Min(h / 2, bodyWidth / 2));
+        double stem = Math.Min(Theme.BubbleRadiusJoined, r);
         // Only the corners on the tail side tighten; the other two always keep r.
         double tailTop = above ? stem : r;
         double tailBottom = below ? stem : r;
@@ -123,7 +123,7 @@ internal sealed class Bubble : Grid, ICuttable
         {
             // Both arc ends lie on a circle of radius Wv round (cx, cy): gx is about 20.33 and gy
             // about 7.21, so the line ends about 5.17 left of the body edge.
-            const double R = 17, W = 8.5, Wv = R + 9.5;
+            const double R = 17, W = Theme.FaceGap, Wv = R + Theme.FaceTailGap;
             double cx = left - W - R, cy = bottom - R;
             double gx = Math.Sqrt(Wv * Wv - R * R);
             double gy = Math.Sqrt(Math.Max(0, Wv * Wv - (R + W) * (R + W)));
