@@ -20,7 +20,7 @@ internal sealed class CarrotMark : Grid
     /// <summary>
     /// The hop scales and moves about y 103, the bottom tip of the body path.
     /// </summary>
-    readonly CompositeTransform _hop = new() { CenterX = 32, CenterY = 103 };
+    readonly CompositeTransform _hop = new() { CenterX = 32, CenterY = CarrotPaths.TipY };
     readonly CompositeTransform _sway = new() { CenterX = 32, CenterY = 60 };
     readonly CompositeTransform _flick = new() { CenterX = LeafBaseX, CenterY = LeafBaseY };
     readonly RotateTransform _leafLeft = new() { CenterX = LeafBaseX, CenterY = LeafBaseY };
@@ -38,7 +38,7 @@ internal sealed class CarrotMark : Grid
         _moving = new Windows.UI.ViewManagement.UISettings().AnimationsEnabled;
         Canvas scene = new() { Width = 124, Height = 124 };
         Canvas fixed_ = Layer(scene, new TranslateTransform { X = 30, Y = 4 });
-        Canvas aside = Layer(fixed_, new RotateTransform { CenterX = 32, CenterY = 56, Angle = 38 });
+        Canvas aside = Layer(fixed_, new RotateTransform { CenterX = CarrotPaths.PivotX, CenterY = CarrotPaths.PivotY, Angle = CarrotPaths.Tilt });
         Panel moving = Layer(Layer(aside, _hop), _sway);
         Panel leaves = Layer(moving, _flick);
         leaves.Children.Add(Fill("M31 31 C27 22 21 15 13 11 C15 10 18 10 20 11 C25 15 29 22 33 30 Z", 0x2EB24F, _leafLeft));
@@ -137,8 +137,8 @@ internal sealed class CarrotMark : Grid
         double glintBright = Keys(glintPhase, (0, 0), (0.55, 0), (0.62, 0.22), (0.78, 0.22), (0.85, 0), (1, 0));
         // glintStart runs from -6 to 44 and the lit window is 6 wide, clamped to 0..50 before
         // scaling. Example: glintStart 20 gives 14.956 to 19.4428.
-        double glintFrom = Math.Max(0, glintStart / 50) * 37.39;
-        double glintTo = Math.Min(1, (glintStart + 6) / 50) * 37.39;
+        double glintFrom = Math.Max(0, glintStart / 50) * CarrotPaths.HighlightLength;
+        double glintTo = Math.Min(1, (glintStart + 6) / 50) * CarrotPaths.HighlightLength;
         if (glintBright > 0 && glintTo > glintFrom)
         {
             // StrokeDashArray counts in multiples of StrokeThickness, hence the division by
