@@ -466,7 +466,7 @@ static class Pieces
     public static FrameworkElement RabbitGlyph(double size, Windows.UI.Color ink)
     {
         // The design box. The translate below moves the paths into it.
-        var group = new Canvas { Width = 681.8, Height = 911 };
+        var group = new Canvas { Width = RabbitPaths.BoundsWidth, Height = RabbitPaths.BoundsHeight };
         foreach (var data in new[]
         {
             "M568 617 C493 545 310 440 292 320 C286 290 285 262 290 244 C345 262 478 336 543 420 C586 488 623 552 635 615 Z",
@@ -478,7 +478,7 @@ static class Pieces
             {
                 Data = (Geometry)Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(Geometry), data),
                 Fill = Theme.Brush(ink),
-                RenderTransform = new TranslateTransform { X = -286.8, Y = -150 },
+                RenderTransform = new TranslateTransform { X = -RabbitPaths.BoundsLeft, Y = -RabbitPaths.BoundsTop },
             });
         }
         var eye = new Ellipse { Width = 58, Height = 58, Fill = Theme.Brush(Theme.Ground) };

@@ -18,8 +18,8 @@ namespace FenteLix.Kit;
 internal sealed class RabbitMark : Grid
 {
     private readonly ScaleTransform _eye = new();
-    private readonly RotateTransform _ear = new() { CenterX = 688, CenterY = 588 };
-    private readonly RotateTransform _earBack = new() { CenterX = 601, CenterY = 616 };
+    private readonly RotateTransform _ear = new() { CenterX = RabbitPaths.EarFrontPivotX, CenterY = RabbitPaths.EarFrontPivotY };
+    private readonly RotateTransform _earBack = new() { CenterX = RabbitPaths.EarBackPivotX, CenterY = RabbitPaths.EarBackPivotY };
     private readonly TranslateTransform _eyeAt = new();
     private readonly CompositeTransform _pose = new();
     private readonly Canvas _monocle = new() { Opacity = 0, IsHitTestVisible = false };
@@ -72,14 +72,14 @@ internal sealed class RabbitMark : Grid
         FlowDirection = FlowDirection.LeftToRight;
         Width = size;
         // Keeps the source drawing's aspect ratio. A size of 60 gives a height of about 80.2.
-        Height = size * 911.0 / 681.8;
+        Height = size * RabbitPaths.BoundsHeight / RabbitPaths.BoundsWidth;
 
         // One canvas in the source's own coordinates, scaled together so every path stays true
         // whatever the size. The rabbit is ink; the eye is ground, matching the background.
-        var canvas = new Canvas { Width = 681.8, Height = 911 };
+        var canvas = new Canvas { Width = RabbitPaths.BoundsWidth, Height = RabbitPaths.BoundsHeight };
         var ink = Theme.Brush(Theme.Text);
         // The source drawing starts at (286.8, 150); each path is shifted back to the origin.
-        TranslateTransform shift = new() { X = -286.8, Y = -150 };
+        TranslateTransform shift = new() { X = -RabbitPaths.BoundsLeft, Y = -RabbitPaths.BoundsTop };
         Microsoft.UI.Xaml.Shapes.Path Part(string data, Transform? transform = null)
         {
             Microsoft.UI.Xaml.Shapes.Path path = new() { Data = Geometry(data), Fill = ink };
@@ -98,8 +98,8 @@ internal sealed class RabbitMark : Grid
         canvas.Children.Add(Part("M568 617 C503 640 458 705 453 805 C450 870 463 918 486 950 L430 1061 L548 1006 L720 1006 C818 1006 893 965 944 893 C983 838 973 785 933 722 C883 645 818 580 740 560 Z"));
 
         // Half of the 58 px eye, so blinks and scaling happen about the eye's centre.
-        _eye.CenterX = 29;
-        _eye.CenterY = 29;
+        _eye.CenterX = RabbitPaths.EyeRadius;
+        _eye.CenterY = RabbitPaths.EyeRadius;
         var eye = new Microsoft.UI.Xaml.Shapes.Ellipse { Width = 58, Height = 58, Fill = Theme.Brush(Theme.Ground) };
         // Scale first, then offset, so the eye turns in place instead of orbiting the origin.
         var eyeTransform = new TransformGroup();
@@ -390,7 +390,7 @@ internal sealed class RabbitMark : Grid
 
         // The same 413.2/681.8 ratio as the pose pivot in Breathe, so squash, hole and tilt share
         // one vertical line. With Width 60 this is about 36.4 px.
-        double headX = width * 413.2 / 681.8;
+        double headX = width * 413.2 / RabbitPaths.BoundsWidth;
         _squash.CenterX = headX;
         // Squashing about the bottom edge keeps the feet on the ground while the body widens.
         _squash.CenterY = height;
@@ -399,7 +399,7 @@ internal sealed class RabbitMark : Grid
         _lift.Y = -lift;
 
         // The hole, opening under the rabbit: an ellipse centred on the bottom edge.
-        double O = width * 553.0 / 681.8;
+        double O = width * 553.0 / RabbitPaths.BoundsWidth;
         // The size never drops to zero; a closed hole is kept at 0.01 px.
         _hole.Width = Math.Max(0.01, O * 1.25 * opening);
         _hole.Height = Math.Max(0.01, O * 1.25 * 0.24 * opening);
@@ -530,7 +530,7 @@ internal sealed class RabbitMark : Grid
             return;
         }
         // Converts control pixels to source pixels. With Width 60, k ≈ 11.36.
-        double k = 681.8 / Width;
+        double k = RabbitPaths.BoundsWidth / Width;
         double dx = here.X * k - EyeX;
         double dy = here.Y * k - EyeY;
         double distance = Math.Sqrt(dx * dx + dy * dy);
@@ -743,9 +743,9 @@ internal sealed class RabbitMark : Grid
         _ear.Angle = earFront;
         _earBack.Angle = earBack;
         double w = Width, h = Height;
-        _pose.CenterX = w * 413.2 / 681.8;
+        _pose.CenterX = w * 413.2 / RabbitPaths.BoundsWidth;
         // The head turns and breathes about a point 650/911 of the way down the mark.
-        _pose.CenterY = h * 650 / 911;
+        _pose.CenterY = h * 650 / RabbitPaths.BoundsHeight;
         _pose.Rotation = tilt;
         _pose.ScaleX = _pose.ScaleY = breath;
         // bobX is a fraction of the width and bobY a fraction of the height. A positive bobY moves
@@ -826,7 +826,7 @@ internal sealed class RabbitMark : Grid
         // would move it in the wrong space.
         var group = new TransformGroup();
         group.Children.Add(_monocleMove);
-        group.Children.Add(new TranslateTransform { X = -286.8, Y = -150 });
+        group.Children.Add(new TranslateTransform { X = -RabbitPaths.BoundsLeft, Y = -RabbitPaths.BoundsTop });
         _monocle.RenderTransform = group;
     }
 

@@ -55,7 +55,7 @@ internal sealed class UnlockHop
          var point = from.TransformToVisual(host).TransformPoint(new());
          pits.Add(new(point.X, point.Y, size));
          // For size 72 this is about 96.2.
-         var middle = size * 911 / 681.8; // the artwork's ratio
+         var middle = size * RabbitPaths.BoundsHeight / RabbitPaths.BoundsWidth; // the artwork's ratio
          pits.Add(new((host.ActualWidth - size) / 2, (host.ActualHeight - middle) / 2, size));
          // The cover ends at exactly the target's size.
          if (_target is not null)
@@ -180,9 +180,9 @@ internal sealed class UnlockHop
       public Pit(double x, double y, double size)
       {
          _rabbit = new(size);
-         _height = size * 911 / 681.8; // the artwork's height
+         _height = size * RabbitPaths.BoundsHeight / RabbitPaths.BoundsWidth; // the artwork's height
          // the hole is centred under the artwork's circle
-         var icon = size * 413.2 / 681.8;
+         var icon = size * 413.2 / RabbitPaths.BoundsWidth;
          // For size 72 the icon offset is about 43.6, the hole 86.4 wide and about 20.7 deep.
          var hole = size * 1.2;
          var depth = hole * .24;
