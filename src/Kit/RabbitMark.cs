@@ -771,7 +771,7 @@ internal sealed class RabbitMark : Grid
     }
 
     /// <summary>One lap of the ring, in dash units (multiples of the glint's 8-wide stroke).</summary>
-    private static double GlintRound => 2 * Math.PI * 78 / 8;
+    private static double GlintRound => 2 * Math.PI * MonoclePaths.Radius / MonoclePaths.GlintWidth;
 
     #region monocle
 
@@ -792,27 +792,27 @@ internal sealed class RabbitMark : Grid
         }
 
         // The ring's centre and radius, in the source's coordinates.
-        const double Cx = 788, Cy = 718, RingR = 78;
+        const double Cx = MonoclePaths.CenterX, Cy = MonoclePaths.CenterY, RingR = MonoclePaths.Radius;
         // The handle: a dotted steel stem running down from the ring, with a knob at its end.
-        var tube = Trace("M846 784 C870 870 846 960 880 1090", Theme.C(0xFFA1A1A6), 10);
+        var tube = Trace("M846 784 C870 870 846 960 880 1090", Theme.C(MonoclePaths.ChainColor), MonoclePaths.ChainWidth);
         // A zero dash with round caps draws dots, spaced 1.7 × 10 = 17 px apart.
         tube.StrokeDashArray = new DoubleCollection { 0, 1.7 };
         tube.StrokeDashCap = PenLineCap.Round;
         _monocle.Children.Add(tube);
-        _monocle.Children.Add(Blob(880, 1090, 15, 0xFFA1A1A6));
+        _monocle.Children.Add(Blob(MonoclePaths.BeadX, MonoclePaths.BeadY, MonoclePaths.BeadRadius, 0xFFA1A1A6));
         // The tinted lens.
-        _monocle.Children.Add(Blob(Cx, Cy, RingR, 0xFF3A3A3C, 0.14));
+        _monocle.Children.Add(Blob(Cx, Cy, RingR, MonoclePaths.LensColor, MonoclePaths.LensOpacity));
         // Highlights on the lens, up-left.
-        _monocle.Children.Add(Trace("M735 700 A56 56 0 0 1 778 664", Theme.Text, 10, .9));
-        _monocle.Children.Add(Trace("M742 726 A48 48 0 0 1 742 712", Theme.Text, 7, .7));
+        _monocle.Children.Add(Trace("M735 700 A56 56 0 0 1 778 664", Theme.Text, MonoclePaths.ShineLongWidth, MonoclePaths.ShineLongOpacity));
+        _monocle.Children.Add(Trace("M742 726 A48 48 0 0 1 742 712", Theme.Text, MonoclePaths.ShineShortWidth, MonoclePaths.ShineShortOpacity));
         // The frame, and a thin inner ring.
-        _monocle.Children.Add(Ring(Cx, Cy, RingR, 20, 0xFF1C1C1E));
-        _monocle.Children.Add(Ring(Cx, Cy, 70, 3, 0xFF636366));
+        _monocle.Children.Add(Ring(Cx, Cy, RingR, MonoclePaths.RimWidth, MonoclePaths.RimColor));
+        _monocle.Children.Add(Ring(Cx, Cy, MonoclePaths.InnerRadius, MonoclePaths.InnerWidth, MonoclePaths.InnerColor));
         // The glint: a short dash on the frame that walks round it while thinking.
         double g = 164;
         _glint.Width = _glint.Height = g;
-        _glint.Stroke = Theme.Brush(Theme.C(0xFFD1D1D6));
-        _glint.StrokeThickness = 8;
+        _glint.Stroke = Theme.Brush(Theme.C(MonoclePaths.GlintColor));
+        _glint.StrokeThickness = MonoclePaths.GlintWidth;
         double dashLength = 3.75;
         // One 3.75-unit (30 px) dash, with the rest of the lap as gap, so exactly one glint shows.
         _glint.StrokeDashArray = new DoubleCollection { dashLength, GlintRound - dashLength };
@@ -821,7 +821,7 @@ internal sealed class RabbitMark : Grid
         Canvas.SetTop(_glint, Cy - g / 2);
         _monocle.Children.Add(_glint);
         // The joint where the handle meets the frame.
-        _monocle.Children.Add(Ring(846, 784, 12, 7, 0xFF1C1C1E));
+        _monocle.Children.Add(Ring(MonoclePaths.RingX, MonoclePaths.RingY, MonoclePaths.RingRadius, MonoclePaths.RingWidth, 0xFF1C1C1E));
         // The monocle's own transform, then the shift to the origin; composing the other way
         // would move it in the wrong space.
         var group = new TransformGroup();
