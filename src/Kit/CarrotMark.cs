@@ -41,14 +41,14 @@ internal sealed class CarrotMark : Grid
         Canvas aside = Layer(fixed_, new RotateTransform { CenterX = CarrotPaths.PivotX, CenterY = CarrotPaths.PivotY, Angle = CarrotPaths.Tilt });
         Panel moving = Layer(Layer(aside, _hop), _sway);
         Panel leaves = Layer(moving, _flick);
-        leaves.Children.Add(Fill("M31 31 C27 22 21 15 13 11 C15 10 18 10 20 11 C25 15 29 22 33 30 Z", 0x2EB24F, _leafLeft));
-        leaves.Children.Add(Fill("M33 31 C37 22 43 16 51 13 C51.5 15 51 17 49.5 18.5 C44 21.5 39 26 35.5 31.5 Z", 0x2EB24F, _leafRight));
+        leaves.Children.Add(Fill(CarrotPaths.LeafLeft, 0x2EB24F, _leafLeft));
+        leaves.Children.Add(Fill(CarrotPaths.LeafRight, 0x2EB24F, _leafRight));
         Panel front = Layer(leaves, _leafMiddle);
-        front.Children.Add(Fill("M31.5 30 C29.5 19 29.5 9 33 1 C35 4 36 9 36 14 C35.5 20 34.5 25 34 30 Z", 0x4CD873));
-        front.Children.Add(Stroke("M32.6 31 C33.5 24 36.5 18 41 14", 0x1F8A3C, 1.4));
+        front.Children.Add(Fill(CarrotPaths.LeafMiddle, 0x4CD873));
+        front.Children.Add(Stroke(CarrotPaths.Stem, 0x1F8A3C, 1.4));
         moving.Children.Add(new Path
         {
-            Data = Geometry("M19.5 33 C19 28.5 23.5 26.5 32 26.5 C40.5 26.5 45 28.5 44.5 33 C44 47 41.5 61 38 75 C36 84 34.5 93 33.2 100.5 C32.8 103 31.2 103 30.8 100.5 C29.4 93 27.6 84 25.8 75 C22.5 61 20 47 19.5 33 Z"),
+            Data = Geometry(CarrotPaths.Body),
             Fill = new LinearGradientBrush
             {
                 MappingMode = BrushMappingMode.Absolute,
@@ -56,14 +56,14 @@ internal sealed class CarrotMark : Grid
                 GradientStops = { new GradientStop { Color = Theme.C(0xFFFF8F3A), Offset = 0 }, new GradientStop { Color = Theme.Carrot, Offset = 0.5 }, new GradientStop { Color = Theme.C(0xFFD9570A), Offset = 1 } },
             },
         });
-        Path highlight = Stroke("M23 37 C23.6 51 25.4 63 28 74", 0xFFB27A, 2.2);
+        Path highlight = Stroke(CarrotPaths.Highlight, 0xFFB27A, 2.2);
         highlight.Opacity = 0.55;
         moving.Children.Add(highlight);
-        _glint = Stroke("M23 37 C23.6 51 25.4 63 28 74", 0xFFD2AE, GlintWidth);
+        _glint = Stroke(CarrotPaths.Highlight, 0xFFD2AE, GlintWidth);
         _glint.Opacity = 0;
         // Added after the highlight and before the grate, so the grate lines draw over the glint.
         moving.Children.Add(_glint);
-        Path grate = Stroke("M24.5 42 C28 43.2 33 43.4 37.5 42.4 M27 55 C30.5 56 35 56 38.5 55.2 M28.5 67 C31 67.8 34 67.8 36.5 67.2 M30 79 C31.6 79.6 33.6 79.6 35 79.2 M31 89 C32 89.4 33 89.4 33.8 89.1", 0xB94E08, 1.3);
+        Path grate = Stroke(CarrotPaths.Rings, 0xB94E08, 1.3);
         grate.Opacity = 0.6;
         moving.Children.Add(grate);
         Children.Add(new Viewbox { Child = scene });

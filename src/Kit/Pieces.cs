@@ -469,9 +469,9 @@ static class Pieces
         var group = new Canvas { Width = RabbitPaths.BoundsWidth, Height = RabbitPaths.BoundsHeight };
         foreach (var data in new[]
         {
-            "M568 617 C493 545 310 440 292 320 C286 290 285 262 290 244 C345 262 478 336 543 420 C586 488 623 552 635 615 Z",
-            "M635 615 C630 545 598 480 558 410 C520 342 500 280 508 220 C512 190 520 168 530 150 C610 200 746 360 740 560 Z",
-            "M568 617 C503 640 458 705 453 805 C450 870 463 918 486 950 L430 1061 L548 1006 L720 1006 C818 1006 893 965 944 893 C983 838 973 785 933 722 C883 645 818 580 740 560 Z",
+            RabbitPaths.EarBack,
+            RabbitPaths.EarFront,
+            RabbitPaths.Head,
         })
         {
             group.Children.Add(new Microsoft.UI.Xaml.Shapes.Path

@@ -93,9 +93,9 @@ internal sealed class RabbitMark : Grid
         }
 
         // The ears are drawn before the body, so the body covers where they join the neck.
-        canvas.Children.Add(Part("M568 617 C493 545 310 440 292 320 C286 290 285 262 290 244 C345 262 478 336 543 420 C586 488 623 552 635 615 Z", _earBack));
-        canvas.Children.Add(Part("M635 615 C630 545 598 480 558 410 C520 342 500 280 508 220 C512 190 520 168 530 150 C610 200 746 360 740 560 Z", _ear));
-        canvas.Children.Add(Part("M568 617 C503 640 458 705 453 805 C450 870 463 918 486 950 L430 1061 L548 1006 L720 1006 C818 1006 893 965 944 893 C983 838 973 785 933 722 C883 645 818 580 740 560 Z"));
+        canvas.Children.Add(Part(RabbitPaths.EarBack, _earBack));
+        canvas.Children.Add(Part(RabbitPaths.EarFront, _ear));
+        canvas.Children.Add(Part(RabbitPaths.Head));
 
         // Half of the 58 px eye, so blinks and scaling happen about the eye's centre.
         _eye.CenterX = RabbitPaths.EyeRadius;
@@ -794,7 +794,7 @@ internal sealed class RabbitMark : Grid
         // The ring's centre and radius, in the source's coordinates.
         const double Cx = MonoclePaths.CenterX, Cy = MonoclePaths.CenterY, RingR = MonoclePaths.Radius;
         // The handle: a dotted steel stem running down from the ring, with a knob at its end.
-        var tube = Trace("M846 784 C870 870 846 960 880 1090", Theme.C(MonoclePaths.ChainColor), MonoclePaths.ChainWidth);
+        var tube = Trace(MonoclePaths.Chain, Theme.C(MonoclePaths.ChainColor), MonoclePaths.ChainWidth);
         // A zero dash with round caps draws dots, spaced 1.7 × 10 = 17 px apart.
         tube.StrokeDashArray = new DoubleCollection { 0, 1.7 };
         tube.StrokeDashCap = PenLineCap.Round;
@@ -803,8 +803,8 @@ internal sealed class RabbitMark : Grid
         // The tinted lens.
         _monocle.Children.Add(Blob(Cx, Cy, RingR, MonoclePaths.LensColor, MonoclePaths.LensOpacity));
         // Highlights on the lens, up-left.
-        _monocle.Children.Add(Trace("M735 700 A56 56 0 0 1 778 664", Theme.Text, MonoclePaths.ShineLongWidth, MonoclePaths.ShineLongOpacity));
-        _monocle.Children.Add(Trace("M742 726 A48 48 0 0 1 742 712", Theme.Text, MonoclePaths.ShineShortWidth, MonoclePaths.ShineShortOpacity));
+        _monocle.Children.Add(Trace(MonoclePaths.ShineLong, Theme.Text, MonoclePaths.ShineLongWidth, MonoclePaths.ShineLongOpacity));
+        _monocle.Children.Add(Trace(MonoclePaths.ShineShort, Theme.Text, MonoclePaths.ShineShortWidth, MonoclePaths.ShineShortOpacity));
         // The frame, and a thin inner ring.
         _monocle.Children.Add(Ring(Cx, Cy, RingR, MonoclePaths.RimWidth, MonoclePaths.RimColor));
         _monocle.Children.Add(Ring(Cx, Cy, MonoclePaths.InnerRadius, MonoclePaths.InnerWidth, MonoclePaths.InnerColor));
