@@ -88,8 +88,8 @@ internal static class CardParts
     {
         var button = new Button
         {
-            Content = Pieces.Words(label, 13.0, Theme.Text, weight: 600),
-            Height = 26.0,
+            Content = Pieces.Words(label, Theme.PostOpenText, Theme.Text, weight: 600),
+            Height = Theme.PostOpenHeight,
             Padding = new Thickness(12.0, 0.0, 10.0, 0.0),
             CornerRadius = new CornerRadius(13.0),
             Background = glass ? Theme.Glass() : Theme.Brush(Theme.PostOpenFill),

@@ -220,7 +220,7 @@ sealed class PhotoViewer : Grid
         {
             // The panel is never wider than 520 or than the viewer less 32. At 400 wide it is 368,
             // and it never goes below 0.
-            _panel.Width = Math.Max(0, Math.Min(520, ActualWidth - 32));
+            _panel.Width = Math.Max(0, Math.Min(Theme.PostPanelWidth, ActualWidth - 32));
             // Mid flight the picture's own size is being interpolated, so the
             // final rect would snap it there; the ending places it instead.
             if (!Active || _moving) return;
@@ -417,7 +417,7 @@ sealed class PhotoViewer : Grid
     readonly TextBlock _chipWords = Pieces.Words("", 13, Theme.Text, 600);
     readonly Border _panel = new()
     {
-        Width = 520, CornerRadius = new CornerRadius(22), Background = Theme.Glass(),
+        Width = Theme.PostPanelWidth, CornerRadius = new CornerRadius(Theme.PostPanelRadius), Background = Theme.Glass(),
         BorderBrush = Theme.GlassRim(), BorderThickness = new Thickness(1),
         Padding = new Thickness(16, 12, 16, 14),
     };
@@ -476,7 +476,7 @@ sealed class PhotoViewer : Grid
         for (var i = 0; post.Count > 1 && i < post.Count; i++)
             _dots.Children.Add(new Border
             {
-                Width = 7, Height = 7, CornerRadius = new CornerRadius(3.5),
+                Width = Theme.PostViewerDot, Height = Theme.PostViewerDot, CornerRadius = new CornerRadius(3.5),
                 Background = Theme.Brush(i == post.Index ? Theme.Text : Theme.PostDotOff),
             });
         _dots.Visibility = post.Count > 1 ? Visibility.Visible : Visibility.Collapsed;
@@ -573,7 +573,7 @@ sealed class PhotoViewer : Grid
         glyph.Margin = new Thickness(0, -4, 0, 0);
         var button = new Button
         {
-            Width = 44, Height = 44, Padding = new Thickness(0),
+            Width = Theme.PostViewerArrow, Height = Theme.PostViewerArrow, Padding = new Thickness(0),
             CornerRadius = new CornerRadius(22),
             Background = Theme.Glass(), BorderBrush = Theme.GlassRim(),
             BorderThickness = new Thickness(1),

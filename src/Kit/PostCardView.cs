@@ -81,7 +81,7 @@ sealed class PostCardView : ContentControl, ICuttable
         // media branch below keys off this flag.
         _hasMedia = _items.Length > 0 && post.Unavailable is null;
         // The card is never wider than 260, and narrower only when the thread offers less.
-        _width = Math.Min(260, maxWidth);
+        _width = Math.Min(Theme.PostCardWidth, maxWidth);
         // One height for the whole card, taken from its first item: the thread does not jump while
         // a viewer steps between pictures, and a cut near the media's foot stays where it was.
         _mediaHeight = _hasMedia ? MediaHeight(_items[0], _width) : 0;
@@ -179,7 +179,7 @@ sealed class PostCardView : ContentControl, ICuttable
                 };
                 for (var i = 0; i < _items.Length; i++)
                     _dots.Children.Add(
-                        new Border { Width = 6, Height = 6, CornerRadius = new CornerRadius(3) }
+                        new Border { Width = Theme.PostDot, Height = Theme.PostDot, CornerRadius = new CornerRadius(3) }
                     );
                 _media.Children.Add(
                     new Border
@@ -243,8 +243,8 @@ sealed class PostCardView : ContentControl, ICuttable
 
         var content = new StackPanel
         {
-            Spacing = 8,
-            Padding = new Thickness(16, 12, 16, 14),
+            Spacing = Theme.PostGap,
+            Padding = new Thickness(Theme.PostPadH, Theme.PostPadTop, Theme.PostPadH, Theme.PostPadBottom),
         };
         Grid.SetRow(content, 1);
         content.Children.Add(AuthorRow());
@@ -303,7 +303,7 @@ sealed class PostCardView : ContentControl, ICuttable
         if (media.Width > 0 && media.Height > 0)
             return Math.Clamp(width * media.Height / media.Width, 165, 340);
         // Zero or negative sizes count as unknown.
-        return item.IsVideo ? 340 : 220;
+        return item.IsVideo ? Theme.PostVideoHeight : Theme.PostMediaHeight;
     }
 
     /// <summary>
@@ -345,8 +345,8 @@ sealed class PostCardView : ContentControl, ICuttable
         chevron.Margin = new Thickness(0, -3, 0, 0);
         var button = new Button
         {
-            Width = 32,
-            Height = 32,
+            Width = Theme.PostArrow,
+            Height = Theme.PostArrow,
             Padding = new Thickness(0),
             CornerRadius = new CornerRadius(16),
             Background = Theme.Glass(),
@@ -472,7 +472,7 @@ sealed class PostCardView : ContentControl, ICuttable
         row.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
         row.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
         row.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-        var mark = Mark(_post.Network, 20);
+        var mark = Mark(_post.Network, Theme.PostMark);
         mark.VerticalAlignment = VerticalAlignment.Center;
         ToolTipService.SetToolTip(mark, _post.NetworkName);
         AutomationProperties.SetName(mark, _post.NetworkName);
@@ -492,8 +492,8 @@ sealed class PostCardView : ContentControl, ICuttable
     {
         var open = new Button
         {
-            Content = Pieces.Words(label + " ↗", 13, Theme.Text, 600),
-            Height = 26,
+            Content = Pieces.Words(label + " ↗", Theme.PostOpenText, Theme.Text, 600),
+            Height = Theme.PostOpenHeight,
             Padding = new Thickness(12, 0, 10, 0),
             CornerRadius = new CornerRadius(13),
             Background = Theme.Brush(Theme.PostOpenFill),
@@ -519,13 +519,13 @@ sealed class PostCardView : ContentControl, ICuttable
         // Three lines under media, six without; a More line shows while the text is trimmed.
         var cut = Pieces.Words(
             _post.CaptionPlain,
-            15,
+            Theme.PostCaption,
             Theme.Text,
             400,
-            lineHeight: 20,
+            lineHeight: Theme.PostCaptionLine,
             wrap: true
         );
-        cut.MaxLines = _hasMedia ? 3 : 6;
+        cut.MaxLines = _hasMedia ? Theme.PostCaptionLines : Theme.PostCaptionLinesAlone;
         cut.TextTrimming = TextTrimming.CharacterEllipsis;
         holder.Children.Add(cut);
 
@@ -553,7 +553,7 @@ sealed class PostCardView : ContentControl, ICuttable
             // text.
             holder.Children.Clear();
             if (_post.Caption.Length > 0)
-                holder.Children.Add(RichText.Build(_post.Caption, Theme.Text, false, 15, 20));
+                holder.Children.Add(RichText.Build(_post.Caption, Theme.Text, false, Theme.PostCaption, Theme.PostCaptionLine));
             else
             {
                 // MaxLines of 0 lifts the line limit.
