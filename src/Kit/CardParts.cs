@@ -28,18 +28,18 @@ internal static class CardParts
         // Only glass gets light text. Primary and green both sit on a light fill and use the dark
         // OnLight color.
         Color foreground = look == ButtonLook.Glass ? Theme.Text : Theme.OnLight;
-        var text = Pieces.Words(label, 14.0, foreground, weight: 600);
+        var text = Pieces.Words(label, Theme.CardButtonText, foreground, weight: 600);
         // Long labels end in an ellipsis instead of wrapping, which keeps the 34-high button to
         // one line.
         text.TextTrimming = TextTrimming.CharacterEllipsis;
         var button = new Button
         {
             Content = text,
-            Height = 34.0,
+            Height = Theme.CardButtonHeight,
             HorizontalAlignment = HorizontalAlignment.Stretch,
             HorizontalContentAlignment = HorizontalAlignment.Center,
             Padding = new Thickness(8.0, 0.0, 8.0, 0.0),
-            CornerRadius = new CornerRadius(16.0),
+            CornerRadius = new CornerRadius(Theme.CardButtonRadius),
             BorderThickness = new Thickness(1.0),
         };
         switch (look)
@@ -163,7 +163,7 @@ internal static class CardParts
 
     /// <summary>A title and an optional one-line detail. The title is one trimmed line unless a caller explicitly
     /// asks for a wrapped title.</summary>
-    public static StackPanel Words(string title, string detail, double titleSize = 16.0, double detailSize = 13.0, int titleLines = 1)
+    public static StackPanel Words(string title, string detail, double titleSize = Theme.CardTitle, double detailSize = Theme.CardDetail, int titleLines = 1)
     {
         var words = new StackPanel { Spacing = 2.0, VerticalAlignment = VerticalAlignment.Center };
         var first = Pieces.Words(title, titleSize, Theme.Text, weight: 600, wrap: titleLines > 1);
