@@ -17,11 +17,11 @@ static class Tapbacks
         // A zero-size anchor; pills sit at negative and positive offsets around the corner it
         // aligns to.
         var box = new Canvas { Width = 0, Height = 0, HorizontalAlignment = toRight ? HorizontalAlignment.Right : HorizontalAlignment.Left, VerticalAlignment = VerticalAlignment.Top };
-        var shown = items.Take(3).ToList();
+        var shown = items.Take(Theme.TapbackMax).ToList();
         int more = items.Count - shown.Count;
 
         int toward = toRight ? 1 : -1;
-        double d = 30, halo = 2, sag = 1.5;
+        double d = Theme.Tapback, halo = 2, sag = 1.5;
         var layers = new List<Layer>();
         var pills = new List<(Item, Canvas, UIElement, double, double)>();
 
@@ -59,7 +59,7 @@ static class Tapbacks
                 double h = d / 2;
                 // With d at 30 the dots sit 17 and 25.5 out along a 45° diagonal from the end
                 // cap's centre, 3 apart at their edges.
-                double r1 = 7, r2 = 4, at1 = h + r1 / 2 - sag, at2 = at1 + r1 / 2 + 3 + r2 / 2;
+                double r1 = Theme.TapbackDot, r2 = Theme.TapbackDotSmall, at1 = h + r1 / 2 - sag, at2 = at1 + r1 / 2 + Theme.TapbackDotGap + r2 / 2;
                 foreach (var (r, at) in new[] { (r1, at1), (r2, at2) })
                 {
                     double cxx = ex + from * at, cyy = cy + 0.7071 * at;
@@ -78,7 +78,7 @@ static class Tapbacks
             label.HorizontalAlignment = HorizontalAlignment.Center;
             label.VerticalAlignment = VerticalAlignment.Center;
             label.Measure(new(double.PositiveInfinity, double.PositiveInfinity));
-            double dd = 22, w = Math.Max(dd + 8, label.DesiredSize.Width + 14);
+            double dd = Theme.TapbackMore, w = Math.Max(dd + 8, label.DesiredSize.Width + 14);
             // cy here is already the top: the centre is at -7, level with the other pills, and the
             // width is at least 30.
             double cx = toward * (18 * shown.Count - 8), left = toRight ? cx - dd / 2 : cx + dd / 2 - w, cy = -7 - dd / 2, top = cy;
@@ -130,10 +130,10 @@ static class Tapbacks
     static StackPanel Face(Item item, bool shared)
     {
         var face = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 3, Padding = new(shared ? 9 : 0, 0, shared ? 10 : 0, 0), HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center };
-        face.Children.Add(new TextBlock { Text = item.Emoji, FontFamily = Theme.Emoji, FontSize = 16, VerticalAlignment = VerticalAlignment.Center, TextLineBounds = TextLineBounds.Tight });
+        face.Children.Add(new TextBlock { Text = item.Emoji, FontFamily = Theme.Emoji, FontSize = Theme.TapbackEmoji, VerticalAlignment = VerticalAlignment.Center, TextLineBounds = TextLineBounds.Tight });
         if (shared)
         {
-            var count = Pieces.Words(item.Count.ToString(System.Globalization.CultureInfo.CurrentCulture), 12, item.Mine ? Theme.OnLight : Theme.Text, 600);
+            var count = Pieces.Words(item.Count.ToString(System.Globalization.CultureInfo.CurrentCulture), Theme.TapbackCount, item.Mine ? Theme.OnLight : Theme.Text, 600);
             count.VerticalAlignment = VerticalAlignment.Center;
             face.Children.Add(count);
         }
@@ -147,12 +147,12 @@ static class Tapbacks
         if (!Motion.AnimationsEnabled) return;
         // Every canvas sits at the anchor, so cx, cy is the pill's centre in the transform's
         // space.
-        var t = new Microsoft.UI.Xaml.Media.ScaleTransform { CenterX = cx, CenterY = cy, ScaleX = 0.6, ScaleY = 0.6 };
+        var t = new Microsoft.UI.Xaml.Media.ScaleTransform { CenterX = cx, CenterY = cy, ScaleX = Theme.TapbackPopFrom, ScaleY = Theme.TapbackPopFrom };
         view.RenderTransform = t;
         var story = new Microsoft.UI.Xaml.Media.Animation.Storyboard();
         foreach (var prop in new[] { "ScaleX", "ScaleY" })
         {
-            var a = new Microsoft.UI.Xaml.Media.Animation.DoubleAnimation { From = 0.6, To = 1, Duration = TimeSpan.FromMilliseconds(250), EasingFunction = new Microsoft.UI.Xaml.Media.Animation.BackEase { Amplitude = 0.5, EasingMode = Microsoft.UI.Xaml.Media.Animation.EasingMode.EaseOut } };
+            var a = new Microsoft.UI.Xaml.Media.Animation.DoubleAnimation { From = Theme.TapbackPopFrom, To = 1, Duration = TimeSpan.FromMilliseconds(Theme.TapbackPopMs), EasingFunction = new Microsoft.UI.Xaml.Media.Animation.BackEase { Amplitude = 0.5, EasingMode = Microsoft.UI.Xaml.Media.Animation.EasingMode.EaseOut } };
             Microsoft.UI.Xaml.Media.Animation.Storyboard.SetTarget(a, t);
             Microsoft.UI.Xaml.Media.Animation.Storyboard.SetTargetProperty(a, prop);
             story.Children.Add(a);
