@@ -191,7 +191,7 @@ internal sealed class Orbit : Grid
     private void Place(double ms)
     {
         // One full circuit every 21.6 seconds.
-        var rotation = Math.PI * 2 * (ms / 21_600);
+        var rotation = Math.PI * 2 * (ms / Theme.OrbitTurnMs);
         var tilt = Tilt * Math.PI / 180;
 
         foreach (var (element, transform, seed, phase) in _discs)

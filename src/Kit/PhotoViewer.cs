@@ -168,8 +168,8 @@ sealed class PhotoViewer : Grid
             if (!rect.Contains(at)) return;
             // A pan of minus the tap's offset keeps the tapped point still at scale 2. A tap 100
             // in gets pan −100, and 100 − 100 + 2 × 100 lands at the tap again.
-            var (px, py) = Clamp(2, (at.X - rect.X) * -1, (at.Y - rect.Y) * -1);
-            ZoomTo(2, px, py, true);
+            var (px, py) = Clamp(DoubleZoom, (at.X - rect.X) * -1, (at.Y - rect.Y) * -1);
+            ZoomTo(DoubleZoom, px, py, true);
         };
 
         // Once a picture has opened, its real shape replaces the one it was
@@ -239,7 +239,7 @@ sealed class PhotoViewer : Grid
 
     readonly Border _shade = new() { Background = Theme.Brush(Theme.Ground), Opacity = 0 };
     readonly Canvas _stage = new();
-    readonly Border _frame = new() { CornerRadius = new CornerRadius(18), Background = Theme.PlasticDark() };
+    readonly Border _frame = new() { CornerRadius = new CornerRadius(Theme.PhotoRadius), Background = Theme.PlasticDark() };
     readonly Image _image = new() { Stretch = Stretch.Uniform };
     string? _savePath;
     string _saveMime = "";
@@ -639,7 +639,7 @@ sealed class PhotoViewer : Grid
         _origin = Bounds(source) ?? new Rect(
             stage.X + stage.Width * 0.12, stage.Y + stage.Height * 0.12,
             stage.Width * 0.76, stage.Height * 0.76);
-        Place(_origin, 18);
+        Place(_origin, Theme.PhotoRadius);
         // The controls fade in with the flight.
         _close.Opacity = 0;
         _save.Opacity = 0;
@@ -906,7 +906,7 @@ sealed class PhotoViewer : Grid
         ResetZoom();
         // The frame takes its rounded corners for the flight back; they were squared when the open
         // flight landed.
-        _frame.CornerRadius = new CornerRadius(18);
+        _frame.CornerRadius = new CornerRadius(Theme.PhotoRadius);
         // This applies only to a gallery or post, where a slot can give the element again.
         if (_items != null && _slot?.Invoke(_index) is { } source)
             // Where the element still is when there is one, rather than

@@ -412,10 +412,10 @@ static class Pieces
         var radius = group || avatar.Rounded ? size * 0.3 : size / 2;
         var offset = size - radius + radius * 0.7071 - badgeSize / 2;
         var gap = 2.0;
-        var step = badgeSize * 0.55;
+        var step = badgeSize * Theme.BadgeStackStep;
         // At most three bridge plates. A fourth "+N" plate counts the rest. With 5 bridges: shown
         // 3, more 2, plates 4.
-        var shown = Math.Min(bridges.Count, 3);
+        var shown = Math.Min(bridges.Count, Theme.BadgeStackMax);
         var more = bridges.Count - shown;
         var plates = shown + (more > 0 ? 1 : 0);
         // Plates grow leftward from the corner. The left edge is the front plate's offset minus
@@ -677,7 +677,7 @@ static class Pieces
         var thickness = Math.Max(1.4, Math.Round(size * 0.09, 1));
         // The clear band is 2 × gap wide and the slash is thickness wide, so 1.2 px stays clear on
         // each side of the stroke. At size 24: thickness 2.2, gap 2.3.
-        var gap = thickness / 2 + 1.2;
+        var gap = thickness / 2 + Theme.SlashGap;
         var mid = size / 2;
 
         foreach (var top in new[] { true, false })

@@ -205,17 +205,16 @@ internal sealed class SpeakingHalo : Canvas
         {
             return;
         }
-        const int tail = 4;
         // Four heads, 90° apart, each with a trail of 0.75 of that gap (67.5°).
-        var trail = 2 * Math.PI / tail * 0.75;
+        var trail = 2 * Math.PI / Theme.CallHaloHeads * 0.75;
         for (int i = 0; i < count; i++)
         {
             var angle = 2 * Math.PI * i / count;
             var lit = Dim;
             // How far behind each head this glyph is, in radians.
-            for (int t = 0; t < tail; t++)
+            for (int t = 0; t < Theme.CallHaloHeads; t++)
             {
-                var at = _phase + 2 * Math.PI * t / tail;
+                var at = _phase + 2 * Math.PI * t / Theme.CallHaloHeads;
                 // C# % keeps the dividend's sign, so adding 2π and taking % again brings any
                 // difference into [0, 2π).
                 var behind = (((at - angle) % (2 * Math.PI)) + 2 * Math.PI) % (2 * Math.PI);
