@@ -46,7 +46,7 @@ internal sealed class Bubble : Grid, ICuttable
         Children.Add(new Border
         {
             Child = content,
-            Padding = new Thickness(13 + (mine ? 0 : 7), 8, 13 + (mine ? 7 : 0), 8)
+            Padding = new Thickness(Theme.BubblePadH + (mine ? 0 : Theme.BubbleTail), Theme.BubblePadV, Theme.BubblePadH + (mine ? Theme.BubbleTail : 0), Theme.BubblePadV)
         });
         SizeChanged += (_, e) => Draw(e.NewSize);
     }
@@ -76,35 +76,35 @@ internal sealed class Bubble : Grid, ICuttable
 
     public static Geometry Outline(Size size, bool mine, bool above, bool below, bool faced = false)
     {
-        const double T = 7;
+        const double T = Theme.BubbleTail;
         double w = size.Width, h = size.Height;
         // The body is w minus the 7-wide tail, which sits on the right for mine and on the left
         // otherwise; w 100 not mine spans 7 to 100.
-        double bodyLeft = mine ? 0 : T, bodyRight = w - T;
-        double left = bodyLeft, right = bodyLeft + bodyRight;
+        double bodyLeft = mine ? 0 : T, bodyWidth = w - T;
+        double left = bodyLeft, right = bodyLeft + bodyWidth;
         double top = 0, bottom = h;
         // Capped at 19 and at half the body height or width, so a 30-high bubble gets 15.
-        double r = Math.Min(19, Math.Min(h / 2, bodyRight / 2));
-        double stem = Math.Min(6, r);
+        double r = Math.Min(Theme.BubbleRadius, Math.Min(h / 2, bodyWidth / 2));
+        double stem = Math.Min(Theme.BubbleRadiusJoined, r);
         // Only the corners on the tail side tighten; the other two always keep r.
-        double tl = above ? stem : r;
-        double br = below ? stem : r;
-        double bl = mine ? r : tl;
-        double tr = mine ? tl : r;
-        double bl2 = mine ? r : br;
-        double br2 = mine ? br : r;
+        double tailTop = above ? stem : r;
+        double tailBottom = below ? stem : r;
+        double topLeft = mine ? r : tailTop;
+        double topRight = mine ? tailTop : r;
+        double bottomLeft = mine ? r : tailBottom;
+        double bottomRight = mine ? tailBottom : r;
         // The tail appears only when nothing joins below, so only the last message of a run has
         // one.
         bool sharpTail = !below;
 
         PathFigure figure = new()
         {
-            StartPoint = new Point(left + bl, top),
+            StartPoint = new Point(left + topLeft, top),
             IsClosed = true, IsFilled = true,
             Segments =
             {
-                Line(right - tr, top),
-                Arc(right, top + tr, tr),
+                Line(right - topRight, top),
+                Arc(right, top + topRight, topRight),
             }
         };
         PathSegmentCollection segments = figure.Segments;
@@ -116,14 +116,14 @@ internal sealed class Bubble : Grid, ICuttable
         }
         else
         {
-            segments.Add(Line(right, bottom - br2));
-            segments.Add(Arc(right - br2, bottom, br2));
+            segments.Add(Line(right, bottom - bottomRight));
+            segments.Add(Arc(right - bottomRight, bottom, bottomRight));
         }
         if (sharpTail && !mine && faced)
         {
             // Both arc ends lie on a circle of radius Wv round (cx, cy): gx is about 20.33 and gy
             // about 7.21, so the line ends about 5.17 left of the body edge.
-            const double R = 17, W = 8.5, Wv = R + 9.5;
+            const double R = 17, W = Theme.FaceGap, Wv = R + Theme.FaceTailGap;
             double cx = left - W - R, cy = bottom - R;
             double gx = Math.Sqrt(Wv * Wv - R * R);
             double gy = Math.Sqrt(Math.Max(0, Wv * Wv - (R + W) * (R + W)));
@@ -141,11 +141,11 @@ internal sealed class Bubble : Grid, ICuttable
         }
         else
         {
-            segments.Add(Line(left + bl2, bottom));
-            segments.Add(Arc(left, bottom - bl2, bl2));
+            segments.Add(Line(left + bottomLeft, bottom));
+            segments.Add(Arc(left, bottom - bottomLeft, bottomLeft));
         }
-        segments.Add(Line(left, top + bl));
-        segments.Add(Arc(left + bl, top, bl));
+        segments.Add(Line(left, top + topLeft));
+        segments.Add(Arc(left + topLeft, top, topLeft));
         return new PathGeometry { Figures = { figure } };
     }
 

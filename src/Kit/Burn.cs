@@ -29,13 +29,13 @@ internal sealed class BurnFront(double w, double h, int seed)
     const double Tau = Math.PI + Math.PI;
 
     private readonly double _spread = Math.Clamp(h * 0.35, 8, 26);
-    private readonly double _amp = Math.Min(5, h * CatchS);
+    private readonly double _amp = Math.Min(5, h * 0.12);
     private readonly double _p1 = Tau * Burn.Rnd(0, 2, seed), _p2 = Tau * Burn.Rnd(0, 3, seed), _p3 = Tau * Burn.Rnd(0, 4, seed);
     /// <summary>
     /// Covers the largest offset: spread times 1.3, plus full flicker amplitude, plus 2. The front
     /// therefore starts and ends fully off the card; h 40 gives 25.
     /// </summary>
-    private readonly double _reach = Math.Clamp(h * 0.35, 8, 26) * 1.3 + Math.Min(5, h * CatchS) + 2;
+    private readonly double _reach = Math.Clamp(h * 0.35, 8, 26) * 1.3 + Math.Min(5, h * 0.12) + 2;
 
     public double W { get; } = w;
     public double H { get; } = h;
@@ -50,8 +50,8 @@ internal sealed class BurnFront(double w, double h, int seed)
         double d = (x - X0) / W;
         // Capped at 1.3 below; points far from X0 trail behind the front.
         double dip = d * d * 2.2;
-        double w = 0.09 * x + _p1 + 2.1 * t, w2 = 0.23 * x + _p2 - 3.3 * t, w3 = 0.51 * x + _p3 + 5.7 * t;
-        double flicker = _amp * (0.55 * Math.Sin(w) + 0.3 * Math.Sin(w2) + 0.15 * Math.Sin(w3));
+        double wave1 = 0.09 * x + _p1 + 2.1 * t, wave2 = 0.23 * x + _p2 - 3.3 * t, wave3 = 0.51 * x + _p3 + 5.7 * t;
+        double flicker = _amp * (0.55 * Math.Sin(wave1) + 0.3 * Math.Sin(wave2) + 0.15 * Math.Sin(wave3));
         return baseline + _spread * Math.Min(1.3, dip) + flicker;
     }
 }

@@ -42,7 +42,7 @@ sealed class PhotoViewer : Grid
 
         Children.Add(_shade);
 
-        var load = new Border
+        _play = new Border
         {
             Width = 64, Height = 64, CornerRadius = new CornerRadius(32),
             Background = Theme.Glass(), BorderBrush = Theme.GlassRim(),
@@ -56,7 +56,6 @@ sealed class PhotoViewer : Grid
                 Foreground = Theme.Brush(Theme.Text),
             },
         };
-        _play = load;
         // Handled here so the tap neither reaches the shade, which would close, nor the zoom.
         _play.Tapped += (_, e) => { e.Handled = true; Play(); };
         _play.DoubleTapped += (_, e) => e.Handled = true;
@@ -169,8 +168,8 @@ sealed class PhotoViewer : Grid
             if (!rect.Contains(at)) return;
             // A pan of minus the tap's offset keeps the tapped point still at scale 2. A tap 100
             // in gets pan −100, and 100 − 100 + 2 × 100 lands at the tap again.
-            var (px, py) = Clamp(2, (at.X - rect.X) * -1, (at.Y - rect.Y) * -1);
-            ZoomTo(2, px, py, true);
+            var (px, py) = Clamp(DoubleZoom, (at.X - rect.X) * -1, (at.Y - rect.Y) * -1);
+            ZoomTo(DoubleZoom, px, py, true);
         };
 
         // Once a picture has opened, its real shape replaces the one it was
@@ -221,7 +220,7 @@ sealed class PhotoViewer : Grid
         {
             // The panel is never wider than 520 or than the viewer less 32. At 400 wide it is 368,
             // and it never goes below 0.
-            _panel.Width = Math.Max(0, Math.Min(520, ActualWidth - 32));
+            _panel.Width = Math.Max(0, Math.Min(Theme.PostPanelWidth, ActualWidth - 32));
             // Mid flight the picture's own size is being interpolated, so the
             // final rect would snap it there; the ending places it instead.
             if (!Active || _moving) return;
@@ -240,7 +239,7 @@ sealed class PhotoViewer : Grid
 
     readonly Border _shade = new() { Background = Theme.Brush(Theme.Ground), Opacity = 0 };
     readonly Canvas _stage = new();
-    readonly Border _frame = new() { CornerRadius = new CornerRadius(18), Background = Theme.PlasticDark() };
+    readonly Border _frame = new() { CornerRadius = new CornerRadius(Theme.PhotoRadius), Background = Theme.PlasticDark() };
     readonly Image _image = new() { Stretch = Stretch.Uniform };
     string? _savePath;
     string _saveMime = "";
@@ -418,7 +417,7 @@ sealed class PhotoViewer : Grid
     readonly TextBlock _chipWords = Pieces.Words("", 13, Theme.Text, 600);
     readonly Border _panel = new()
     {
-        Width = 520, CornerRadius = new CornerRadius(22), Background = Theme.Glass(),
+        Width = Theme.PostPanelWidth, CornerRadius = new CornerRadius(Theme.PostPanelRadius), Background = Theme.Glass(),
         BorderBrush = Theme.GlassRim(), BorderThickness = new Thickness(1),
         Padding = new Thickness(16, 12, 16, 14),
     };
@@ -477,7 +476,7 @@ sealed class PhotoViewer : Grid
         for (var i = 0; post.Count > 1 && i < post.Count; i++)
             _dots.Children.Add(new Border
             {
-                Width = 7, Height = 7, CornerRadius = new CornerRadius(3.5),
+                Width = Theme.PostViewerDot, Height = Theme.PostViewerDot, CornerRadius = new CornerRadius(3.5),
                 Background = Theme.Brush(i == post.Index ? Theme.Text : Theme.PostDotOff),
             });
         _dots.Visibility = post.Count > 1 ? Visibility.Visible : Visibility.Collapsed;
@@ -574,7 +573,7 @@ sealed class PhotoViewer : Grid
         glyph.Margin = new Thickness(0, -4, 0, 0);
         var button = new Button
         {
-            Width = 44, Height = 44, Padding = new Thickness(0),
+            Width = Theme.PostViewerArrow, Height = Theme.PostViewerArrow, Padding = new Thickness(0),
             CornerRadius = new CornerRadius(22),
             Background = Theme.Glass(), BorderBrush = Theme.GlassRim(),
             BorderThickness = new Thickness(1),
@@ -640,7 +639,7 @@ sealed class PhotoViewer : Grid
         _origin = Bounds(source) ?? new Rect(
             stage.X + stage.Width * 0.12, stage.Y + stage.Height * 0.12,
             stage.Width * 0.76, stage.Height * 0.76);
-        Place(_origin, 18);
+        Place(_origin, Theme.PhotoRadius);
         // The controls fade in with the flight.
         _close.Opacity = 0;
         _save.Opacity = 0;
@@ -907,7 +906,7 @@ sealed class PhotoViewer : Grid
         ResetZoom();
         // The frame takes its rounded corners for the flight back; they were squared when the open
         // flight landed.
-        _frame.CornerRadius = new CornerRadius(18);
+        _frame.CornerRadius = new CornerRadius(Theme.PhotoRadius);
         // This applies only to a gallery or post, where a slot can give the element again.
         if (_items != null && _slot?.Invoke(_index) is { } source)
             // Where the element still is when there is one, rather than
@@ -990,17 +989,17 @@ sealed class PhotoViewer : Grid
             // The picture keeps at least 80.
             height = Math.Max(80, height - top - _postBottom.ActualHeight - 12 - 16);
         }
-        var width2 = width;
+        var pictureWidth = width;
         // The picture is fitted to the width first, then to the height if it would be too tall. In
         // 1000 × 600 at aspect 2 that gives 1000 × 500 at 0, 50; at aspect 1 it gives 600 × 600 at
         // 200, 0.
-        var height2 = width / _aspect;
-        if (height2 > height)
+        var pictureHeight = width / _aspect;
+        if (pictureHeight > height)
         {
-            height2 = height;
-            width2 = height * _aspect;
+            pictureHeight = height;
+            pictureWidth = height * _aspect;
         }
-        return new Rect((width - width2) / 2, top + (height - height2) / 2, width2, height2);
+        return new Rect((width - pictureWidth) / 2, top + (height - pictureHeight) / 2, pictureWidth, pictureHeight);
     }
 
     void Place(Rect rect, double radius)

@@ -240,7 +240,7 @@ static class Pieces
     /// A rounded secure field: the round 17 box with the dots it owes.
     public static PasswordBox Secret(string placeholder)
     {
-        var box = new PasswordBox
+        return new PasswordBox
         {
             PlaceholderText = placeholder,
             FontSize = 17,
@@ -248,7 +248,6 @@ static class Pieces
             Padding = new Thickness(14, 13, 14, 11),
             CornerRadius = new CornerRadius(12),
         };
-        return box;
     }
 
     // MARK: Destructive
@@ -413,10 +412,10 @@ static class Pieces
         var radius = group || avatar.Rounded ? size * 0.3 : size / 2;
         var offset = size - radius + radius * 0.7071 - badgeSize / 2;
         var gap = 2.0;
-        var step = badgeSize * 0.55;
+        var step = badgeSize * Theme.BadgeStackStep;
         // At most three bridge plates. A fourth "+N" plate counts the rest. With 5 bridges: shown
         // 3, more 2, plates 4.
-        var shown = Math.Min(bridges.Count, 3);
+        var shown = Math.Min(bridges.Count, Theme.BadgeStackMax);
         var more = bridges.Count - shown;
         var plates = shown + (more > 0 ? 1 : 0);
         // Plates grow leftward from the corner. The left edge is the front plate's offset minus
@@ -467,19 +466,19 @@ static class Pieces
     public static FrameworkElement RabbitGlyph(double size, Windows.UI.Color ink)
     {
         // The design box. The translate below moves the paths into it.
-        var group = new Canvas { Width = 681.8, Height = 911 };
+        var group = new Canvas { Width = RabbitPaths.BoundsWidth, Height = RabbitPaths.BoundsHeight };
         foreach (var data in new[]
         {
-            "M568 617 C493 545 310 440 292 320 C286 290 285 262 290 244 C345 262 478 336 543 420 C586 488 623 552 635 615 Z",
-            "M635 615 C630 545 598 480 558 410 C520 342 500 280 508 220 C512 190 520 168 530 150 C610 200 746 360 740 560 Z",
-            "M568 617 C503 640 458 705 453 805 C450 870 463 918 486 950 L430 1061 L548 1006 L720 1006 C818 1006 893 965 944 893 C983 838 973 785 933 722 C883 645 818 580 740 560 Z",
+            RabbitPaths.EarBack,
+            RabbitPaths.EarFront,
+            RabbitPaths.Head,
         })
         {
             group.Children.Add(new Microsoft.UI.Xaml.Shapes.Path
             {
                 Data = (Geometry)Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(typeof(Geometry), data),
                 Fill = Theme.Brush(ink),
-                RenderTransform = new TranslateTransform { X = -286.8, Y = -150 },
+                RenderTransform = new TranslateTransform { X = -RabbitPaths.BoundsLeft, Y = -RabbitPaths.BoundsTop },
             });
         }
         var eye = new Ellipse { Width = 58, Height = 58, Fill = Theme.Brush(Theme.Ground) };
@@ -678,7 +677,7 @@ static class Pieces
         var thickness = Math.Max(1.4, Math.Round(size * 0.09, 1));
         // The clear band is 2 × gap wide and the slash is thickness wide, so 1.2 px stays clear on
         // each side of the stroke. At size 24: thickness 2.2, gap 2.3.
-        var gap = thickness / 2 + 1.2;
+        var gap = thickness / 2 + Theme.SlashGap;
         var mid = size / 2;
 
         foreach (var top in new[] { true, false })

@@ -18,8 +18,8 @@ namespace FenteLix.Kit;
 internal sealed class RabbitMark : Grid
 {
     private readonly ScaleTransform _eye = new();
-    private readonly RotateTransform _ear = new() { CenterX = 688, CenterY = 588 };
-    private readonly RotateTransform _earBack = new() { CenterX = 601, CenterY = 616 };
+    private readonly RotateTransform _ear = new() { CenterX = RabbitPaths.EarFrontPivotX, CenterY = RabbitPaths.EarFrontPivotY };
+    private readonly RotateTransform _earBack = new() { CenterX = RabbitPaths.EarBackPivotX, CenterY = RabbitPaths.EarBackPivotY };
     private readonly TranslateTransform _eyeAt = new();
     private readonly CompositeTransform _pose = new();
     private readonly Canvas _monocle = new() { Opacity = 0, IsHitTestVisible = false };
@@ -72,14 +72,14 @@ internal sealed class RabbitMark : Grid
         FlowDirection = FlowDirection.LeftToRight;
         Width = size;
         // Keeps the source drawing's aspect ratio. A size of 60 gives a height of about 80.2.
-        Height = size * 911.0 / 681.8;
+        Height = size * RabbitPaths.BoundsHeight / RabbitPaths.BoundsWidth;
 
         // One canvas in the source's own coordinates, scaled together so every path stays true
         // whatever the size. The rabbit is ink; the eye is ground, matching the background.
-        var canvas = new Canvas { Width = 681.8, Height = 911 };
+        var canvas = new Canvas { Width = RabbitPaths.BoundsWidth, Height = RabbitPaths.BoundsHeight };
         var ink = Theme.Brush(Theme.Text);
         // The source drawing starts at (286.8, 150); each path is shifted back to the origin.
-        TranslateTransform shift = new() { X = -286.8, Y = -150 };
+        TranslateTransform shift = new() { X = -RabbitPaths.BoundsLeft, Y = -RabbitPaths.BoundsTop };
         Microsoft.UI.Xaml.Shapes.Path Part(string data, Transform? transform = null)
         {
             Microsoft.UI.Xaml.Shapes.Path path = new() { Data = Geometry(data), Fill = ink };
@@ -93,13 +93,13 @@ internal sealed class RabbitMark : Grid
         }
 
         // The ears are drawn before the body, so the body covers where they join the neck.
-        canvas.Children.Add(Part("M568 617 C493 545 310 440 292 320 C286 290 285 262 290 244 C345 262 478 336 543 420 C586 488 623 552 635 615 Z", _earBack));
-        canvas.Children.Add(Part("M635 615 C630 545 598 480 558 410 C520 342 500 280 508 220 C512 190 520 168 530 150 C610 200 746 360 740 560 Z", _ear));
-        canvas.Children.Add(Part("M568 617 C503 640 458 705 453 805 C450 870 463 918 486 950 L430 1061 L548 1006 L720 1006 C818 1006 893 965 944 893 C983 838 973 785 933 722 C883 645 818 580 740 560 Z"));
+        canvas.Children.Add(Part(RabbitPaths.EarBack, _earBack));
+        canvas.Children.Add(Part(RabbitPaths.EarFront, _ear));
+        canvas.Children.Add(Part(RabbitPaths.Head));
 
         // Half of the 58 px eye, so blinks and scaling happen about the eye's centre.
-        _eye.CenterX = 29;
-        _eye.CenterY = 29;
+        _eye.CenterX = RabbitPaths.EyeRadius;
+        _eye.CenterY = RabbitPaths.EyeRadius;
         var eye = new Microsoft.UI.Xaml.Shapes.Ellipse { Width = 58, Height = 58, Fill = Theme.Brush(Theme.Ground) };
         // Scale first, then offset, so the eye turns in place instead of orbiting the origin.
         var eyeTransform = new TransformGroup();
@@ -299,11 +299,11 @@ internal sealed class RabbitMark : Grid
             return 1 + (c + 1) * Math.Pow(y - 1, 3) + c * Math.Pow(y - 1, 2);
         }
 
-        double width = Width, wide = Height;
+        double width = Width, height = Height;
         // Far enough down that the whole rabbit is below the edge.
-        double away = wide * 1.1 + width * 0.12 + 4;
+        double away = height * 1.1 + width * 0.12 + 4;
         // How high the hop goes before the fall.
-        double mouth = 0.22 * wide;
+        double mouth = 0.22 * height;
         double lift = 0, squashX = 1, squashY = 1, opening = 0;
 
         switch (_move)
@@ -313,11 +313,11 @@ internal sealed class RabbitMark : Grid
                 opening = Crack;
                 break;
             case Move.Dive:
-                double shut0 = Crouch + Rise + Fall; // the hole starts closing once it is down
+                double shutAt = Crouch + Rise + Fall; // the hole starts closing once it is down
                 // The hole opens over Open, holds, then closes by 0.55 to end at 0.45, which is
                 // Crack. A later PopOut from down starts from that same opening, so the hole does
                 // not jump.
-                opening = t < Open ? Ease(t / Open) : t < shut0 ? 1 : 1 - 0.55 * Ease(Math.Min(1, (t - shut0) / Shut));
+                opening = t < Open ? Ease(t / Open) : t < shutAt ? 1 : 1 - 0.55 * Ease(Math.Min(1, (t - shutAt) / Shut));
                 if (t < Crouch)
                 {
                     double a = Math.Sin(t / Crouch * Math.PI / 2);
@@ -332,7 +332,7 @@ internal sealed class RabbitMark : Grid
                     squashX = 1 - 0.08 * a;
                     squashY = 1 + 0.08 * a;
                 }
-                else if (t < shut0)
+                else if (t < shutAt)
                 {
                     // Falling: slow off the top, quick past the edge.
                     double a = Math.Pow((t - Crouch - Rise) / Fall, 2);
@@ -390,21 +390,21 @@ internal sealed class RabbitMark : Grid
 
         // The same 413.2/681.8 ratio as the pose pivot in Breathe, so squash, hole and tilt share
         // one vertical line. With Width 60 this is about 36.4 px.
-        double headX = width * 413.2 / 681.8;
+        double headX = width * 413.2 / RabbitPaths.BoundsWidth;
         _squash.CenterX = headX;
         // Squashing about the bottom edge keeps the feet on the ground while the body widens.
-        _squash.CenterY = wide;
+        _squash.CenterY = height;
         _squash.ScaleX = squashX;
         _squash.ScaleY = squashY;
         _lift.Y = -lift;
 
         // The hole, opening under the rabbit: an ellipse centred on the bottom edge.
-        double O = width * 553.0 / 681.8;
+        double O = width * 553.0 / RabbitPaths.BoundsWidth;
         // The size never drops to zero; a closed hole is kept at 0.01 px.
         _hole.Width = Math.Max(0.01, O * 1.25 * opening);
         _hole.Height = Math.Max(0.01, O * 1.25 * 0.24 * opening);
         _holeAt.X = headX - _hole.Width / 2;
-        _holeAt.Y = wide - _hole.Height / 2;
+        _holeAt.Y = height - _hole.Height / 2;
 
         // The rim along the top of the hole, only as wide as the mouth.
         double rx = _hole.Width / 2, ry = _hole.Height / 2;
@@ -530,7 +530,7 @@ internal sealed class RabbitMark : Grid
             return;
         }
         // Converts control pixels to source pixels. With Width 60, k ≈ 11.36.
-        double k = 681.8 / Width;
+        double k = RabbitPaths.BoundsWidth / Width;
         double dx = here.X * k - EyeX;
         double dy = here.Y * k - EyeY;
         double distance = Math.Sqrt(dx * dx + dy * dy);
@@ -743,9 +743,9 @@ internal sealed class RabbitMark : Grid
         _ear.Angle = earFront;
         _earBack.Angle = earBack;
         double w = Width, h = Height;
-        _pose.CenterX = w * 413.2 / 681.8;
+        _pose.CenterX = w * 413.2 / RabbitPaths.BoundsWidth;
         // The head turns and breathes about a point 650/911 of the way down the mark.
-        _pose.CenterY = h * 650 / 911;
+        _pose.CenterY = h * 650 / RabbitPaths.BoundsHeight;
         _pose.Rotation = tilt;
         _pose.ScaleX = _pose.ScaleY = breath;
         // bobX is a fraction of the width and bobY a fraction of the height. A positive bobY moves
@@ -771,7 +771,7 @@ internal sealed class RabbitMark : Grid
     }
 
     /// <summary>One lap of the ring, in dash units (multiples of the glint's 8-wide stroke).</summary>
-    private static double GlintRound => 2 * Math.PI * 78 / 8;
+    private static double GlintRound => 2 * Math.PI * MonoclePaths.Radius / MonoclePaths.GlintWidth;
 
     #region monocle
 
@@ -792,41 +792,41 @@ internal sealed class RabbitMark : Grid
         }
 
         // The ring's centre and radius, in the source's coordinates.
-        const double Cx = 788, Cy = 718, RingR = 78;
+        const double Cx = MonoclePaths.CenterX, Cy = MonoclePaths.CenterY, RingR = MonoclePaths.Radius;
         // The handle: a dotted steel stem running down from the ring, with a knob at its end.
-        var tube = Trace("M846 784 C870 870 846 960 880 1090", Theme.C(0xFFA1A1A6), 10);
+        var tube = Trace(MonoclePaths.Chain, Theme.C(MonoclePaths.ChainColor), MonoclePaths.ChainWidth);
         // A zero dash with round caps draws dots, spaced 1.7 × 10 = 17 px apart.
         tube.StrokeDashArray = new DoubleCollection { 0, 1.7 };
         tube.StrokeDashCap = PenLineCap.Round;
         _monocle.Children.Add(tube);
-        _monocle.Children.Add(Blob(880, 1090, 15, 0xFFA1A1A6));
+        _monocle.Children.Add(Blob(MonoclePaths.BeadX, MonoclePaths.BeadY, MonoclePaths.BeadRadius, 0xFFA1A1A6));
         // The tinted lens.
-        _monocle.Children.Add(Blob(Cx, Cy, RingR, 0xFF3A3A3C, 0.14));
+        _monocle.Children.Add(Blob(Cx, Cy, RingR, MonoclePaths.LensColor, MonoclePaths.LensOpacity));
         // Highlights on the lens, up-left.
-        _monocle.Children.Add(Trace("M735 700 A56 56 0 0 1 778 664", Theme.Text, 10, .9));
-        _monocle.Children.Add(Trace("M742 726 A48 48 0 0 1 742 712", Theme.Text, 7, .7));
+        _monocle.Children.Add(Trace(MonoclePaths.ShineLong, Theme.Text, MonoclePaths.ShineLongWidth, MonoclePaths.ShineLongOpacity));
+        _monocle.Children.Add(Trace(MonoclePaths.ShineShort, Theme.Text, MonoclePaths.ShineShortWidth, MonoclePaths.ShineShortOpacity));
         // The frame, and a thin inner ring.
-        _monocle.Children.Add(Ring(Cx, Cy, RingR, 20, 0xFF1C1C1E));
-        _monocle.Children.Add(Ring(Cx, Cy, 70, 3, 0xFF636366));
+        _monocle.Children.Add(Ring(Cx, Cy, RingR, MonoclePaths.RimWidth, MonoclePaths.RimColor));
+        _monocle.Children.Add(Ring(Cx, Cy, MonoclePaths.InnerRadius, MonoclePaths.InnerWidth, MonoclePaths.InnerColor));
         // The glint: a short dash on the frame that walks round it while thinking.
         double g = 164;
         _glint.Width = _glint.Height = g;
-        _glint.Stroke = Theme.Brush(Theme.C(0xFFD1D1D6));
-        _glint.StrokeThickness = 8;
-        double gap = 3.75;
+        _glint.Stroke = Theme.Brush(Theme.C(MonoclePaths.GlintColor));
+        _glint.StrokeThickness = MonoclePaths.GlintWidth;
+        double dashLength = 3.75;
         // One 3.75-unit (30 px) dash, with the rest of the lap as gap, so exactly one glint shows.
-        _glint.StrokeDashArray = new DoubleCollection { gap, GlintRound - gap };
+        _glint.StrokeDashArray = new DoubleCollection { dashLength, GlintRound - dashLength };
         _glint.StrokeDashCap = PenLineCap.Round;
         Canvas.SetLeft(_glint, Cx - g / 2);
         Canvas.SetTop(_glint, Cy - g / 2);
         _monocle.Children.Add(_glint);
         // The joint where the handle meets the frame.
-        _monocle.Children.Add(Ring(846, 784, 12, 7, 0xFF1C1C1E));
+        _monocle.Children.Add(Ring(MonoclePaths.RingX, MonoclePaths.RingY, MonoclePaths.RingRadius, MonoclePaths.RingWidth, 0xFF1C1C1E));
         // The monocle's own transform, then the shift to the origin; composing the other way
         // would move it in the wrong space.
         var group = new TransformGroup();
         group.Children.Add(_monocleMove);
-        group.Children.Add(new TranslateTransform { X = -286.8, Y = -150 });
+        group.Children.Add(new TranslateTransform { X = -RabbitPaths.BoundsLeft, Y = -RabbitPaths.BoundsTop });
         _monocle.RenderTransform = group;
     }
 
@@ -836,8 +836,7 @@ internal sealed class RabbitMark : Grid
 
     internal static Microsoft.UI.Xaml.Shapes.Path Trace(string data, Windows.UI.Color color, double width, double opacity = 1)
     {
-        var path = new Microsoft.UI.Xaml.Shapes.Path { Data = Geometry(data), Stroke = Theme.Brush(color), StrokeThickness = width, StrokeStartLineCap = PenLineCap.Round, StrokeEndLineCap = PenLineCap.Round, Opacity = opacity };
-        return path;
+        return new Microsoft.UI.Xaml.Shapes.Path { Data = Geometry(data), Stroke = Theme.Brush(color), StrokeThickness = width, StrokeStartLineCap = PenLineCap.Round, StrokeEndLineCap = PenLineCap.Round, Opacity = opacity };
     }
 
     internal static Microsoft.UI.Xaml.Shapes.Ellipse Blob(double cx, double cy, double r, uint color, double opacity = 1)
