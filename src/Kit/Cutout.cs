@@ -154,26 +154,24 @@ internal static class Cutout
         // Each shape is copied, so the caller's lists are never altered.
         var subject = shapes.Select(s => s.ToList()).ToList();
 
-        // Cuts that sit wholly inside a shape come back as rings of their own; drawn
-        // beside the shape under the even-odd rule, each opens a hole.
-        var dock = new List<List<Windows.Foundation.Point>>();
-
         foreach (var hole in cuts)
         {
-            // Pieces left by this cut are the subjects of the next one. Holes already docked are
-            // not cut again.
+            // Pieces left by this cut are the subjects of the next one. Cuts that sit wholly
+            // inside a shape come back as rings of their own; drawn beside the shape under the
+            // even-odd rule, each opens a hole. Those rings are pieces too, so a later cut that
+            // overlaps a hole, or takes away the shape around it, cuts the ring as well.
             var carried = new List<List<Windows.Foundation.Point>>();
             foreach (var place in subject)
             {
                 var (stays, docked) = SubtractOne(place, hole.Outline);
                 if (stays != null) carried.Add(stays);
-                if (docked != null) dock.Add(docked);
+                if (docked != null) carried.Add(docked);
             }
             subject = carried;
         }
 
         var geometry = new PathGeometry { FillRule = FillRule.EvenOdd };
-        foreach (var ring in subject.Concat(dock))
+        foreach (var ring in subject)
         {
             if (ring.Count < 3) continue;
             var figure = new PathFigure { StartPoint = ring[0], IsClosed = true, IsFilled = true };
